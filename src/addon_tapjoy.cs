@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or methods; attaching it adds no behaviour.
+/// </summary>
+public class addon_tapjoy : MonoBehaviour
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows one rank unlock icon.
+/// </summary>
+public class ui_popup_rank_cell : SimplePool_element<Sprite> {
+
+    public Image img_icon;
+
+    public override void Instantiate() {
+        img_icon.sprite = Data;
+    }
+}

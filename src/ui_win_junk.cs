@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Refresh_UI does nothing for now; only the refresh subscription is set up.
+/// </summary>
+public class ui_win_junk : MonoBehaviour {
+
+    void OnEnable()
+    {
+        Refresher.UI.AddListener(Refresh_UI);
+        if (player.isLoaded)
+        {
+            Refresh_UI();
+        }
+    }
+    void OnDisable()
+    {
+        Refresher.UI.RemoveListener(Refresh_UI);
+    }
+
+    void Refresh_UI()
+    {
+        
+    }
+
+
+}
