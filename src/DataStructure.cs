@@ -48,7 +48,7 @@ public class player_currency_element {
     /// Adds are silently dropped while the currency is locked, unless its element ignores the
     /// unlock condition.
     /// </summary>
-    public void Add(double num, Vector3? effect_pos, bool isWorldPos) {
+    public void Add(double num, Vector3? effect_pos, bool isWorldPos = true) {
         if (!element.ignoreUnlockConditionOnAdd && !element.check_currency_unlocked())
             return;
 
@@ -120,7 +120,7 @@ public class player_currency_element {
             return (double)num >= (double)element.max;
         }
     }
-    public string toStringFormat(bool withIcon) {
+    public string toStringFormat(bool withIcon = true) {
         return element.toStringFormat(num, withIcon);
     }
 
@@ -173,7 +173,7 @@ public class player_place_element {
     }
     public int charge_time_left {
         get {
-            return charge_isReady ? 0 : Mathf.CeilToInt(time_charge_next - player.ins.time.passed);
+            return charge_isReady ? 0 : Mathf.CeilToInt((float)(time_charge_next - player.ins.time.passed));
         }
     }
     /// <summary>
@@ -240,7 +240,7 @@ public class player_place_element {
         float result = 0;
         // Additive stats show as a percent of the sum; multiplicative ones as the gain over 1, so
         // 1.25 shows as 25.
-        if (place.upgrade_manager.buff_stat_formular.op_type == FormularStatType.Type.Addition) {
+        if (place.upgrade_manager.buff_stat_formular.op_type == BuffStatFormular.OperationType.sum) {
             result = Get_Stat_Sum() * 100;
         }
         else {
@@ -560,7 +560,7 @@ public class player_record : MonoBehaviour {
     /// <summary>
     /// Quests see the full amount even when the record is capped at its max or floored at zero.
     /// </summary>
-    public void Add_num(string code, int num) {
+    public void Add_num(string code, int num = 1) {
         if (!dic.ContainsKey(code)) {
             return;
         }

@@ -65,6 +65,8 @@ public class ui_alert : MonoBehaviour {
 		// This overload has no pause check of its own, so it relies on start_alert's.
 		start_alert(stringFormat.get_language(code, options), time_wait_default, isError);
 	}
+	/// <summary>Without isError an alert counts as an error, as most callers pass.</summary>
+	public void alert(string code, params object[] options) { alert(code, true, options); }
 	public void alert(string code, bool isError) {
 		if (pause) return;
 
@@ -172,7 +174,7 @@ public class ui_alert : MonoBehaviour {
 					if (game.ins.state_now == game.state.idle && !player.ins.ship.isHarbor) {
 						alert("alert_tip_fish_idle", 7, false);
 					}
-					else if (game.ins.state_now == game.state.run_away) {
+					else if (game.ins.state_now == game.state.sleep) {
 						alert("alert_tip_sleep", 7, false);
 					}
 				}

@@ -25,7 +25,7 @@ public class addon_ads : MonoBehaviour
 
     }
 
-    public void Show(Action onShowSuccess,bool rewardAnyway, bool showAlert)
+    public void Show(Action onShowSuccess,bool rewardAnyway = false, bool showAlert = true)
     {
         onShowSuccess += setShowingFalse;
         StartCoroutine(IE_Show(onShowSuccess, rewardAnyway, showAlert));        

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Video;
 
 public class cutscene_03_bgm : MonoBehaviour
 {

@@ -55,7 +55,7 @@ public class data_quest
     }
 
     // 퀘 name을 통째로 주던가 , name_noprefix를 주고 변경하던가
-    public data_quest_element Get_Quest_Element(string name, bool withprefix)
+    public data_quest_element Get_Quest_Element(string name, bool withprefix = true)
     {
         // Without the prefix the lookup name becomes "quest_" + name, e.g. "intro" becomes
         // "quest_intro".

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Sirenix.Serialization;
 using Sirenix.OdinInspector;
 using System;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDataEditor;
-using static Tutorial;
 
 
 /// <summary>

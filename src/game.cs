@@ -620,7 +620,7 @@ public class game : MonoBehaviour
                 Set_State(state.sleepToIdle);
                 break;
             case state.idle:
-                data_place place_now = player.ins.ship.place_now;
+                data_place_element place_now = player.ins.ship.place_now;
                 if (place_now != null)
                 {
                     switch (place_now.type)

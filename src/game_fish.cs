@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 
-using Ad;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -114,7 +114,7 @@ public class player : MonoBehaviour
         // A fresh object means each save holds only what this call writes, nothing left from the
         // last load.
         json = new JSONClass();
-        Refresher.Save();
+        Refresher.Save.Invoke();
 
         json["version"].AsFloat = Main.ins.BuildOptions.Version;
         json["savetime"] = DateTime.Now.ToString();
@@ -152,16 +152,16 @@ public class player : MonoBehaviour
         }
         else sharestate = (share_state)json["share_state"].AsInt;
 
-        Refresher.Load();
+        Refresher.Load.Invoke();
         // Set before the UI refreshes so any save they trigger is not skipped.
         isLoaded = true;
 
 
-        Refresher.UI();
-        Refresher.Skin();
-        Refresher.Initiate();
+        Refresher.UI.Invoke();
+        Refresher.Skin.Invoke();
+        Refresher.Initiate.Invoke();
 
-        if (ins.character.base_rank >= player_character.rank.A)
+        if (ins.character.base_rank >= CHARACTER.rank.A)
         {
 
             addon.ins.igaworks.Popup();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using SimpleJSON_Ex;
 
 /// <summary>

@@ -76,7 +76,7 @@ public class player_enhance_element
     public string Get_Stat_Info()
     {
         float value = 0;
-        if (element.upgrade_manager.buff_stat_formular.op_type == Buff_Stat_Formular.OpType.fold)
+        if (element.upgrade_manager.buff_stat_formular.op_type == BuffStatFormular.OperationType.sum)
         {
             value = Get_stat_now() * 100f;
         } else

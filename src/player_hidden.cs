@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using SimpleJSON_Ex;
 using UnityEngine;
 using System.Linq;

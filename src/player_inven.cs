@@ -67,7 +67,7 @@ public class player_inven : MonoBehaviour {
     /// Stackable items first join an existing slot under stack_max, and only take a new slot when
     /// none exists; the full alert applies only to a new slot.
     /// </summary>
-    public void Add(data_item_element item_add, Vector3? effect_pos, bool isWorldPos) {
+    public void Add(data_item_element item_add, Vector3? effect_pos, bool isWorldPos = true) {
 
         if (!item_add.stackable) {
             if (isFull) {
@@ -133,7 +133,7 @@ public class player_inven : MonoBehaviour {
             } else {
                 ui.ins.alert.alert("alert_no_charge");
             }
-        } else if (place_now != null && place_now.type == data_place.Type.normal) {
+        } else if (place_now != null && place_now.type == data_place.Type.harbor) {
             // 플레이스(항구)에서 아이템을 파는 경우
             if (item.locked) {
                 ui.ins.alert.alert("alert_inven_islocked");

@@ -46,7 +46,7 @@ public class player_mail : MonoBehaviour {
 	}
 
 	//Use method
-	public void Use (player_mail_element element, Vector3? effect_pos, bool isWorldPos) {
+	public void Use (player_mail_element element, Vector3? effect_pos, bool isWorldPos = false) {
 		//checker
 		{
 			// Stale or already-claimed elements are ignored, so a second tap on the same mail

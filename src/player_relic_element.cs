@@ -1,5 +1,4 @@
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using UnityEngine;
 using SimpleJSON_Ex;
 using CodeStage.AntiCheat.ObscuredTypes;

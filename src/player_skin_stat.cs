@@ -39,6 +39,6 @@ public class player_skin_stat
     public string multSum_toString()
     {
         // Multiplied by 100 so the value is shown as a percentage.
-        return GameTranslater.Get("info_stat_skin_"+type.ToString(), player.ins.skin.Get_Stat(type).multSum * 100);
+        return stringFormat.get_language("info_stat_skin_"+type.ToString(), player.ins.skin.Get_Stat(type).multSum * 100);
     }
 }

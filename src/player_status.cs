@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -165,7 +165,7 @@ public class player_www : MonoBehaviour
     /// One claim per server day: the stored day number must be below today's.
     /// </summary>
     public bool can_daily_reward { get { return ((int)daily_date < addon.ins.www.date); } }
-    public void Get_daily_reward(Vector3? effect_pos, bool isWorldPos)
+    public void Get_daily_reward(Vector3? effect_pos, bool isWorldPos = false)
     {
         if (addon.ins.www.isConnected && addon.ins.www.updateState != addon_www.UpdateState.hard)
         {
@@ -185,7 +185,7 @@ public class player_www : MonoBehaviour
     /// Each VIP claim costs one VIP unit, checked again inside the claim.
     /// </summary>
     public bool can_daily_vip_reward { get { return ((int)daily_vip_date < addon.ins.www.date && (player.ins.currency.vip.num > 0)); } }
-    public void Get_daily_vip_reward(Vector3? effect_pos, bool isWorldPos)
+    public void Get_daily_vip_reward(Vector3? effect_pos, bool isWorldPos = false)
     {
         if (addon.ins.www.isConnected && addon.ins.www.updateState != addon_www.UpdateState.hard)
         {

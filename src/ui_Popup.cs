@@ -62,7 +62,7 @@ public class ui_popup : MonoBehaviour {
     public void Add_parallel(int difficulty) {
         this.Add(() => parallel.Open(difficulty));
     }
-    public void Add_Quest(data_quest_element quest, ui_popup.State state) {
+    public void Add_Quest(data_quest_element quest, ui_popup.State state = ui_popup.State.none) {
         if (quest.info_type == data_quest.Type.journal) {
             this.Add(() => this.journal.Open(quest, state));
         }

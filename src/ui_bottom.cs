@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Serialization;
 using System.Linq;
 
 /// <summary>

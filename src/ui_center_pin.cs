@@ -19,7 +19,7 @@ public class ui_center_pin : MonoBehaviour {
 
     public bool isInteractable {
         get {
-            return game.ins.state_now == game.state.idle || game.ins.state_now == game.state.move
+            return game.ins.state_now == game.state.idle || game.ins.state_now == game.state.waitToIdle
                     || game.ins.state_now == game.state.sleepToIdle;
         }
     }

@@ -71,7 +71,7 @@ public class ui_win_autoMove : ui_win_base
         else
         {
             var automoveState =
-                !toggle_rare.isOn ? game_automove.State.normal : game_automove.State.rare;
+                !toggle_rare.isOn ? game_automove.State.near : game_automove.State.rare;
             game.ins.automove.Play(toggle_gem.isOn, toggle_mastery.isOn, toggle_amber.isOn, toggle_boss.isOn, toggle_autoSell.isOn, automoveState);
             ui.ins.window.Close();
         }
@@ -104,7 +104,7 @@ public class ui_win_autoMove : ui_win_base
             return;
         }
         player.ins.currency.potion.Use(POTION_TO_AUTOSELL_NEEDNUM);
-        player.ins.currency.autosell.Add(1, button_autosell_add.transform.position);
+        player.ins.currency.autosell.Add(1, button_autosell_add.transform.position, false);
         // Broadcast so every listening window redraws the new counts.
         Refresher.UI.Invoke();
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// List of achievement records; cells are created on demand and reused, never destroyed.

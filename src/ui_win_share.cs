@@ -19,8 +19,8 @@ public class ui_win_share : ui_win_base
     {
         Refresher.UI.AddListener(Refresh);
 
-        // Opening the window moves a player from none to share_cancelled; other states are kept.
-        if (player.ins.sharestate == player.share_state.none)
+        // Opening the window moves a player from before_share to share_cancelled; other states are kept.
+        if (player.ins.sharestate == player.share_state.before_share)
         {
             player.ins.sharestate = player.share_state.share_cancelled;
         }

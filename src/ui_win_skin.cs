@@ -1,5 +1,4 @@
 using CurrencySystem;
-using SimpleFramework;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

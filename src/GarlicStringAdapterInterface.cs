@@ -1,0 +1,7 @@
+/// <summary>
+/// Turns a string code into the text shown for it.
+/// </summary>
+public interface GarlicStringAdapterInterface
+{
+    string this[string code] { get; }
+}

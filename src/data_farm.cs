@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Farm parts from Resources/SO/farm; each farm craft craft_&lt;X&gt; upgrades the part named &lt;X&gt;.
+/// </summary>
+public class data_farm
+{
+    public const string PREFIX = "farm_";
+
+    /// <summary>
+    /// Farm part kinds; the farm prefab has one child named after each.
+    /// </summary>
+    public enum Type
+    {
+        main,
+        dock
+    }
+
+    public List<data_farm_element> elements;
+
+    public void LoadAll()
+    {
+        elements = Resources.LoadAll("SO/farm", typeof(data_farm_element)).Cast<data_farm_element>().ToList();
+    }
+
+    /// <summary>
+    /// Without the prefix the name becomes "farm_" + name; an unknown name gives null.
+    /// </summary>
+    public data_farm_element Get_element(string name, bool withPrefix)
+    {
+        return withPrefix ? Get_element(name) : Get_element(PREFIX + name);
+    }
+
+    public data_farm_element Get_element(string name)
+    {
+        return elements.Where(l => l.name == name).FirstOrDefault();
+    }
+}

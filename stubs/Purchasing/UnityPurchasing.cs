@@ -1,0 +1,104 @@
+// Stand-in for Unity IAP's entry points and store: billing answers unpaid (OnPurchaseFailed) unless a test sets TestAnswersPaid.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Purchasing.Extension;
+
+namespace UnityEngine.Purchasing
+{
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
+        /// <summary>
+        /// False: every purchase answers unpaid. Only a test sets it (nothing in the game or host does);
+        /// then a purchase is paid and handed to ProcessPurchase with a receipt.
+        /// </summary>
+        public static bool TestAnswersPaid { get; set; }
+
+        public static StandardPurchasingModule Instance() { return instance; }
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            products.Add(new ProductDefinition(id, type));
+            return this;
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        /// <summary>The store initialises at once with the products asked for.</summary>
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            LocalStore store = new LocalStore(listener, builder.products);
+            listener.OnInitialized(store, store);
+        }
+    }
+
+    internal class LocalStore : IStoreController, IExtensionProvider
+    {
+        private readonly IStoreListener listener;
+        private readonly List<Product> pending = new List<Product>();
+        private static int orders;
+
+        public ProductCollection products { get; private set; }
+
+        internal LocalStore(IStoreListener listener, List<ProductDefinition> definitions)
+        {
+            this.listener = listener;
+            products = new ProductCollection();
+            foreach (ProductDefinition d in definitions) products.Add(new Product(d));
+        }
+
+        public void InitiatePurchase(string productId, string payload)
+        {
+            Product product = products.WithID(productId);
+            if (product == null)
+            {
+                listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable);
+                return;
+            }
+            if (!StandardPurchasingModule.TestAnswersPaid)
+            {
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                return;
+            }
+            product.receipt = Receipt(productId, payload);
+            if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
+                pending.Add(product);
+        }
+
+        public void ConfirmPendingPurchase(Product product)
+        {
+            pending.Remove(product);
+        }
+
+        // Google Play shape: {"Store":..,"TransactionID":..,"Payload":"{\"json\":\"{..purchase data..}\",\"signature\":..}"}.
+        private static string Receipt(string productId, string payload)
+        {
+            orders++;
+            string order = "GPA.local-" + orders;
+            string token = Guid.NewGuid().ToString("N");
+            long time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            string data = "{\"orderId\":" + Quote(order) + ",\"productId\":" + Quote(productId)
+                + ",\"purchaseTime\":" + time + ",\"purchaseState\":0,\"developerPayload\":" + Quote(payload ?? "")
+                + ",\"purchaseToken\":" + Quote(token) + "}";
+            string inner = "{\"json\":" + Quote(data) + ",\"signature\":" + Quote("") + "}";
+            return "{\"Store\":\"GooglePlay\",\"TransactionID\":" + Quote(token) + ",\"Payload\":" + Quote(inner) + "}";
+        }
+
+        private static string Quote(string s)
+        {
+            return "\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+        }
+    }
+}

@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine: Application, Debug, Input (no device), Screen and Handheld.
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
+        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public static class Application
+    {
+        /// A player build, never the editor.
+        public static bool isEditor => false;
+        public static int targetFrameRate { get; set; } = -1;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        /// GAME_DATA_PATH if set, else ~/.local/share/idle-fishing; read on every call.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                if (!string.IsNullOrEmpty(p)) return p;
+                string home = Environment.GetEnvironmentVariable("HOME") ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                return Path.Combine(home, ".local", "share", "idle-fishing");
+            }
+        }
+
+        /// The machine's UI language; English for an invariant or unlisted one.
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                var c = CultureInfo.CurrentUICulture;
+                switch (c.TwoLetterISOLanguageName)
+                {
+                    case "ko": return SystemLanguage.Korean;
+                    case "ja": return SystemLanguage.Japanese;
+                    case "zh": return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+                    case "de": return SystemLanguage.German;
+                    case "fr": return SystemLanguage.French;
+                    case "es": return SystemLanguage.Spanish;
+                    case "ru": return SystemLanguage.Russian;
+                    case "pt": return SystemLanguage.Portuguese;
+                    default: return SystemLanguage.English;
+                }
+            }
+        }
+
+        /// Nothing is opened here: the URL is printed.
+        public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
+
+        /// Every component gets OnApplicationQuit (the game saves); the process itself goes on.
+        public static void Quit()
+        {
+            Console.Out.WriteLine("Application.Quit");
+            Engine.Quit();
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.Out.WriteLine(message?.ToString() ?? "Null");
+        public static void LogWarning(object message) => Log("Warning: " + message);
+        public static void LogError(object message) => Log("Error: " + message);
+        public static void LogException(Exception e) => Log("Exception: " + e);
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public enum KeyCode { None = 0, Escape = 27, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+
+    /// No input device: nothing is ever pressed or touched.
+    public static class Input
+    {
+        public static bool simulateMouseWithTouches { get; set; } = true;
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static Touch GetTouch(int index) => touches[index];
+        public static Vector3 mousePosition => Vector3.zero;
+        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyDown(string name) => false;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static void ResetInputAxes() { }
+    }
+
+    /// A phone held upright.
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1080;
+        public static int height { get; private set; } = 1920;
+        public static float dpi => 320f;
+        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+    }
+}

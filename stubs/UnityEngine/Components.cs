@@ -1,0 +1,60 @@
+// Stand-in for the Unity engine: audio, particles and physics components as plain value holders.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    /// Records what it was told: clip, volume, loop, and whether Play or Stop came last.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    /// Plays and stops; no particle is ever alive.
+    public class ParticleSystem : Component
+    {
+        public struct Particle
+        {
+            public float lifetime;
+            public Color32 startColor;
+        }
+
+        public bool isPlaying { get; private set; }
+        public bool isStopped => !isPlaying;
+        public float playbackSpeed = 1f;
+        public int maxParticles = 1000;
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+        public void Clear() { }
+        public int GetParticles(Particle[] particles) => 0;
+        public void SetParticles(Particle[] particles, int size) { }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public bool isKinematic;
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        public override Bounds bounds => new Bounds(transform.position + center, Vector3.Scale(size, transform.lossyScale));
+    }
+}

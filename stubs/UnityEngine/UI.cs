@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine: UnityEngine.UI widgets and CanvasGroup, holders of the values set.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public void Select() { }
+    }
+
+    public class Button : Selectable
+    {
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+
+    public class Slider : Selectable
+    {
+        float _min, _max = 1f, _value;
+        public float minValue { get => _min; set { _min = value; this.value = _value; } }
+        public float maxValue { get => _max; set { _max = value; this.value = _value; } }
+        /// Kept within [minValue, maxValue].
+        public float value { get => _value; set => _value = Mathf.Clamp(value, Mathf.Min(_min, _max), Mathf.Max(_min, _max)); }
+        public float normalizedValue
+        {
+            get => _max == _min ? 0f : Mathf.Clamp01((_value - _min) / (_max - _min));
+            set => this.value = Mathf.Lerp(_min, _max, value);
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+        public void ActivateInputField() { }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content;
+        public RectTransform viewport;
+    }
+
+    public class Shadow : UIBehaviour
+    {
+    }
+
+    public class Outline : Shadow
+    {
+    }
+}

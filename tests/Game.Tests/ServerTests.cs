@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game against the stand-in servers that Scene.Build starts: version check, cloud save,
+/// coupons and notices.
+/// </summary>
+public class ServerTests
+{
+    static void Boot_and(Action job)
+    {
+        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        try
+        {
+            Engine.Reset();
+            Scene.Build();
+            // Mail titles from the server are read in the game's language.
+            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
+            Engine.Run(2f);
+            Assert.True(player.isLoaded);
+            job();
+        }
+        finally
+        {
+            Engine.Reset();
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+            Directory.Delete(dir, true);
+        }
+    }
+
+    static int Mails(string text)
+    {
+        return player.ins.mail.list.Count(m => m.text == text);
+    }
+
+    [Fact]
+    public void The_version_check_sets_the_server_time_and_connects()
+    {
+        Boot_and(() =>
+        {
+            Assert.True(addon.ins.www.isConnected);
+            Assert.True(Math.Abs((addon.ins.www.time - DateTime.UtcNow).TotalMinutes) < 5);
+            Assert.Equal(addon_www.UpdateState.none, addon.ins.www.updateState);
+        });
+    }
+
+    [Fact]
+    public void A_cloud_save_loads_back_under_the_same_id()
+    {
+        Boot_and(() =>
+        {
+            Assert.True(addon.ins.social.isConnected);
+            player.ins.mail.Add(new CurNumPair(data.ins.currecny.gold, 7), "cloud test");
+
+            addon.ins.ralvaren.Cloud_Save_Warn();
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+
+            // The local record loses the mail; the cloud copy still has it.
+            player.ins.mail.list.RemoveAll(m => m.text == "cloud test");
+            player.ins.Save();
+            Assert.Equal(0, Mails("cloud test"));
+
+            addon.ins.ralvaren.Cloud_Load_Warn(addon.ins.social.id);
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+            Assert.Equal(1, Mails("cloud test"));
+        });
+    }
+
+    [Fact]
+    public void A_coupon_mails_its_reward_once()
+    {
+        Boot_and(() =>
+        {
+            // server_data.json: WELCOME gives 100 cur_gem.
+            string title = "Coupon reward";
+            addon.ins.ralvaren.Coupon_Request("WELCOME", true);
+            Engine.Run(1f);
+            Assert.Equal(1, Mails(title));
+            Assert.Equal(100, (double)player.ins.mail.list.First(m => m.text == title).reward.num);
+
+            addon.ins.ralvaren.Coupon_Request("WELCOME", true);
+            Engine.Run(1f);
+            Assert.Equal(1, Mails(title));
+        });
+    }
+
+    [Fact]
+    public void A_notice_gift_is_mailed_once()
+    {
+        Boot_and(() =>
+        {
+            // server_data.json: gift 1 of the branch this build reads. It comes after the load;
+            // asking again mails nothing more.
+            string title = Main.ins.BuildOptions.TesterMod ? "Tester gift"
+                : godmod.ins.isGodmod ? "Godmode gift" : "Thank you for playing";
+            Engine.Run(1f);
+            Assert.Equal(1, Mails(title));
+            Assert.Equal(1, (int)player.ins.www.last_gift_received);
+
+            addon.ins.ralvaren.notice.Connect();
+            Engine.Run(1f);
+            Assert.Equal(1, Mails(title));
+        });
+    }
+}
