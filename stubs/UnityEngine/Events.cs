@@ -21,7 +21,12 @@ namespace UnityEngine.Events
         /// Removes every call equal to this one (same target and method), as Unity does.
         public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c.Equals(call));
         public override void RemoveAllListeners() => calls.Clear();
-        /// Runs over a snapshot, so listeners may add or remove listeners meanwhile.
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+        /// Runs over a snapshot, so listeners may add or remove listeners meanwhile; a listener
+        /// of a destroyed object is skipped, as in Unity.
+        public void Invoke()
+        {
+            foreach (var c in calls.ToArray())
+                if (!(c.Target is Object o) || o != null) c();
+        }
     }
 }
