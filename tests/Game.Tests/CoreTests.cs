@@ -56,32 +56,10 @@ public class CoreTests
         Engine.Reset();
     }
 
-    /// <summary>Boots a fresh scene on a fresh save folder and returns the folder.</summary>
-    static string Boot(string dir = null)
-    {
-        dir = dir ?? Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-        // Listeners of the last scene's parts would still answer Save/Load.
-        foreach (UnityEvent e in new[] { Refresher.Save, Refresher.Load, Refresher.UI, Refresher.Skin, Refresher.Initiate, Refresher.Sec })
-            e.RemoveAllListeners();
-        typeof(player).GetProperty("isLoaded").SetValue(null, false);
-        Engine.Reset();
-        Scene.Build();
-        Engine.Run(1f);
-        Assert.True(player.isLoaded);
-        return dir;
-    }
-    static void Done(string dir)
-    {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void A_currency_stops_at_its_cap_and_the_rest_goes_to_mail()
     {
-        var dir = Boot();
+        var dir = TestGame.Boot();
         try
         {
             var gem = player.ins.currency.gem;
@@ -101,13 +79,13 @@ public class CoreTests
             Assert.Equal(mails + 1, player.ins.mail.list.Count);
             Assert.Equal(20, (double)player.ins.mail.list[mails].reward.num);
         }
-        finally { Done(dir); }
+        finally { TestGame.Done(dir); }
     }
 
     [Fact]
     public void A_rank_up_raises_the_rank_and_queues_its_popups()
     {
-        var dir = Boot();
+        var dir = TestGame.Boot();
         try
         {
             int rank = player.ins.character.base_rank;
@@ -117,13 +95,13 @@ public class CoreTests
             Assert.Equal(rank + 1, (int)player.ins.character.rank);
             Assert.Equal(popups + 2, ui.ins.popup.list.Count);
         }
-        finally { Done(dir); }
+        finally { TestGame.Done(dir); }
     }
 
     [Fact]
     public void A_save_loaded_back_keeps_every_part()
     {
-        var dir = Boot();
+        var dir = TestGame.Boot();
         try
         {
             var p = player.ins;
@@ -149,7 +127,7 @@ public class CoreTests
             int turret = p.turret.Length;
             p.Save();
 
-            Boot(dir);
+            TestGame.Boot(dir);
             p = player.ins;
             Assert.Equal(lv, (int)p.character.lv);
             Assert.Equal(rank, (int)p.character.base_rank);
@@ -165,6 +143,6 @@ public class CoreTests
             Assert.Equal(turret, p.turret.Length);
             Assert.InRange(p.farm.reward_time_need, farm_need - 5, farm_need);
         }
-        finally { Done(dir); }
+        finally { TestGame.Done(dir); }
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Candlelight.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,15 +51,8 @@ public class CutsceneTests
     [Fact]
     public void A_cutscene_plays_its_cuts_to_the_end_and_is_then_seen()
     {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-        try
+        TestGame.Run(() =>
         {
-            Engine.Reset();
-            Scene.Build();
-            Engine.Run(2f);
-            Assert.True(player.isLoaded);
-
             var element = ScriptableObject.CreateInstance<data_cutscene_element>();
             element.name = "cutscene_test";
             GameObject prefab = element.prefab;
@@ -95,12 +86,6 @@ public class CutsceneTests
             player.ins.cutscene.Show(element);
             Engine.Run(6f);
             Assert.Null(UnityEngine.Object.FindObjectOfType<GarlicCutsceneController>());
-        }
-        finally
-        {
-            Engine.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-            Directory.Delete(dir, true);
-        }
+        });
     }
 }

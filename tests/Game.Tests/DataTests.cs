@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class DataTests
@@ -12,25 +9,14 @@ public class DataTests
     [Fact]
     public void The_scene_loads_the_tables_that_fishing_looks_up()
     {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-        try
+        TestGame.Run(() =>
         {
-            Engine.Reset();
-            Scene.Build();
-
             var field = (data_place_element_field)data.ins.place.dic["place_field_000"];
             Assert.Equal("fish_boss_field_000", field.fish_boss.name);
             Assert.Equal(data_fish.Type.boss, field.fish_boss.type);
 
             Assert.Same(data.ins.currecny.dic["cur_gold"], data.ins.currecny.gold);
             Assert.Equal("gold", data.ins.currecny.gold.name_withoutPrefix);
-        }
-        finally
-        {
-            Engine.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-            Directory.Delete(dir, true);
-        }
+        });
     }
 }

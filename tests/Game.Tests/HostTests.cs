@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class HostTests
@@ -12,14 +9,9 @@ public class HostTests
     [Fact]
     public void A_second_boot_loads_what_quit_saved()
     {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        var dir = TestGame.Boot();
         try
         {
-            Engine.Reset();
-            Scene.Build();
-            Engine.Run(1f);
-            Assert.True(player.isLoaded);
             Scene.Command("game.Start_Game true");
             Scene.Command("wait 30");
             Assert.True(game.ins.started);
@@ -27,20 +19,13 @@ public class HostTests
             Assert.True(played > 25);
             Scene.Command("quit");
 
-            // A new process starts with nothing loaded.
-            typeof(player).GetProperty("isLoaded").SetValue(null, false);
-            Engine.Reset();
-            Scene.Build();
-            Engine.Run(Engine.Step);
-            Assert.True(player.isLoaded);
+            TestGame.Boot(dir);
             Assert.True((double)player.ins.time.passed >= played);
             Scene.Command("quit");
         }
         finally
         {
-            Engine.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-            Directory.Delete(dir, true);
+            TestGame.Done(dir);
         }
     }
 }

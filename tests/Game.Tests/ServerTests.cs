@@ -10,28 +10,6 @@ using Xunit;
 /// </summary>
 public class ServerTests
 {
-    static void Boot_and(Action job)
-    {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-        try
-        {
-            Engine.Reset();
-            Scene.Build();
-            // Mail titles from the server are read in the game's language.
-            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
-            Engine.Run(2f);
-            Assert.True(player.isLoaded);
-            job();
-        }
-        finally
-        {
-            Engine.Reset();
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-            Directory.Delete(dir, true);
-        }
-    }
-
     static int Mails(string text)
     {
         return player.ins.mail.list.Count(m => m.text == text);
@@ -40,7 +18,7 @@ public class ServerTests
     [Fact]
     public void The_version_check_sets_the_server_time_and_connects()
     {
-        Boot_and(() =>
+        TestGame.Run(() =>
         {
             Assert.True(addon.ins.www.isConnected);
             Assert.True(Math.Abs((addon.ins.www.time - DateTime.UtcNow).TotalMinutes) < 5);
@@ -51,7 +29,7 @@ public class ServerTests
     [Fact]
     public void A_cloud_save_loads_back_under_the_same_id()
     {
-        Boot_and(() =>
+        TestGame.Run(() =>
         {
             Assert.True(addon.ins.social.isConnected);
             player.ins.mail.Add(new CurNumPair(data.ins.currecny.gold, 7), "cloud test");
@@ -75,7 +53,7 @@ public class ServerTests
     [Fact]
     public void A_coupon_mails_its_reward_once()
     {
-        Boot_and(() =>
+        TestGame.Run(() =>
         {
             // server_data.json: WELCOME gives 100 cur_gem.
             string title = "Coupon reward";
@@ -93,7 +71,7 @@ public class ServerTests
     [Fact]
     public void A_notice_gift_is_mailed_once()
     {
-        Boot_and(() =>
+        TestGame.Run(() =>
         {
             // server_data.json: gift 1 of the branch this build reads. It comes after the load;
             // asking again mails nothing more.
