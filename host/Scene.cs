@@ -34,6 +34,8 @@ public static class Scene
             singles[t] = go.AddComponent(t);
         }
         ((Main)singles[typeof(Main)]).BuildOptions = Resources.Load<BuildHelper_Asset>("BuildOptions");
+        // Job 59: the fish card's type labels, held by data's sprite list in the scene.
+        ((data)singles[typeof(data)]).sprite.list = Enum.GetNames(typeof(data_fish.Type)).Select(n => Resources.Load<Sprite>("text_" + n)).ToList();
         // data loads its tables in Awake; the slot counts below read them.
         foreach (var t in hubs.Take(2)) { Fill(singles[t], singles[t].transform, new List<Component>(), 0); singles[t].gameObject.SetActive(true); }
 
@@ -48,15 +50,41 @@ public static class Scene
         a.turret = Slots<anim_turret>(a, "turret", turrets);
         // addon.facebook looks for its component on addon's own GameObject.
         singles[typeof(addon)].gameObject.AddComponent<addon_facebook>();
+        // Back button (job 7): the Escape key is read by a part on the game's object that no field names.
+        g.gameObject.AddComponent<game_input_esc>();
         // Rewards fly from world points through Camera.main (ui_effect): the main camera's object holds it.
         cm.cam_main = Child("cam_main", cm.transform);
         cm.cam_main.AddComponent<Camera>();
+        // Job 23: the main camera plays a pooled touch particle where the screen is pressed.
+        cm.cam_main.AddComponent<cam_touchEffect>().prefab = Prefab<ParticleSystem>("touch_particle");
 
         foreach (var c in singles.Values.ToList()) Fill(c, c.transform, new List<Component>(), 0);
+        // Daily and VIP daily reward (job 78): the rewards the scene held on player_www.
+        p.www.daily_reward.Add(new CurNumPair(data.ins.currecny.diamond, 20)); p.www.daily_vip_reward.Add(new CurNumPair(data.ins.currecny.diamond, 100));
+        // Periodic clean-up (job 6): the scene leaves the optional debug memory logger empty, so a clean-up saves the game.
+        ((addon)singles[typeof(addon)]).gc.memoryLogger = null;
+        // Balloon (job 17): it enters at pos_start, roams between the roam bounds and leaves at pos_end; equal bounds would never move it on.
+        g.balloon.pos_start = -6; g.balloon.pos_end = 6; g.balloon.pos_roam_min = -3; g.balloon.pos_roam_max = 3;
+        // Struggle hints (job 19): the tutorial each hint opens.
+        var tuto = data.ins.tutorial.dic; g.helper.tuto_autoFail = tuto["tutorial_help_autoFail"]; g.helper.tuto_charge_low = tuto["tutorial_help_charge_low"]; g.helper.tuto_hard = tuto["tutorial_help_hard"]; g.helper.tuto_needMove = tuto["tutorial_help_needMove"];
         // Catching a fish: tap damage numbers and rewards flying to their counters are cells made from prefabs.
         var u = (ui)singles[typeof(ui)];
         u.fishDmg.prefab = Prefab<ui_fishDmg_cell>("fishDmg_cell");
         u.effect.prefab = Prefab<ui_effect_cell>("effect_cell");
+        // Job 28: the dimension page (a bottom tab, closed) lists one cell per enhancement, made from a prefab holding the cell.
+        var page_dimension = (ui_bottom_page_dimension)Make(typeof(ui_bottom_page_dimension), "page_dimension", u.transform, new List<Component> { u }); page_dimension.cell_prefab = Prefab<ui_bottom_page_dimension_cell>("dimension_cell"); page_dimension.gameObject.SetActive(false);
+        // Tip banner (job 20): a tip every routine_time seconds, random ones drawn from routine_codes.
+        u.alert.routine_time = 15; u.alert.routine_codes = new[] { "alert_tip_fish_charge", "alert_tip_fish_fight" };
+        // Quests (jobs 51-52): the main screen's list of running quests, one cell a quest.
+        var quest_list = (ui_quest)Make(typeof(ui_quest), "quest", u.transform, new List<Component> { u });
+        quest_list.cell_prefab = Prefab<ui_quest_cell>("quest_cell");
+        quest_list.scrollrect.content = quest_list.scrollrect.viewport = (RectTransform)quest_list.cell_parent;
+        // Job 8: the full-screen touch panel that passes taps to game.PointerDown/PointerUp.
+        Make(typeof(game_input_touch), "touch", u.transform, new List<Component> { u });
+        // Back button (job 7): the confirm dialog's panel waits closed, as in the scene.
+        u.warning.Panel.SetActive(false);
+        // Story cutscenes (job 101, god mode's replay in 103): the fader panel they fade is an Image.
+        u.loading.Panel_Fader.AddComponent<UnityEngine.UI.Image>();
         // Windows that no field names sit under ui.window, named as ui_win.Open finds them ("win_parallel").
         var window = u.window;
         foreach (var t in game_assembly.GetTypes().Where(t => typeof(ui_win_base).IsAssignableFrom(t) && !t.IsAbstract && !made.Any(t.IsInstanceOfType)))
@@ -66,6 +94,97 @@ public static class Scene
         {
             var w = made.Where(c => c is ui_win_base && t.Name.StartsWith(c.GetType().Name)).OrderBy(c => c.GetType().Name.Length).LastOrDefault();
             if (w != null) Make(t, t.Name.Substring(3), w.transform, new List<Component> { w });
+        }
+        // Quest groups (job 55): the rewards window's group rows and their quest rows are cells made from prefabs.
+        var quest_page = (ui_win_rewards_quest)singles[typeof(ui_win_rewards_quest)];
+        quest_page.pool_group_prefab = Prefab<ui_win_rewards_quest_group>("quest_group_cell");
+        quest_page.pool_quest_prefab = Prefab<ui_win_rewards_quest_group_cell>("quest_group_quest_cell");
+        // Jobs 56-59: pages that nothing names sit in win_rewards; list cells come from prefabs holding their cell (mail 57).
+        var rewards = made.OfType<ui_win_rewards>().First();
+        ((ui_win_rewards_mail)Make(typeof(ui_win_rewards_mail), "rewards_mail", rewards.transform, new List<Component> { rewards })).pool_prefab = Prefab<ui_win_rewards_mail_cell>("mail_cell");
+        // Records (job 56): the record page, one cell a record.
+        ((ui_win_rewards_record)Make(typeof(ui_win_rewards_record), "rewards_record", rewards.transform, new List<Component> { rewards })).cell_prefab = Prefab<ui_win_rewards_record_cell>("record_cell");
+        // Rank rewards (job 58) and fish collection (job 59), whose cells are buttons.
+        made.OfType<ui_win_rewards_rank>().First().pool_prefab = Prefab<ui_win_rewards_rank_cell>("rank_cell");
+        ((ui_win_rewards_fish)Make(typeof(ui_win_rewards_fish), "rewards_fish", rewards.transform, new List<Component> { rewards })).cell_prefab = Prefab<ui_win_rewards_fish_cell>("fish_cell").AddComponent<ui_button>().gameObject;
+        // Job 60: a tutorial's prefab holds one page per text (<code>_000, _001...); assets are cached, so they are made once.
+        foreach (var t in data.ins.tutorial.dic.Values)
+            for (string key; (key = t.name + "_" + t.prefab.transform.childCount.ToString("000")).get_language() != key;) Engine.Prefab("page").transform.SetParent(t.prefab.transform, false);
+        // Skin window (job 63) and skin ranks (job 64): their cells.
+        made.OfType<ui_win_skin>().First().cell_prefab = Prefab<ui_win_skin_cell>("skin_cell");
+        made.OfType<ui_win_skinrank>().First().cell_prefab = Prefab<ui_win_skinrank_cell>("skinrank_cell");
+        // Diamond skin store (job 66) with its four slots, and the VIP login-day skin (job 67), in the shop window.
+        var special = (ui_win_shop_special)Make(typeof(ui_win_shop_special), "shop_special", u.window.shop.transform, new List<Component> { u.window.shop });
+        special.button_store_skins = Slots<ui_win_shop_special_skin>(special, "store_skin", player_www.STORE_MAX).ToList();
+        ((ui_win_shop_special_vip_skin)Make(typeof(ui_win_shop_special_vip_skin), "shop_special_vip_skin", u.window.shop.transform, new List<Component> { u.window.shop }))
+            .skins = new List<ui_win_shop_special_vip_skin.vip_skin> { new ui_win_shop_special_vip_skin.vip_skin { need_days = 3, skin = data.ins.skin.Get_item("skin_hat_002") } };
+        // Job 68: the event's shop prefab holds its page, cells and event; assets are cached, so it is made once.
+        var events_000 = data.ins.events.Get_element("events_000");
+        if (events_000.prefab_ui.GetComponent<ui_win_events_skin>() == null)
+        {
+            var page = events_000.prefab_ui.AddComponent<ui_win_events_skin>();
+            Fill(page, page.transform, new List<Component> { page }, 0);
+            page.events = events_000;
+            page.cell_prefab = Prefab<ui_win_events_skin_cell>("events_skin_cell");
+        }
+        // Job 88: the chat keeps its last lines (the scene's history length) in cells made from a prefab.
+        ((addon)singles[typeof(addon)]).sendbird.list_message_max = 50;
+        foreach (var chat in new ui_win_sendbird[] { u.window.sendbird_global, u.window.sendbird_china }) chat.cell_prefab = Prefab<ui_win_sendbird_cell>("sendbird_cell");
+        // Job 97: each volume slider of the settings window carries the volume part of its group.
+        var setting = made.OfType<ui_win_setting>().First();
+        setting.slider_volume_ambient.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.ambient;
+        setting.slider_volume_bgm.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.bgm;
+        setting.slider_volume_sfx.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.sfx;
+        // Job 100: the version label of the main screen.
+        Make(typeof(ui_version), "version", u.transform, new List<Component> { u });
+        // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon.
+        Make(typeof(ui_bottom), "bottom", u.transform, new List<Component> { u });
+        // Job 39: the shop's exchange button trades gems for a potion.
+        var exchange = (ui_currency_exchange)Make(typeof(ui_currency_exchange), "currency_exchange", u.window.shop.transform, new List<Component> { u.window.shop });
+        exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
+        // Job 40: the amber page's row of a monument place, with its shortcut and portal buttons.
+        var amber = made.OfType<ui_bottom_page_amber>().First();
+        ((ui_bottom_page_amber_cell)Make(typeof(ui_bottom_page_amber_cell), "amber_cell", amber.transform, new List<Component> { amber })).place = data.ins.place.dic["place_monument_dps"];
+        // Job 30: the amber page's row of the legend place, with its refund button.
+        ((ui_bottom_page_amber_cell)Make(typeof(ui_bottom_page_amber_cell), "amber_cell_legend", amber.transform, new List<Component> { amber })).place = data.ins.place.dic["place_legend_000"];
+        // Jobs 37, 41-44: the special places' and the farm's own objects stand in the world, hidden until the ship is
+        // there (what shows them on arrival is missing), with the wheel's slices and the mole and alchemy settings.
+        foreach (var t in new[] { typeof(prefab_place_special_000), typeof(prefab_place_special_001), typeof(prefab_place_special_002), typeof(prefab_place_special_alchemy), typeof(prefab_place_farm_000) })
+            ((Component)Make(t, t.Name.Substring(7), singles[typeof(map)].transform, new List<Component>())).gameObject.SetActive(false);
+        var wheel = made.OfType<prefab_place_special_000>().First();
+        wheel.scores = new[] { 10, 20, 30, 40, 50, 60, 70, 80 }; wheel.move_round_mult = 2; wheel.move_speed_div = 0.5f; wheel.move_speed_min = 1;
+        var moles = made.OfType<prefab_place_special_001>().First();
+        moles.cells = Slots<prefab_place_special_001_cell>(moles, "cell", 6); moles.total_turns = 20; moles.total_play_time = 10;
+        moles.mole_types = new[] { new prefab_place_special_001.mole_type { num = 2, score = -5 }, new prefab_place_special_001.mole_type { num = 6, score = 10 } };
+        var alchemy = made.OfType<prefab_place_special_alchemy>().First();
+        alchemy.reward_mastery = 10; alchemy.reward_gem = 5;
+        foreach (var part in Enum.GetNames(typeof(data_farm.Type))) Child(part, made.OfType<prefab_place_farm_000>().First().transform);
+        // Job 29: the dps monument stands in the world, hidden like the places above.
+        var monument = (prefab_place_monument)Make(typeof(prefab_place_monument), "place_monument_dps", singles[typeof(map)].transform, new List<Component>()); monument.place = data.ins.place.dic["place_monument_dps"]; monument.gameObject.SetActive(false);
+        // Job 21: field 045's boss stands in the world, hidden like the places above; it throws toys from three hands, and its
+        // pools hold three toys and three fish (of three kinds, gone after 3 taps) that swim in a box above the angler, all pooled inactive.
+        var boss_045 = (place_field_045_anim_manager)Make(typeof(place_field_045_anim_manager), "place_field_045", singles[typeof(map)].transform, new List<Component>());
+        boss_045.toy_attatch_points = Enumerable.Range(0, 3).Select(i => Child("hand" + i, boss_045.transform).transform).ToList();
+        boss_045.fish_float_box.size = new Vector3(4, 2, 0); boss_045.fish_float_box.transform.position = boss_045.fish_spawn_position.position = new Vector3(0, 4, 0);
+        for (int i = 0; i < 3; i++)
+        {
+            var toy = (place_field_045_toy_object)Make(typeof(place_field_045_toy_object), "toy" + i, boss_045.fish_spawner.toy_pool.transform, new List<Component>());
+            toy.gameObject.AddComponent<MeshFilter>(); toy.meshes = new Mesh[3]; toy.gameObject.SetActive(false);
+            var fish = (place_field_045_fish_object)Make(typeof(place_field_045_fish_object), "fish" + i, boss_045.fish_spawner.fish_pool.transform, new List<Component>());
+            fish.mesh_target.AddComponent<MeshFilter>(); fish.gameObject.AddComponent<BoxCollider>(); fish.meshes = new Mesh[3]; fish.touch_counts_to_explode = 3; fish.gameObject.SetActive(false);
+        }
+        boss_045.gameObject.SetActive(false);
+        // Job 22: the essence legend's model holds its animator and attack, which drops 5 projectiles (a prefab holding the
+        // projectile) from a box above the fish; assets are cached, so it is made once.
+        var essence = Resources.Load<GameObject>("Prefab/fish/fish_legend_essence");
+        if (essence.GetComponent<prefab_fish_legend_essence>() == null)
+        {
+            essence.AddComponent<Animator>();
+            var attack = essence.AddComponent<prefab_fish_legend_essence>();
+            Fill(attack, essence.transform, new List<Component> { attack }, 0);
+            attack.projectile_front = Prefab<prefab_fish_legend_essence_prj>("fish_legend_essence_prj");
+            attack.fall_projectile_summon_range.size = new Vector3(6, 0, 0); attack.fall_projectile_summon_range.transform.localPosition = new Vector3(0, 8, 0);
+            attack.fallProjectileCount = 5; attack.fallProjectSummonOffsetTime = 0.3f; attack.projectFallSpeed = new Vector2(0, -4);
         }
 
         server?.Stop();
@@ -127,7 +246,7 @@ public static class Scene
         Enumerable.Range(0, n).Select(i => (T)Make(typeof(T), name + i, owner.transform, new List<Component> { owner })).ToArray();
 
     /// <summary>A prefab (outside the scene) holding one filled component, for a pool to clone.</summary>
-    static GameObject Prefab<T>(string name) where T : Component
+    public static GameObject Prefab<T>(string name) where T : Component
     {
         var go = Engine.Prefab(name);
         Fill(go.AddComponent<T>(), go.transform, new List<Component>(), 0);
@@ -143,7 +262,7 @@ public static class Scene
 
     /// <summary>
     /// Runs one typed command: "type.method args" (as the scene's button, toggle or slider would
-    /// call it), "wait seconds", "screen" or "quit".
+    /// call it), "wait seconds", "key name" (a key press, as "key escape"), "screen" or "quit".
     /// </summary>
     public static void Command(string line)
     {
@@ -159,6 +278,7 @@ public static class Scene
             return;
         }
         if (words[0] == "quit") { Engine.Quit(); server?.Stop(); server = null; return; }
+        if (words[0] == "key" && words.Length > 1) { Input.PressKey(words[1]); Engine.Frame(); return; }
 
         int dot = words[0].LastIndexOf('.');
         var type = dot > 0 ? game_assembly.GetType(words[0].Substring(0, dot)) : null;

@@ -17,14 +17,15 @@ public class place_field_045_fish_object : MonoBehaviour
     private BoxCollider _boxCollider;
 
     /// <summary>
-    /// Lazily fetched because initialize can run on an object whose fields are not yet set.
+    /// Lazily fetched because initialize can run on an object whose fields are not yet set; the
+    /// pooled fish is still inactive then, so inactive objects are searched too.
     /// </summary>
     private BoxCollider boxCollider
     {
         get
         {
             if (_boxCollider == null)
-                _boxCollider = GetComponentInChildren<BoxCollider>();
+                _boxCollider = GetComponentInChildren<BoxCollider>(true);
             return _boxCollider;
         }
     }

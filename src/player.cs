@@ -128,6 +128,7 @@ public class player : MonoBehaviour
     public void Load()
     {
         json = new JSONClass();
+        bool version_error = false;
         var data = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(player_data);
         if (!string.IsNullOrEmpty(data))
         {
@@ -139,7 +140,7 @@ public class player : MonoBehaviour
             {
                 json = new JSONClass();
                 Debug.Log("Version Error!");
-                ui.ins.alert.alert("alert_version_error", true);
+                version_error = true;
             }
         }
 
@@ -160,6 +161,8 @@ public class player : MonoBehaviour
         Refresher.UI.Invoke();
         Refresher.Skin.Invoke();
         Refresher.Initiate.Invoke();
+        // Shown after Initiate, which hides any alert already running.
+        if (version_error) ui.ins.alert.alert("alert_version_error", true);
 
         if (ins.character.base_rank >= CHARACTER.rank.A)
         {

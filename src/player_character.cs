@@ -107,6 +107,24 @@ public class player_character : MonoBehaviour
     }
 
     /// <summary>
+    /// The gold page's rod button: one level for its gold, up to the cap.
+    /// </summary>
+    public void Upgrade_Rod()
+    {
+        if (rod_lv >= ROD_LV_MAX) return;
+        CurNumPair need = rod_upgrade_need;
+        if (!player.ins.currency.Can_Use(need))
+        {
+            ui.ins.alert.alert("alert_no_currency", true);
+            return;
+        }
+        player.ins.currency.Use(need);
+        sound.ins.Play_Sfx("sfx_fx_upgrade");
+        rod_lv++;
+        Refresher.UI.Invoke();
+    }
+
+    /// <summary>
     /// Levels up as often as the exp covers, each with its popup; at the over-level cap the rest is
     /// dropped.
     /// </summary>

@@ -60,6 +60,24 @@ public class player_turret : MonoBehaviour
         get { return canUse && lv < LV_MAX && player.ins.currency.Can_Use(upgrade_need); }
     }
 
+    /// <summary>
+    /// The gold page's turret button: one level for its gold, once the rank unlocks the turret.
+    /// </summary>
+    public void Upgrade()
+    {
+        if (!canUse || lv >= LV_MAX) return;
+        CurNumPair need = upgrade_need;
+        if (!player.ins.currency.Can_Use(need))
+        {
+            ui.ins.alert.alert("alert_no_currency", true);
+            return;
+        }
+        player.ins.currency.Use(need);
+        sound.ins.Play_Sfx("sfx_fx_upgrade");
+        lv++;
+        Refresher.UI.Invoke();
+    }
+
     public void Godmod_LvMax()
     {
         if (!godmod.ins.isGodmod) return;

@@ -41,13 +41,15 @@ namespace UnityEngine.Purchasing
         {
             LocalStore store = new LocalStore(listener, builder.products);
             listener.OnInitialized(store, store);
+            store.Replay();
         }
     }
 
     internal class LocalStore : IStoreController, IExtensionProvider
     {
         private readonly IStoreListener listener;
-        private readonly List<Product> pending = new List<Product>();
+        // Paid and not yet confirmed: kept across starts, as the store account keeps them, and handed over again.
+        private static readonly List<Product> pending = new List<Product>();
         private static int orders;
 
         public ProductCollection products { get; private set; }
@@ -73,6 +75,22 @@ namespace UnityEngine.Purchasing
                 return;
             }
             product.receipt = Receipt(productId, payload);
+            Deliver(product);
+        }
+
+        /// <summary>After initialising, each unconfirmed purchase of a known product goes to ProcessPurchase again.</summary>
+        internal void Replay()
+        {
+            foreach (Product old in pending.ToArray())
+            {
+                if (products.WithID(old.definition.id) == null) continue;
+                pending.Remove(old);
+                Deliver(new Product(old.definition) { receipt = old.receipt });
+            }
+        }
+
+        private void Deliver(Product product)
+        {
             if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
                 pending.Add(product);
         }

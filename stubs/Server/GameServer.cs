@@ -22,6 +22,9 @@ namespace Server
         /// <summary>Host names of the game's URLs that this server answers for.</summary>
         public static readonly string[] Hosts = { "version.host.example", "gm.backup.example", "game.server.example" };
 
+        /// <summary>Added to the server's clock; only a test sets it (timed rewards by server time).</summary>
+        public static TimeSpan TestClockOffset { get; set; }
+
         // Detail codes of a failed answer.
         const int DETAIL_BAD_REQUEST = 1;
         const int DETAIL_UNKNOWN = 2;
@@ -32,8 +35,8 @@ namespace Server
 
         readonly object gate = new object();
         readonly JsonObject data;
-        // Issued payload -> already redeemed.
-        readonly Dictionary<string, bool> payloads = new Dictionary<string, bool>();
+        // Issued payload -> already redeemed. Kept for the whole process, as the real server keeps them while the game restarts.
+        static readonly Dictionary<string, bool> payloads = new Dictionary<string, bool>();
         readonly Dictionary<string, string> saves = new Dictionary<string, string>();
         readonly HashSet<string> usedCoupons = new HashSet<string>();
         TcpListener listener;
@@ -185,7 +188,7 @@ namespace Server
             double required = Number(data["version"]?["required"]);
             double latest = Number(data["version"]?["latest"]);
             int state = version < required ? 2 : version < latest ? 1 : 0;
-            return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "/" + state;
+            return (DateTimeOffset.UtcNow + TestClockOffset).ToUnixTimeSeconds() + "/" + state;
         }
 
         string IssuePayload(JsonObject request, out int status)

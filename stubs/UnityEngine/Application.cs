@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: Application, Debug, Input (no device), Screen and Handheld.
+// Stand-in for the Unity engine: Application, Debug, Input (no device; keys pressed by the host or the tests), Screen and Handheld.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
@@ -83,18 +84,29 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
 
-    /// No input device: nothing is ever pressed or touched.
+    /// No input device: nothing is touched, and a key or the mouse is down only when the host or a test presses it.
     public static class Input
     {
+        internal static readonly Dictionary<string, int> _pressed = new Dictionary<string, int>();
+        /// Not Unity: presses a key (Unity's key name: "escape", "u") for the next frame.
+        public static void PressKey(string name) => _pressed[name.ToLowerInvariant()] = Time.frameCount + 1;
         public static bool simulateMouseWithTouches { get; set; } = true;
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static Touch GetTouch(int index) => touches[index];
-        public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyDown(string name) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
+        static Vector3? _mouse;
+        static int _mouseDown = -1;
+        /// Not Unity: holds the left button down at a screen point from the next frame (a second call drags it), null lets go.
+        public static void HoldMouse(Vector3? position)
+        {
+            if (_mouse == null && position != null) _mouseDown = Time.frameCount + 1;
+            _mouse = position;
+        }
+        public static Vector3 mousePosition => _mouse ?? Vector3.zero;
+        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
+        public static bool GetKeyDown(string name) => _pressed.TryGetValue(name.ToLowerInvariant(), out int frame) && frame == Time.frameCount;
+        public static bool GetMouseButton(int button) => button == 0 && _mouse != null;
+        public static bool GetMouseButtonDown(int button) => button == 0 && _mouse != null && _mouseDown == Time.frameCount;
         public static void ResetInputAxes() { }
     }
 

@@ -83,7 +83,7 @@ namespace UnityEngine
         /// OnApplicationPause(paused) to every live MonoBehaviour in the scene.
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", new object[] { paused });
 
-        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines and Invokes, resets Time.
+        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes and pressed keys, resets Time.
         public static void Reset()
         {
             // OnDisable/OnDestroy may make objects of their own: those go too.
@@ -95,6 +95,7 @@ namespace UnityEngine
             _updaters.Clear();
             _coroutines.Clear();
             _invokes.Clear();
+            Input._pressed.Clear();
             Time._time = Time._unscaledTime = 0;
             Time._frame = 0;
             Time.timeScale = 1f;

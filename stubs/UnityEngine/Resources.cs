@@ -268,6 +268,11 @@ namespace UnityEngine
                 }
                 throw new FormatException($"cannot make a {t.Name} from {kind}");
             }
+            // An anti-cheat holder of a struct, with no serialized fields of its own (ObscuredVector2 from
+            // {"x":..,"y":..}): build the struct, then convert.
+            var via = SerializedFields(t).Length > 0 ? null : t.GetMethods(BindingFlags.Public | BindingFlags.Static)
+                .FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == t && m.GetParameters()[0].ParameterType.IsValueType);
+            if (via != null) return via.Invoke(null, new[] { Convert(v, via.GetParameters()[0].ParameterType, depth, file) });
             var obj = New(t);
             Fill(obj, v, depth + 1, file);
             return obj;

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using SimpleJSON_Ex;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class GodmodTests
+{
+    /// <summary>Boots a build with god mode on (the build option the panel rests on), runs the job, and switches it back off.</summary>
+    static void RunGodmod(Action job) => TestGame.Run(() =>
+    {
+        Main.ins.BuildOptions.Godmod = true;
+        try { job(); }
+        finally { Main.ins.BuildOptions.Godmod = false; }
+    });
+
+    static game_input_touch touch => ui.ins.GetComponentInChildren<game_input_touch>();
+    static readonly PointerEventData finger = new PointerEventData(null) { pointerId = 0 };
+
+    static void Tap() { touch.OnPointerDown(finger); touch.OnPointerUp(finger); }
+
+    static void Until(game.state state)
+    {
+        for (float t = 0; game.ins.state_now != state && t < 40f; t += Engine.Step) Engine.Frame();
+        Assert.Equal(state, game.ins.state_now);
+    }
+
+    /// <summary>Job 103: the panel's actions change the game, and the save is marked as god-moded.</summary>
+    [Fact]
+    public void The_godmode_panel_sets_rank_currency_masteries_and_marks_the_save() => RunGodmod(() =>
+    {
+        godmod.ins.Set_Rank(5);
+        Assert.Equal(5, (int)player.ins.character.rank);
+        godmod.ins.Add_Currency(data.ins.currecny.gem);
+        Assert.True(player.ins.currency.gem.isFull);
+        godmod.ins.Add_Currency(data.ins.currecny.gem);
+        Assert.Equal(0, (double)player.ins.currency.gem.num);
+        godmod.ins.Mastery_Max();
+        Assert.All(data.ins.mastery.dic, m => Assert.Equal(m.Value.levels.Length, (int)player.ins.mastery.dic[m.Key]));
+        godmod.ins.time_mult = 0.01f;
+        double before = player.ins.time.passed;
+        Engine.Run(10f);
+        Assert.InRange(player.ins.time.passed - before, 39, 41);
+
+        Engine.Pause(true);
+        Assert.True(JSONNode.Parse(ObscuredPrefs.GetString("player_data"))["setting"]["godmod"].AsBool);
+        godmod.ins.Reset_Data();
+        ui.ins.warning.Agree();
+        Assert.False(player.ins.setting.godmod);
+        Assert.Equal(1, (int)player.ins.character.rank);
+    });
+
+    /// <summary>Job 103's gate: outside god mode the panel changes nothing and leaves the save unmarked.</summary>
+    [Fact]
+    public void Outside_godmode_the_panel_changes_nothing() => TestGame.Run(() =>
+    {
+        int rank = player.ins.character.rank;
+        godmod.ins.Set_Rank(5);
+        godmod.ins.Add_Currency(data.ins.currecny.gem);
+        godmod.ins.Mastery_Max();
+        godmod.ins.time_mult = 0.01f;
+        Assert.Equal(rank, (int)player.ins.character.rank);
+        Assert.False(player.ins.currency.gem.isFull);
+        Assert.All(player.ins.mastery.dic.Values, lv => Assert.Equal(0, (int)lv));
+        Assert.Equal(1f, godmod.ins.time_mult);
+        Assert.False(player.ins.setting.godmod);
+    });
+
+    /// <summary>Job 104: in god mode a hooked fish is fought with no taps, at the tap cap.</summary>
+    [Fact]
+    public void In_godmode_a_fight_taps_itself_at_the_cap() => RunGodmod(() =>
+    {
+        Scene.Command("game.Start_Game true");
+        Tap();
+        Until(game.state.idle);
+        Tap();
+        Until(game.state.found);
+        Tap();
+        Until(game.state.fight);
+        int most = 0;
+        while (game.ins.state_now == game.state.fight) { Engine.Frame(); most = Math.Max(most, (int)game.ins.tps); }
+        Assert.Equal(7, most);
+        Until(game.state.shot);
+        Assert.Equal(1, (double)player.ins.record.Get_Dic("record_fish_success").num);
+    });
+
+    /// <summary>Job 105: a tester build keeps its save apart from the normal one.</summary>
+    [Fact]
+    public void A_tester_build_saves_to_its_own_slot()
+    {
+        var options = Resources.Load<BuildHelper_Asset>("BuildOptions");
+        options.TesterMod = true;
+        try
+        {
+            TestGame.Run(() =>
+            {
+                Engine.Pause(true);
+                Assert.False(string.IsNullOrEmpty(ObscuredPrefs.GetString("player_data_tester")));
+                Assert.True(string.IsNullOrEmpty(ObscuredPrefs.GetString("player_data")));
+            });
+        }
+        finally { options.TesterMod = false; }
+    }
+
+    /// <summary>Job 106: the game's debug lines are printed only in a build with Debug_Log on.</summary>
+    [Fact]
+    public void Debug_lines_print_only_with_the_debug_log_option()
+    {
+        var options = Resources.Load<BuildHelper_Asset>("BuildOptions");
+        var was = Console.Out;
+        try
+        {
+            foreach (bool on in new[] { false, true })
+            {
+                options.Debug_Log = on;
+                var log = new StringWriter();
+                Console.SetOut(log);
+                TestGame.Run(() => { });
+                Assert.Equal(on, log.ToString().Contains("RankUnlockInfo Init"));
+            }
+        }
+        finally { Console.SetOut(was); options.Debug_Log = false; }
+    }
+
+    /// <summary>Job 107: a game marked as cheated is not saved.</summary>
+    [Fact]
+    public void A_cheated_game_is_not_saved() => TestGame.Run(() =>
+    {
+        Engine.Pause(true);
+        string saved = ObscuredPrefs.GetString("player_data");
+        player.ins.isCheated = true;
+        Engine.Run(5f);
+        Engine.Pause(true);
+        Assert.Equal(saved, ObscuredPrefs.GetString("player_data"));
+    });
+}

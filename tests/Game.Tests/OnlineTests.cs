@@ -1,0 +1,232 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using SendBird;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Online services beyond ServerTests: update prompts, tester load, chat, the SDK add-ons, sign-in,
+/// consent and links.
+/// </summary>
+public class OnlineTests
+{
+    static T Find<T>() where T : Component
+    {
+        return Engine.AllGameObjects().Select(go => go.GetComponent<T>()).First(c => c != null);
+    }
+
+    /// <summary>What the game printed while the job ran (links are printed, not opened).</summary>
+    static string Printed(Action job)
+    {
+        var out_before = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { job(); }
+        finally { Console.SetOut(out_before); }
+        return printed.ToString();
+    }
+
+    /// <summary>Boots a build of that version (the version is the build's own, fixed before start).</summary>
+    static void Run_version(float version, Action job)
+    {
+        var options = Resources.Load<BuildHelper_Asset>("BuildOptions");
+        float version_before = options.Version;
+        options.Version = version;
+        try { TestGame.Run(job); }
+        finally { options.Version = version_before; }
+    }
+
+    [Fact]
+    public void An_old_version_is_asked_to_update_and_a_too_old_one_loses_events_and_daily_rewards()
+    {
+        // server_data.json: latest 1.0, required 0.5.
+        Run_version(0.9f, () =>
+        {
+            Assert.Equal(addon_www.UpdateState.soft, addon.ins.www.updateState);
+            Assert.Equal(stringFormat.get_language("warning_addon_www_version"), ui.ins.warning.text_info.text);
+            Assert.NotEmpty(addon.ins.www.events);
+            player.ins.www.Get_daily_reward(null);
+            Assert.False(player.ins.www.can_daily_reward);
+
+            // No server reachable: the player is told, and the server time is unknown.
+            Environment.SetEnvironmentVariable("GAME_HOSTS", null);
+            addon.ins.www.Connect(true, false);
+            Engine.Run(1f);
+            Assert.Equal(stringFormat.get_language("alert_www_connect"), ui.ins.alert.myText.text);
+            Assert.Equal(DateTime.MinValue, addon.ins.www.time);
+        });
+        Run_version(0.1f, () =>
+        {
+            Assert.Equal(addon_www.UpdateState.hard, addon.ins.www.updateState);
+            Assert.Empty(addon.ins.www.events);
+            player.ins.www.Get_daily_reward(null);
+            Assert.True(player.ins.www.can_daily_reward);
+        });
+    }
+
+    [Fact]
+    public void Tester_load_takes_the_typed_id_and_refuses_one_with_no_save()
+    {
+        TestGame.Run(() =>
+        {
+            addon.ins.ralvaren.Cloud_Save_Warn();
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+            double gold = player.ins.currency.gold.num;
+            player.ins.currency.gold.Add(1000);
+
+            var win = Find<ui_win_daerisave_testerLoad>();
+            win.gameObject.SetActive(true);
+            Assert.Equal(addon.ins.social.id, win.inputfield_userid.text);
+
+            win.inputfield_userid.text = "nobody";
+            win.Submit();
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+            Assert.Equal(stringFormat.get_language("alert_ralvaren_cloud_fail", 2), ui.ins.alert.myText.text);
+            Assert.Equal(gold + 1000, (double)player.ins.currency.gold.num);
+
+            win.inputfield_userid.text = addon.ins.social.id;
+            win.Submit();
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+            Assert.Equal(gold, (double)player.ins.currency.gold.num);
+        });
+    }
+
+    [Fact]
+    public void Chat_lines_show_in_the_window_of_the_room()
+    {
+        TestGame.Run(() =>
+        {
+            var win = ui.ins.window.sendbird_global;
+            win.inputfield_room.text = "room1";
+            win.gameObject.SetActive(true);
+            Engine.Run(0.5f);
+            Assert.True(addon.ins.sendbird.isConnected);
+
+            win.inputfield_message.text = "hello";
+            win.Click_Send();
+            Engine.Run(0.5f);
+            var lines = win.GetComponentsInChildren<ui_win_sendbird_cell>().Select(c => c.text_message.text).ToList();
+            Assert.Equal(new[] { "<blue>room1</blue> Connected", "<blue>" + addon.ins.social.nickname + ":</blue> hello" }, lines);
+
+            win.Close();
+            Assert.False(addon.ins.sendbird.isConnected);
+        });
+    }
+
+    [Fact]
+    public void Chat_needs_a_room_hides_a_blocked_sender_and_keeps_a_capped_history()
+    {
+        TestGame.Run(() =>
+        {
+            var win = ui.ins.window.sendbird_global;
+            win.inputfield_room.text = string.Empty;
+            win.gameObject.SetActive(true);
+            Engine.Run(0.5f);
+            Assert.False(addon.ins.sendbird.isConnected);
+
+            win.inputfield_room.text = "room1";
+            win.Click_Connect();
+            // Another player writes in the room.
+            SendBirdSDK.Login("other_player", "Bob");
+            SendBirdSDK.SendMessage("room1<Bob<hi");
+            Engine.Run(0.5f);
+            var cell = win.GetComponentsInChildren<ui_win_sendbird_cell>().Single(c => c.text_message.text == "<blue>Bob:</blue> hi");
+            Assert.True(cell.button_ban.activeSelf);
+            cell.Click_Ban();
+            ui.ins.warning.Agree();
+            SendBirdSDK.SendMessage("room1<Bob<again");
+            Assert.DoesNotContain(addon.ins.sendbird.list_message, m => m.text.Contains("again"));
+
+            for (int i = 0; i < addon.ins.sendbird.list_message_max + 5; i++) addon.ins.sendbird.Add_Text("line " + i);
+            Assert.Equal(addon.ins.sendbird.list_message_max, addon.ins.sendbird.list_message.Count);
+            Assert.Equal("line 5", addon.ins.sendbird.list_message[0].text);
+        });
+    }
+
+    [Fact]
+    public void Facebook_is_initialised_at_boot()
+    {
+        TestGame.Run(() =>
+        {
+            Assert.True(Facebook.Unity.FB.IsInitialized);
+        });
+    }
+
+    [Fact]
+    public void A_rank_reached_sends_its_analytics_event()
+    {
+        TestGame.Run(() =>
+        {
+            var analytics = new GameObject("analytics").AddComponent<addon_unity_analytics>();
+            analytics.LogRank(3);
+            var sent = UnityEngine.Analytics.Analytics.Events.Last();
+            Assert.Equal("Rank_3_reached", sent.Key);
+            Assert.Equal(player.ins.character.base_lv, sent.Value["level"]);
+        });
+    }
+
+    [Fact]
+    public void The_player_is_signed_in_and_achievements_are_reported()
+    {
+        TestGame.Run(() =>
+        {
+            Assert.True(addon.ins.social.isConnected);
+            Assert.False(string.IsNullOrEmpty(addon.ins.social.id));
+            Assert.False(string.IsNullOrEmpty(addon.ins.social.nickname));
+
+            addon.ins.social.Achievement_progress("ACHIEVEMENT_MOVE_ID", "IOS", 100);
+            Assert.Equal(100, Social.progress["ACHIEVEMENT_MOVE_ID"]);
+        });
+    }
+
+    [Fact]
+    public void In_the_EU_the_game_waits_for_consent_once()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            Engine.Reset();
+            typeof(player).GetProperty("isLoaded").SetValue(null, false);
+            Scene.Build();
+            Engine.Run(1f);
+            Assert.True(ui.ins.gdpr.gameObject.activeSelf);
+            Assert.False(player.isLoaded);
+
+            string printed = Printed(() => ui.ins.gdpr.OnClick_Policy());
+            Assert.Contains("OpenURL: https://policy.example/privacy_eu.txt", printed);
+
+            ui.ins.gdpr.OnClick_Accept();
+            Engine.Run(1f);
+            Assert.False(ui.ins.gdpr.gameObject.activeSelf);
+            Assert.True(player.isLoaded);
+            Assert.Equal(1, PlayerPrefs.GetInt("addon_gdpr"));
+
+            // The next start does not ask again.
+            TestGame.Boot(dir);
+            Assert.False(ui.ins.gdpr.gameObject.activeSelf);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            TestGame.Done(dir);
+        }
+    }
+
+    [Fact]
+    public void Links_open_through_the_url_addon()
+    {
+        TestGame.Run(() =>
+        {
+            string printed = Printed(() => addon.ins.url.Open_Ralvaren());
+            Assert.Contains("OpenURL: https://developer-page.example/android", printed);
+        });
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The settings window (volumes, options, display modes, account info) and the credits roll.
+/// </summary>
+public class SettingTests
+{
+    static ui_win_setting Open_setting()
+    {
+        var win = Engine.AllGameObjects().Select(go => go.GetComponent<ui_win_setting>()).First(c => c != null);
+        win.gameObject.SetActive(true);
+        return win;
+    }
+
+    static AudioSource Channel(string name)
+    {
+        return sound.ins.GetComponentsInChildren<AudioSource>().First(s => s.gameObject.name == "channel_" + name);
+    }
+
+    [Fact]
+    public void A_volume_slider_sets_its_group_only()
+    {
+        TestGame.Run(() =>
+        {
+            var win = Open_setting();
+            sound.ins.Play_Channel("bgm", "bgm_main", true, sound.group_type.bgm);
+
+            win.slider_volume_bgm.value = 0.3f;
+            win.slider_volume_bgm.GetComponent<ui_win_setting_volume>().Change_volume();
+            Engine.Run(0.1f);
+            Assert.Equal(0.3f, Channel("bgm").volume);
+            Assert.Equal(1f, addon.ins.setting.Get_volume(sound.group_type.sfx));
+            Assert.Equal(1f, addon.ins.setting.Get_volume(sound.group_type.ambient));
+        });
+    }
+
+    [Fact]
+    public void Toggled_options_apply_and_are_kept_for_the_next_start()
+    {
+        string dir = TestGame.Boot();
+        try
+        {
+            var win = Open_setting();
+            sound.ins.Play_Channel("bgm", "bgm_main", true, sound.group_type.bgm);
+            win.toggle_mute.isOn = true;
+            win.toggle_changed_mute();
+            win.toggle_push.isOn = false;
+            win.toggle_changed_push();
+            win.toggle_damage.isOn = false;
+            win.toggle_changed_damage();
+            win.toggle_autosave.isOn = true;
+            win.toggle_changed_autosave();
+            Engine.Run(0.1f);
+            Assert.Equal(0f, Channel("bgm").volume);
+            Assert.False(addon.ins.igaworks.push_enabled);
+            Assert.False(addon.ins.setting.damage);
+            Assert.True(addon.ins.setting.autosave);
+
+            TestGame.Boot(dir);
+            win = Open_setting();
+            Assert.True(win.toggle_mute.isOn);
+            Assert.False(win.toggle_push.isOn);
+            Assert.False(win.toggle_damage.isOn);
+            Assert.True(win.toggle_autosave.isOn);
+        }
+        finally { TestGame.Done(dir); }
+    }
+
+    [Fact]
+    public void Display_language_tip_and_popup_modes_apply_and_show_as_chosen()
+    {
+        TestGame.Run(() =>
+        {
+            try
+            {
+                var win = Open_setting();
+                addon.ins.setting.fps = 30;
+                addon.ins.setting.resolution = 2;
+                addon.ins.setting.water = anim_water.Quality.low;
+                addon.ins.setting.Set_Language((int)stringFormat.lang_type.kr);
+                addon.ins.setting.tip = 0;
+                addon.ins.setting.popup = addon_setting.PopupType.off;
+                win.Refreshser();
+
+                Assert.Equal(30, Application.targetFrameRate);
+                Assert.Equal(540, Screen.width);
+                Assert.Equal("kr", addon_setting.lang_type_string);
+                Assert.False(win.button_fps_mid.interactable);
+                Assert.False(win.button_res_min.interactable);
+                Assert.False(win.button_quality_low.interactable);
+                Assert.False(win.button_lang_kr.interactable);
+                Assert.True(win.button_lang_en.interactable);
+                Assert.False(win.button_tip_0.interactable);
+                Assert.False(win.button_popup_0.interactable);
+            }
+            finally { Screen.SetResolution(1080, 1920, true); }
+        });
+    }
+
+    [Fact]
+    public void The_settings_show_the_account_ids_and_the_version()
+    {
+        TestGame.Run(() =>
+        {
+            var win = Open_setting();
+            Assert.Equal("Signed in ID : " + addon.ins.social.id, win.text_gpgs_id_now.text);
+            Assert.Equal("Saved ID : None", win.text_gpgs_id_data.text);
+            Assert.True(win.button_gpgs_disconnect.activeSelf);
+            Assert.False(win.button_gpgs_connect.activeSelf);
+            Assert.Equal(Main.ins.BuildOptions.Version.ToString(), win.text_version.text);
+
+            var version = Engine.AllGameObjects().Select(go => go.GetComponent<ui_version>()).First(c => c != null);
+            Assert.Equal("v1", version.text_version.text);
+
+            // A cloud save ties the save to the signed-in id.
+            addon.ins.ralvaren.Cloud_Save_Warn();
+            ui.ins.warning.Agree();
+            Engine.Run(1f);
+            win.Refreshser();
+            Assert.Equal("Saved ID : " + addon.ins.social.id, win.text_gpgs_id_data.text);
+        });
+    }
+
+    [Fact]
+    public void The_credits_roll_each_image_in_turn_then_report_the_end()
+    {
+        TestGame.Run(() =>
+        {
+            var root = new GameObject("credit");
+            var fader = new GameObject("fader");
+            fader.transform.SetParent(root.transform, false);
+            var images = Enumerable.Range(0, 2).Select(i =>
+            {
+                var go = new GameObject("image" + i);
+                go.transform.SetParent(root.transform, false);
+                var image = go.AddComponent<RawImage>();
+                go.AddComponent<GarlicUIImageFader>();
+                return image;
+            }).ToArray();
+            var text = new GameObject("text").AddComponent<Text>();
+            var credit = root.AddComponent<GarlicCreditController>();
+            credit.screenFader = fader.AddComponent<GarlicScreenFader>();
+            credit.screenFader.faderUIImage = fader.AddComponent<Image>();
+            credit.creditImages = images;
+            credit.creditText = text;
+            bool finished = false;
+            credit.onCreditFinished = () => finished = true;
+
+            // The debug key starts it.
+            Input.PressKey("p");
+            Engine.Run(3f);
+            Assert.Equal("00", text.text);
+            Assert.True(images[0].gameObject.activeSelf);
+            Engine.Run(10f);
+            Assert.Equal("01", text.text);
+            Assert.False(images[0].gameObject.activeSelf);
+            // Its 10 s, then the 2 s fade.
+            Engine.Run(12f);
+            Assert.True(finished);
+            Assert.False(images[1].gameObject.activeSelf);
+        });
+    }
+}

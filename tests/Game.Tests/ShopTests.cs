@@ -1,0 +1,394 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>
+/// Shop, ads and timed rewards (jobs 70-84), driven through the handlers their buttons call.
+/// </summary>
+public class ShopTests
+{
+    /// <summary>A scene object that no field of the game names, made switched off as the scene holds it.</summary>
+    static T Make<T>() where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    static ui_win_shop_cell Cell(string product)
+    {
+        var cell = Make<ui_win_shop_cell>();
+        cell.product = data.ins.iap.Get_element(product, false);
+        return cell;
+    }
+
+    /// <summary>The special shop page of the scene's shop window.</summary>
+    static ui_win_shop_special Special()
+    {
+        return Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_shop_special>()).First(s => s != null);
+    }
+
+    /// <summary>The Debug.Log lines a job prints (the ad stand-ins report there).</summary>
+    static string Logged(Action job)
+    {
+        var old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { job(); }
+        finally { Console.SetOut(old); }
+        return log.ToString();
+    }
+
+    /// <summary>Diamonds held and waiting in the mail.</summary>
+    static double Diamonds()
+    {
+        return (double)player.ins.currency.diamond.num
+            + player.ins.mail.list.Where(m => m.reward.currency == data.ins.currecny.diamond).Sum(m => (double)m.reward.num);
+    }
+
+    /// <summary>Job 70: a paid purchase goes through the server's payload check to its reward, remove-ads and the cloud-save prompt.</summary>
+    [Fact]
+    public void A_confirmed_VIP_pack_is_verified_by_the_server_and_granted()
+    {
+        TestGame.Run(() =>
+        {
+            StandardPurchasingModule.TestAnswersPaid = true;
+            try
+            {
+                Special().Click_Iap_Vip();
+                ui.ins.warning.Agree();
+                Engine.Run(2f);
+            }
+            finally { StandardPurchasingModule.TestAnswersPaid = false; }
+
+            Assert.Equal(30, (double)player.ins.currency.vip.num);
+            Assert.Single(player.ins.iap.purchased);
+            Assert.True((bool)player.ins.setting.removeAd);
+            Assert.Equal(stringFormat.get_language("warning_ralvaren_cloud_save"), ui.ins.warning.text_info.text);
+            Assert.Equal(0, ui.ins.loading.num_loadRequest);
+        });
+    }
+
+    /// <summary>Job 70: the store answers unpaid, so nothing is granted.</summary>
+    [Fact]
+    public void An_unpaid_purchase_grants_nothing()
+    {
+        TestGame.Run(() =>
+        {
+            Cell("diamond_000").OnClick();
+            Engine.Run(2f);
+
+            Assert.Equal(0, Diamonds());
+            Assert.Empty(player.ins.iap.purchased);
+            Assert.False((bool)player.ins.setting.removeAd);
+            Assert.Equal(0, ui.ins.loading.num_loadRequest);
+        });
+    }
+
+    /// <summary>Job 71: the store hands an unconfirmed purchase over again at start-up; once verified it is confirmed.</summary>
+    [Fact]
+    public void A_purchase_left_unverified_is_granted_at_the_next_start()
+    {
+        var dir = TestGame.Boot();
+        try
+        {
+            StandardPurchasingModule.TestAnswersPaid = true;
+            try
+            {
+                Cell("diamond_000").OnClick();
+                // The store has taken the payment; the game closes before the server verifies it.
+                for (int i = 0; i < 300 && ui.ins.loading.num_loadRequest > 0; i++) Engine.Frame();
+            }
+            finally { StandardPurchasingModule.TestAnswersPaid = false; }
+            Assert.Equal(0, Diamonds());
+
+            TestGame.Boot(dir);
+            Engine.Run(2f);
+            Assert.Equal(100, Diamonds());
+            Assert.Single(player.ins.iap.purchased);
+
+            // Confirmed with the store: a later start gets nothing again.
+            TestGame.Done(dir);
+            dir = TestGame.Boot();
+            Engine.Run(2f);
+            Assert.Equal(0, Diamonds());
+        }
+        finally { TestGame.Done(dir); }
+    }
+
+    /// <summary>Job 72: the e-mail window of the Paymentwall flow.</summary>
+    [Fact]
+    public void The_Paymentwall_email_is_kept_and_the_waiting_purchase_runs_once()
+    {
+        TestGame.Run(() =>
+        {
+            var win = ui.ins.window.paymentwall_email;
+            int runs = 0;
+            win.gameObject.SetActive(true);
+            win.onSubmitAction = () => runs++;
+            win.inputfield_email.text = "player@example.com";
+            win.Submit();
+            win.Submit();
+
+            Assert.Equal("player@example.com", player.ins.loadEmail());
+            Assert.Equal(1, runs);
+            Assert.False(win.gameObject.activeSelf);
+        });
+    }
+
+    /// <summary>Jobs 74, 76: remove-ads, as a purchase sets it.</summary>
+    [Fact]
+    public void Removing_ads_hides_the_banner_and_the_shop_entry_and_stops_interstitials()
+    {
+        TestGame.Run(() =>
+        {
+            var entry = Make<ui_win_shop_removeAds>();
+            entry.panel = new GameObject("panel");
+            entry.gameObject.SetActive(true);
+            Assert.True(entry.panel.activeSelf);
+            addon.ins.admob.Show();
+
+            string log = Logged(() =>
+            {
+                player.ins.setting.Set_RemoveAD();
+                Refresher.UI.Invoke();
+                addon.ins.admob.Show();
+                addon.ins.admob_interstitial.ShowInterstitial();
+            });
+
+            Assert.Contains("banner hidden", log);
+            Assert.DoesNotContain("shown", log);
+            Assert.False(entry.panel.activeSelf);
+            player.ins.Save();
+            Assert.True(player.ins.json["setting"]["removeAd"].AsBool);
+        });
+    }
+
+    /// <summary>Job 75.</summary>
+    [Fact]
+    public void A_rewarded_ad_gives_potions_and_then_cools_down()
+    {
+        TestGame.Run(() =>
+        {
+            var www = player.ins.www;
+            double potions = player.ins.currency.potion.num;
+            Assert.True(www.Can_Get_Ads(player_www.Ads_Type.potion));
+            // The ad button (missing in src) rewards and counts the ad once it has played.
+            addon.ins.ads.Show(() => { www.Get_Ads(player_www.Ads_Type.potion, 3); www.Set_Ads_Cooltime(player_www.Ads_Type.potion); }, false, true);
+            Engine.Run(1f);
+
+            Assert.Equal(potions + 3, (double)player.ins.currency.potion.num);
+            Assert.False(www.Can_Get_Ads(player_www.Ads_Type.potion));
+            Assert.True(www.Can_Get_Ads(player_www.Ads_Type.buff));
+        });
+    }
+
+    /// <summary>Job 76.</summary>
+    [Fact]
+    public void Selling_everything_at_the_harbour_shows_an_interstitial()
+    {
+        TestGame.Run(() =>
+        {
+            player.ins.ship.Set_Place(data.ins.place.dic["place_harbor_000"], false);
+            Engine.Run(12f);
+            player.ins.inven.autolock = false;
+            player.ins.inven.Add(data.ins.item.Get_element("item_000", true), null);
+            string log = Logged(() => player.ins.inven.Sell_All_Button_Clicked(null, false));
+            Assert.Contains("interstitial shown", log);
+        });
+    }
+
+    /// <summary>Job 77.</summary>
+    [Fact]
+    public void Watching_an_ad_during_the_legend_bonus_doubles_the_amber_once()
+    {
+        TestGame.Run(() =>
+        {
+            // Amber opens at rank 3; a legend catch starts the bonus timer and queues the popup.
+            player.ins.character.Add_Rank();
+            player.ins.character.Add_Rank();
+            game.ins.fish.time_legend_bonus = game_fish.TIME_LEGEND_BONUS_MAX;
+            ui.ins.popup.Add_legend(500, Vector3.zero);
+            Engine.Run(0.5f);
+            Assert.True(ui.ins.popup.legend.gameObject.activeSelf);
+            double amber = player.ins.currency.amber.num;
+
+            ui.ins.popup.legend.Click();
+            Engine.Run(1f);
+            ui.ins.popup.legend.Click();
+            Engine.Run(1f);
+
+            Assert.Equal(amber + 500, (double)player.ins.currency.amber.num);
+            Assert.False(ui.ins.popup.legend.gameObject.activeSelf);
+        });
+    }
+
+    /// <summary>Job 78.</summary>
+    [Fact]
+    public void The_daily_reward_pays_once_a_day_with_an_hour_of_buff()
+    {
+        TestGame.Run(() =>
+        {
+            Special().Click_Daily_Reward();
+            Assert.Equal(20, Diamonds());
+            Assert.Equal(1, (int)player.ins.www.daily_date_num);
+            Assert.True(player.ins.www.Check_Buff());
+            Assert.InRange((player.ins.www.time_buff - addon.ins.www.time).TotalSeconds, 3599, 3601);
+        });
+    }
+
+    /// <summary>Job 78: once a server day each; the VIP one costs a VIP day.</summary>
+    [Fact]
+    public void The_daily_rewards_refuse_a_second_claim_and_the_VIP_one_needs_a_VIP_day()
+    {
+        TestGame.Run(() =>
+        {
+            var shop = Special();
+            shop.Click_Daily_Reward();
+            shop.Click_Daily_Reward();
+            shop.Click_Daily_Reward_Vip();
+            Assert.Equal(20, Diamonds());
+
+            player.ins.currency.vip.Add(1);
+            shop.Click_Daily_Reward_Vip();
+            shop.Click_Daily_Reward_Vip();
+            Assert.Equal(120, Diamonds());
+            Assert.Equal(0, (double)player.ins.currency.vip.num);
+            Assert.InRange((player.ins.www.time_buff - addon.ins.www.time).TotalSeconds, 7199, 7201);
+        });
+    }
+
+    static ui_win_shop_special_buff Buff_Button()
+    {
+        var buy = Make<ui_win_shop_special_buff>();
+        buy.price = new CurNumPair(data.ins.currecny.diamond, 50);
+        buy.time_buff = 7200;
+        return buy;
+    }
+
+    /// <summary>Job 79.</summary>
+    [Fact]
+    public void A_bought_buff_spends_its_price_and_runs_for_its_time()
+    {
+        TestGame.Run(() =>
+        {
+            player.ins.currency.diamond.Add(80);
+            Buff_Button().Click();
+            ui.ins.warning.Agree();
+
+            Assert.Equal(30, (double)player.ins.currency.diamond.num);
+            Assert.True(player.ins.www.Check_Buff());
+            Assert.InRange((player.ins.www.time_buff - addon.ins.www.time).TotalSeconds, 7199, 7201);
+        });
+    }
+
+    /// <summary>Job 79.</summary>
+    [Fact]
+    public void A_buff_is_refused_without_the_price()
+    {
+        TestGame.Run(() =>
+        {
+            player.ins.currency.diamond.Add(20);
+            Buff_Button().Click();
+            ui.ins.warning.Agree();
+
+            Assert.Equal(20, (double)player.ins.currency.diamond.num);
+            Assert.False(player.ins.www.Check_Buff());
+            Assert.Equal(stringFormat.get_language("alert_no_currency"), ui.ins.alert.myText.text);
+        });
+    }
+
+    /// <summary>Job 80.</summary>
+    [Fact]
+    public void Hot_time_mails_three_potions_once_a_window()
+    {
+        // Server time 10:45 today: the 10:30 window is open.
+        Server.GameServer.TestClockOffset = DateTime.UtcNow.Date.AddHours(10.75) - DateTime.UtcNow;
+        try
+        {
+            TestGame.Run(() =>
+            {
+                string title = stringFormat.get_language("mail_hottime");
+                Assert.Equal(3, player.ins.mail.list.Where(m => m.text == title).Sum(m => (double)m.reward.num));
+
+                addon.ins.www.Connect(false, true);
+                Engine.Run(1f);
+                Assert.Single(player.ins.mail.list, m => m.text == title);
+            });
+        }
+        finally { Server.GameServer.TestClockOffset = TimeSpan.Zero; }
+    }
+
+    /// <summary>Job 81.</summary>
+    [Fact]
+    public void Sharing_on_Facebook_pays_200_diamonds_once_and_closes_the_window()
+    {
+        TestGame.Run(() =>
+        {
+            ui.ins.window.Open("win_share");
+            var share = Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_share>()).First(s => s != null);
+            share.Onclick_Facebook();
+            Engine.Run(1.5f);
+            Assert.Equal(200, Diamonds());
+            Assert.False(share.gameObject.activeSelf);
+
+            ui.ins.window.Open("win_share");
+            share.Onclick_Facebook();
+            Engine.Run(1.5f);
+            Assert.Equal(200, Diamonds());
+        });
+    }
+
+    /// <summary>Job 82.</summary>
+    [Fact]
+    public void Following_on_social_media_mails_20_diamonds_once_each()
+    {
+        TestGame.Run(() =>
+        {
+            ui.ins.window.Open("win_credit");
+            var credit = Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_credit>()).First(c => c != null);
+            credit.OnClick_Twitter();
+            credit.OnClick_Facebook();
+            credit.OnClick_Twitter();
+            credit.OnClick_Facebook();
+
+            Assert.Equal(40, Diamonds());
+            Assert.True((bool)player.ins.setting.reward_twitter);
+            Assert.True(credit.button_facebook.selected);
+        });
+    }
+
+    /// <summary>Job 83 (the store page opens only on a device).</summary>
+    [Fact]
+    public void Agreeing_to_the_review_prompt_marks_the_game_reviewed()
+    {
+        TestGame.Run(() =>
+        {
+            addon.ins.review.Show();
+            Assert.Equal(stringFormat.get_language("warning_review"), ui.ins.warning.text_info.text);
+            ui.ins.warning.Agree();
+            Assert.True((bool)player.ins.setting.reviewed);
+        });
+    }
+
+    /// <summary>Job 84 (GOLDRUSH: 5000 gold and 10 gems).</summary>
+    [Fact]
+    public void A_coupon_entered_in_the_window_is_mailed_and_the_field_cleared()
+    {
+        TestGame.Run(() =>
+        {
+            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
+            ui.ins.window.Open("win_coupon");
+            var coupon = Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_coupon>()).First(c => c != null);
+            coupon.inputfield_coupon.text = "goldrush";
+            coupon.Submit();
+            Engine.Run(1f);
+
+            Assert.Equal("", coupon.inputfield_coupon.text);
+            Assert.Equal(2, player.ins.mail.list.Count(m => m.text == "Gold rush coupon"));
+        });
+    }
+}
