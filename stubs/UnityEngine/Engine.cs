@@ -83,7 +83,7 @@ namespace UnityEngine
         /// OnApplicationPause(paused) to every live MonoBehaviour in the scene.
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", new object[] { paused });
 
-        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes and pressed keys, resets Time.
+        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes, pressed keys and the held mouse, resets Time.
         public static void Reset()
         {
             // OnDisable/OnDestroy may make objects of their own: those go too.
@@ -96,6 +96,7 @@ namespace UnityEngine
             _coroutines.Clear();
             _invokes.Clear();
             Input._pressed.Clear();
+            Input.HoldMouse(null);
             Time._time = Time._unscaledTime = 0;
             Time._frame = 0;
             Time.timeScale = 1f;
