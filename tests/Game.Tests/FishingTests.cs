@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// Core fishing (jobs 8-16): the game state machine driven through the touch panel, as the player taps.
@@ -9,17 +10,6 @@ using Xunit;
 public class FishingTests
 {
     static game g => game.ins;
-    static game_input_touch touch => ui.ins.GetComponentInChildren<game_input_touch>();
-    static readonly PointerEventData finger = new PointerEventData(null) { pointerId = 0 };
-
-    static void Tap() { touch.OnPointerDown(finger); touch.OnPointerUp(finger); }
-
-    static void Until(Func<bool> done, float max = 40f)
-    {
-        for (float t = 0; !done() && t < max; t += Engine.Step) Engine.Frame();
-        Assert.True(done());
-    }
-
     static double Record(string code) => player.ins.record.Get_Dic(code).num;
 
     /// <summary>Starts play and taps the sleeping angler awake.</summary>
@@ -28,30 +18,6 @@ public class FishingTests
         Scene.Command("game.Start_Game true");
         Tap();
         Until(() => g.state_now == game.state.idle);
-    }
-
-    /// <summary>Holds the touch for that long, lets go, and waits for a bite.</summary>
-    static void Cast(float hold = 0f)
-    {
-        touch.OnPointerDown(finger);
-        Engine.Run(hold);
-        touch.OnPointerUp(finger);
-        Until(() => g.state_now == game.state.found);
-    }
-
-    /// <summary>Hooks the biting fish and taps as fast as it counts until the fight ends; returns once the line is out again.</summary>
-    static void Fight()
-    {
-        Tap();
-        Until(() => g.state_now == game.state.fight);
-        while (g.state_now == game.state.fight) { Tap(); Engine.Frame(); }
-        Until(() => g.state_now == game.state.shot || g.state_now == game.state.idle);
-    }
-
-    static void Sail(string place)
-    {
-        player.ins.ship.Set_Place(data.ins.place.dic[place], false);
-        Until(() => player.ins.ship.place_now == data.ins.place.dic[place]);
     }
 
     [Fact]

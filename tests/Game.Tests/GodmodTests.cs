@@ -6,6 +6,7 @@ using SimpleJSON_Ex;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class GodmodTests
 {
@@ -16,11 +17,6 @@ public class GodmodTests
         try { job(); }
         finally { Main.ins.BuildOptions.Godmod = false; }
     });
-
-    static game_input_touch touch => ui.ins.GetComponentInChildren<game_input_touch>();
-    static readonly PointerEventData finger = new PointerEventData(null) { pointerId = 0 };
-
-    static void Tap() { touch.OnPointerDown(finger); touch.OnPointerUp(finger); }
 
     static void Until(game.state state)
     {

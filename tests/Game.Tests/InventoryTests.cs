@@ -1,19 +1,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class InventoryTests
 {
     static data_item_element Item(string name) => data.ins.item.Get_element(name, true);
     static string Alert => ui.ins.alert.myText.text;
-
-    /// <summary>Sails to the place as a shortcut would and waits for the ship to arrive.</summary>
-    static void Sail(string place)
-    {
-        player.ins.ship.Set_Place(data.ins.place.dic[place], false);
-        Engine.Run(12f);
-        Assert.True(player.ins.ship.isPlace(data.ins.place.dic[place]));
-    }
 
     /// <summary>Job 33: catches land in the bag, a stackable one on its stack, and the bag count shows it.</summary>
     [Fact]

@@ -1,20 +1,13 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PlaceTests
 {
     static data_place_element Place(string name) => data.ins.place.dic[name];
     static string Alert => ui.ins.alert.myText.text;
     static double Mastery => player.ins.currency.mastery.num;
-
-    /// <summary>Sails to the place and waits for the ship to arrive.</summary>
-    static void Sail(string place)
-    {
-        player.ins.ship.Set_Place(Place(place), false);
-        Engine.Run(12f);
-        Assert.True(player.ins.ship.isPlace(Place(place)));
-    }
 
     /// <summary>The place's own object, shown as when the ship is there.</summary>
     static T Show<T>() where T : Component

@@ -3,43 +3,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 /// <summary>Section B jobs 17-23 (balloon to touch particles) and section C jobs 24-32 (progression and stats).</summary>
 public class ProgressTests
 {
     static game g => game.ins;
-    static readonly PointerEventData finger = new PointerEventData(null) { pointerId = 0 };
-
-    /// <summary>A tap on the touch panel, as the player's finger.</summary>
-    static void Tap()
-    {
-        var touch = ui.ins.GetComponentInChildren<game_input_touch>();
-        touch.OnPointerDown(finger);
-        touch.OnPointerUp(finger);
-    }
-
-    static void Until(Func<bool> done, float max = 40f)
-    {
-        for (float t = 0; !done() && t < max; t += Engine.Step) Engine.Frame();
-        Assert.True(done());
-    }
-
-    /// <summary>Taps to cast and waits for a bite.</summary>
-    static void Cast()
-    {
-        Tap();
-        Until(() => g.state_now == game.state.found);
-    }
-
-    /// <summary>Hooks the bite and taps until the fight ends.</summary>
-    static void Fight()
-    {
-        Tap();
-        Until(() => g.state_now == game.state.fight);
-        while (g.state_now == game.state.fight) { Tap(); Engine.Frame(); }
-        Until(() => g.state_now == game.state.shot || g.state_now == game.state.idle);
-    }
-
     /// <summary>Rank ups as the rank boss gives them, up to the given rank.</summary>
     static void Rank_To(int rank)
     {

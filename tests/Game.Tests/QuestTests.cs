@@ -3,24 +3,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 /// <summary>Quests, quest groups and records (jobs 51-56).</summary>
 public class QuestTests
 {
     static data_quest_element Quest(string name) => data.ins.quest.Get_Quest_Element(name);
-
-    static void Tap()
-    {
-        var finger = new PointerEventData(null) { pointerId = 0 };
-        var touch = ui.ins.GetComponentInChildren<game_input_touch>();
-        touch.OnPointerDown(finger);
-        touch.OnPointerUp(finger);
-    }
-    static void Until(Func<bool> done)
-    {
-        for (float t = 0; !done() && t < 40f; t += Engine.Step) Engine.Frame();
-        Assert.True(done());
-    }
 
     /// <summary>The first main quest, done and claimed from its popup, as a few catches would leave it.</summary>
     static void Claim_main_000()
