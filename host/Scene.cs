@@ -72,15 +72,15 @@ public static class Scene
         u.fishDmg.prefab = Prefab<ui_fishDmg_cell>("fishDmg_cell");
         u.effect.prefab = Prefab<ui_effect_cell>("effect_cell");
         // Job 28: the dimension page (a bottom tab, closed) lists one cell per enhancement, made from a prefab holding the cell.
-        var page_dimension = (ui_bottom_page_dimension)Make(typeof(ui_bottom_page_dimension), "page_dimension", u.transform, new List<Component> { u }); page_dimension.cell_prefab = Prefab<ui_bottom_page_dimension_cell>("dimension_cell"); page_dimension.gameObject.SetActive(false);
+        var page_dimension = Part<ui_bottom_page_dimension>("page_dimension", u); page_dimension.cell_prefab = Prefab<ui_bottom_page_dimension_cell>("dimension_cell"); page_dimension.gameObject.SetActive(false);
         // Tip banner (job 20): a tip every routine_time seconds, random ones drawn from routine_codes.
         u.alert.routine_time = 15; u.alert.routine_codes = new[] { "alert_tip_fish_charge", "alert_tip_fish_fight" };
         // Quests (jobs 51-52): the main screen's list of running quests, one cell a quest.
-        var quest_list = (ui_quest)Make(typeof(ui_quest), "quest", u.transform, new List<Component> { u });
+        var quest_list = Part<ui_quest>("quest", u);
         quest_list.cell_prefab = Prefab<ui_quest_cell>("quest_cell");
         quest_list.scrollrect.content = quest_list.scrollrect.viewport = (RectTransform)quest_list.cell_parent;
         // Job 8: the full-screen touch panel that passes taps to game.PointerDown/PointerUp.
-        Make(typeof(game_input_touch), "touch", u.transform, new List<Component> { u });
+        Part<game_input_touch>("touch", u);
         // Back button (job 7): the confirm dialog's panel waits closed, as in the scene.
         u.warning.Panel.SetActive(false);
         // Story cutscenes (job 101, god mode's replay in 103): the fader panel they fade is an Image.
@@ -101,12 +101,12 @@ public static class Scene
         quest_page.pool_quest_prefab = Prefab<ui_win_rewards_quest_group_cell>("quest_group_quest_cell");
         // Jobs 56-59: pages that nothing names sit in win_rewards; list cells come from prefabs holding their cell (mail 57).
         var rewards = made.OfType<ui_win_rewards>().First();
-        ((ui_win_rewards_mail)Make(typeof(ui_win_rewards_mail), "rewards_mail", rewards.transform, new List<Component> { rewards })).pool_prefab = Prefab<ui_win_rewards_mail_cell>("mail_cell");
+        Part<ui_win_rewards_mail>("rewards_mail", rewards).pool_prefab = Prefab<ui_win_rewards_mail_cell>("mail_cell");
         // Records (job 56): the record page, one cell a record.
-        ((ui_win_rewards_record)Make(typeof(ui_win_rewards_record), "rewards_record", rewards.transform, new List<Component> { rewards })).cell_prefab = Prefab<ui_win_rewards_record_cell>("record_cell");
+        Part<ui_win_rewards_record>("rewards_record", rewards).cell_prefab = Prefab<ui_win_rewards_record_cell>("record_cell");
         // Rank rewards (job 58) and fish collection (job 59), whose cells are buttons.
         made.OfType<ui_win_rewards_rank>().First().pool_prefab = Prefab<ui_win_rewards_rank_cell>("rank_cell");
-        ((ui_win_rewards_fish)Make(typeof(ui_win_rewards_fish), "rewards_fish", rewards.transform, new List<Component> { rewards })).cell_prefab = Prefab<ui_win_rewards_fish_cell>("fish_cell").AddComponent<ui_button>().gameObject;
+        Part<ui_win_rewards_fish>("rewards_fish", rewards).cell_prefab = Prefab<ui_win_rewards_fish_cell>("fish_cell").AddComponent<ui_button>().gameObject;
         // Job 60: a tutorial's prefab holds one page per text (<code>_000, _001...); assets are cached, so they are made once.
         foreach (var t in data.ins.tutorial.dic.Values)
             for (string key; (key = t.name + "_" + t.prefab.transform.childCount.ToString("000")).get_language() != key;) Engine.Prefab("page").transform.SetParent(t.prefab.transform, false);
@@ -114,9 +114,9 @@ public static class Scene
         made.OfType<ui_win_skin>().First().cell_prefab = Prefab<ui_win_skin_cell>("skin_cell");
         made.OfType<ui_win_skinrank>().First().cell_prefab = Prefab<ui_win_skinrank_cell>("skinrank_cell");
         // Diamond skin store (job 66) with its four slots, and the VIP login-day skin (job 67), in the shop window.
-        var special = (ui_win_shop_special)Make(typeof(ui_win_shop_special), "shop_special", u.window.shop.transform, new List<Component> { u.window.shop });
+        var special = Part<ui_win_shop_special>("shop_special", u.window.shop);
         special.button_store_skins = Slots<ui_win_shop_special_skin>(special, "store_skin", player_www.STORE_MAX).ToList();
-        ((ui_win_shop_special_vip_skin)Make(typeof(ui_win_shop_special_vip_skin), "shop_special_vip_skin", u.window.shop.transform, new List<Component> { u.window.shop }))
+        Part<ui_win_shop_special_vip_skin>("shop_special_vip_skin", u.window.shop)
             .skins = new List<ui_win_shop_special_vip_skin.vip_skin> { new ui_win_shop_special_vip_skin.vip_skin { need_days = 3, skin = data.ins.skin.Get_item("skin_hat_002") } };
         // Job 68: the event's shop prefab holds its page, cells and event; assets are cached, so it is made once.
         var events_000 = data.ins.events.Get_element("events_000");
@@ -136,17 +136,17 @@ public static class Scene
         setting.slider_volume_bgm.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.bgm;
         setting.slider_volume_sfx.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.sfx;
         // Job 100: the version label of the main screen.
-        Make(typeof(ui_version), "version", u.transform, new List<Component> { u });
+        Part<ui_version>("version", u);
         // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon.
-        Make(typeof(ui_bottom), "bottom", u.transform, new List<Component> { u });
+        Part<ui_bottom>("bottom", u);
         // Job 39: the shop's exchange button trades gems for a potion.
-        var exchange = (ui_currency_exchange)Make(typeof(ui_currency_exchange), "currency_exchange", u.window.shop.transform, new List<Component> { u.window.shop });
+        var exchange = Part<ui_currency_exchange>("currency_exchange", u.window.shop);
         exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
         // Job 40: the amber page's row of a monument place, with its shortcut and portal buttons.
         var amber = made.OfType<ui_bottom_page_amber>().First();
-        ((ui_bottom_page_amber_cell)Make(typeof(ui_bottom_page_amber_cell), "amber_cell", amber.transform, new List<Component> { amber })).place = data.ins.place.dic["place_monument_dps"];
+        Part<ui_bottom_page_amber_cell>("amber_cell", amber).place = data.ins.place.dic["place_monument_dps"];
         // Job 30: the amber page's row of the legend place, with its refund button.
-        ((ui_bottom_page_amber_cell)Make(typeof(ui_bottom_page_amber_cell), "amber_cell_legend", amber.transform, new List<Component> { amber })).place = data.ins.place.dic["place_legend_000"];
+        Part<ui_bottom_page_amber_cell>("amber_cell_legend", amber).place = data.ins.place.dic["place_legend_000"];
         // Jobs 37, 41-44: the special places' and the farm's own objects stand in the world, hidden until the ship is
         // there (what shows them on arrival is missing), with the wheel's slices and the mole and alchemy settings.
         foreach (var t in new[] { typeof(prefab_place_special_000), typeof(prefab_place_special_001), typeof(prefab_place_special_002), typeof(prefab_place_special_alchemy), typeof(prefab_place_farm_000) })
@@ -242,8 +242,12 @@ public static class Scene
         return c;
     }
 
+    /// <summary>A part placed under its owner, as a field of the owner would get it.</summary>
+    static T Part<T>(string name, Component owner) where T : Component =>
+        (T)Make(typeof(T), name, owner.transform, new List<Component> { owner });
+
     static T[] Slots<T>(Component owner, string name, int n) where T : Component =>
-        Enumerable.Range(0, n).Select(i => (T)Make(typeof(T), name + i, owner.transform, new List<Component> { owner })).ToArray();
+        Enumerable.Range(0, n).Select(i => Part<T>(name + i, owner)).ToArray();
 
     /// <summary>A prefab (outside the scene) holding one filled component, for a pool to clone.</summary>
     public static GameObject Prefab<T>(string name) where T : Component
