@@ -40,17 +40,11 @@ public class GarlicCutscene_Cut
 
     public void eventBeforeScript()
     {
-        if (onBeforeScript != null)
-        {
-            onBeforeScript.Invoke();
-        }
+        onBeforeScript.Invoke();
     }
 
     public void eventAfterScript()
     {
-        if (onAfterScript != null)
-        {
-            onAfterScript.Invoke();
-        }
+        onAfterScript.Invoke();
     }
 }

@@ -11,7 +11,6 @@ public class SimplePool<T>
     Transform parent;
     List<SimplePool_element<T>> elements = new List<SimplePool_element<T>>();
 
-    public bool isActivate { get; private set; }
     public int element_using_count { get; private set; }
 
     /// <summary>
@@ -22,7 +21,6 @@ public class SimplePool<T>
     {
         this.prefab = prefab;
         this.parent = parent;
-        this.isActivate = isActivate;
         prefab.SetActive(isActivate);
     }
 

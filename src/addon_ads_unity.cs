@@ -20,7 +20,7 @@ public class addon_ads_unity : IGarlicInterstitialAdInterface
     {
         get
         {
-            if (godmod.ins != null && godmod.ins.isGodmod && godmod.ins.block_unity_ads)
+            if (godmod.ins.isGodmod && godmod.ins.block_unity_ads)
             {
                 return false;
             }

@@ -30,33 +30,21 @@ public class addon_ralvaren : MonoBehaviour
 
     #region Post
     /// <summary>
-    /// The callback gets the HTTP status (0 when no answer came) and the body. retry: how many more
-    /// tries after a request that got no answer.
+    /// The callback gets the HTTP status (0 when no answer came) and the body. Every caller passes
+    /// retry 0: one try.
     /// </summary>
     public void Post(int retry, string api, string jsonBody, Action<int, string> callback)
     {
-        StartCoroutine(IE_Post(retry, api, jsonBody, callback));
+        StartCoroutine(IE_Post(api, jsonBody, callback));
     }
 
-    IEnumerator IE_Post(int retry, string api, string jsonBody, Action<int, string> callback)
+    IEnumerator IE_Post(string api, string jsonBody, Action<int, string> callback)
     {
         Dictionary<string, string> headers = new Dictionary<string, string>();
         headers["Content-Type"] = "application/json";
-        WWW www = new WWW(server_url + api, Encoding.UTF8.GetBytes(jsonBody ?? "{}"), headers);
+        WWW www = new WWW(server_url + api, Encoding.UTF8.GetBytes(jsonBody), headers);
         yield return www;
-
-        int status = Status_of(www);
-        if (status == 0 && retry > 0)
-        {
-            yield return new WaitForSeconds(1f);
-            yield return StartCoroutine(IE_Post(retry - 1, api, jsonBody, callback));
-            yield break;
-        }
-
-        if (callback != null)
-        {
-            callback(status, www.text);
-        }
+        callback(Status_of(www), www.text);
     }
 
     static int Status_of(WWW www)
@@ -212,17 +200,14 @@ public class addon_ralvaren : MonoBehaviour
 
     #region Coupon
     /// <summary>
-    /// The server answers the coupon's reward once per account; it is mailed. alert: report the
-    /// outcome to the player.
+    /// The server answers the coupon's reward once per account; it is mailed. Every caller passes
+    /// alert true: the outcome is always reported.
     /// </summary>
     public void Coupon_Request(string code, bool alert)
     {
         if (!addon.ins.social.isConnected)
         {
-            if (alert)
-            {
-                ui.ins.alert.alert("alert_ralvaren_needConnect", true);
-            }
+            ui.ins.alert.alert("alert_ralvaren_needConnect", true);
             return;
         }
 
@@ -230,31 +215,19 @@ public class addon_ralvaren : MonoBehaviour
         node["userId"] = addon.ins.social.id;
         node["code"] = code;
 
-        if (alert)
-        {
-            ui.ins.loading.num_loadRequest++;
-        }
+        ui.ins.loading.num_loadRequest++;
         Post(0, "useCoupon", node.ToString(), (status, body) =>
         {
-            if (alert)
-            {
-                ui.ins.loading.num_loadRequest--;
-            }
+            ui.ins.loading.num_loadRequest--;
             JSONNode answer = Answer_of(status, body);
             if (answer == null)
             {
-                if (alert)
-                {
-                    ui.ins.alert.alert("alert_ralvaren_needConnect", true);
-                }
+                ui.ins.alert.alert("alert_ralvaren_needConnect", true);
                 return;
             }
             if (!answer["success"].AsBool)
             {
-                if (alert)
-                {
-                    ui.ins.alert.alert("alert_ralvaren_coupon_fail", true, answer["detail"].AsInt);
-                }
+                ui.ins.alert.alert("alert_ralvaren_coupon_fail", true, answer["detail"].AsInt);
                 return;
             }
 
@@ -263,31 +236,23 @@ public class addon_ralvaren : MonoBehaviour
             {
                 player.ins.mail.Add(new CurNumPair(data.ins.currecny.Get_Dic(key), answer["reward"][key].AsInt), title);
             }
-            if (alert)
-            {
-                ui.ins.alert.alert("alert_ralvaren_coupon_done", false);
-            }
+            ui.ins.alert.alert("alert_ralvaren_coupon_done", false);
             Refresher.UI.Invoke();
         });
     }
     #endregion
 
     #region Notice
-    /// <summary>The notice JSON: live, testermod and godmod branches, each with numbered gifts.</summary>
+    /// <summary>
+    /// The notice JSON: live, testermod and godmod branches, each with numbered gifts. The only
+    /// caller passes no onFail; a failed request is dropped.
+    /// </summary>
     public void Get_Notice(Action<JSONNode> onSuccess, Action onFail)
     {
         Post(0, "getNotice", "{}", (status, body) =>
         {
             JSONNode answer = Answer_of(status, body);
-            if (answer == null)
-            {
-                if (onFail != null)
-                {
-                    onFail();
-                }
-                return;
-            }
-            if (onSuccess != null)
+            if (answer != null)
             {
                 onSuccess(answer);
             }

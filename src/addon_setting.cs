@@ -27,7 +27,6 @@ public class addon_setting : MonoBehaviour
 
     void Start()
     {
-        // Stored choices take effect at start; the language's font too.
         Apply_fps();
         Apply_resolution();
         Apply_water();
@@ -45,11 +44,7 @@ public class addon_setting : MonoBehaviour
         {
             if (PlayerPrefs.HasKey(LANGUAGE_PRF))
             {
-                int stored = PlayerPrefs.GetInt(LANGUAGE_PRF);
-                if (Enum.IsDefined(typeof(stringFormat.lang_type), stored))
-                {
-                    return (stringFormat.lang_type)stored;
-                }
+                return (stringFormat.lang_type)PlayerPrefs.GetInt(LANGUAGE_PRF);
             }
             return system_language;
         }
@@ -88,10 +83,6 @@ public class addon_setting : MonoBehaviour
     /// <summary>Index into stringFormat.lang_type; the caller refreshes the UI afterwards.</summary>
     public void Set_Language(int lang)
     {
-        if (!Enum.IsDefined(typeof(stringFormat.lang_type), lang))
-        {
-            return;
-        }
         PlayerPrefs.SetInt(LANGUAGE_PRF, lang);
         PlayerPrefs.Save();
         Apply_font();
@@ -126,7 +117,7 @@ public class addon_setting : MonoBehaviour
         get { return Get_int("resolution", 0); }
         set
         {
-            Set_int("resolution", Mathf.Clamp(value, 0, 2));
+            Set_int("resolution", value);
             Apply_resolution();
         }
     }

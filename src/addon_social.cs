@@ -41,7 +41,7 @@ public class addon_social : MonoBehaviour
     {
         get
         {
-            return godmod.ins != null && godmod.ins.isGodmod && !string.IsNullOrEmpty(godmod.ins.GPGS_ID);
+            return godmod.ins.isGodmod && !string.IsNullOrEmpty(godmod.ins.GPGS_ID);
         }
     }
 

@@ -7,15 +7,9 @@ public class anim_pet : MonoBehaviour
 {
     public Animator myAnim;
 
-    bool _sleeping;
     public bool sleeping
     {
-        get { return _sleeping; }
-        set
-        {
-            _sleeping = value;
-            myAnim.SetBool("sleeping", value);
-        }
+        set { myAnim.SetBool("sleeping", value); }
     }
 
     bool _fighting;

@@ -88,11 +88,5 @@ public class data : MonoBehaviour
         // A scene list deserialises as empty, never null.
         if (sprite.list == null) sprite.list = new List<Sprite>();
         sprite.Set_Dic();
-
-        // The rank-unlock table sits beside this hub and fills itself on each Initiate.
-        if (rank_unlock_info == null) rank_unlock_info = GetComponent<data_rank_unlock_info_holder>();
-        if (rank_unlock_info == null) rank_unlock_info = gameObject.AddComponent<data_rank_unlock_info_holder>();
-        if (rank_unlock_info.unlockables_manual == null)
-            rank_unlock_info.unlockables_manual = new List<data_rank_unlock_info_holder.ManualRankUnlockObject>();
     }
 }

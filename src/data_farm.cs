@@ -26,15 +26,10 @@ public class data_farm
     }
 
     /// <summary>
-    /// Without the prefix the name becomes "farm_" + name; an unknown name gives null.
+    /// By full asset name (every caller passes withPrefix true); an unknown name gives null.
     /// </summary>
     public data_farm_element Get_element(string name, bool withPrefix)
     {
-        return withPrefix ? Get_element(name) : Get_element(PREFIX + name);
-    }
-
-    public data_farm_element Get_element(string name)
-    {
-        return elements.Where(l => l.name == name).FirstOrDefault();
+        return elements.FirstOrDefault(l => l.name == name);
     }
 }

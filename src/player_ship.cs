@@ -150,7 +150,6 @@ public class player_ship : MonoBehaviour
     /// </summary>
     public void Portal(Dimension_Type d)
     {
-        if (d == player.ins.dimension.solid_current_dimension) return;
         if (d == Dimension_Type.Parallel && !player.ins.dimension.dimension_door_active)
         {
             ui.ins.alert.alert("alert_dimension_closed", true);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays one-shot effects on sfx and looping or one-off clips on named channels, one AudioSource a
-/// channel. Clips are looked up by name under clip_path and cached.
+/// channel. Clips are looked up by name under Resources/Sound and cached.
 /// </summary>
 public class sound : MonoBehaviour
 {
@@ -15,7 +15,6 @@ public class sound : MonoBehaviour
     /// Every one-shot goes through this source, so the cutscene can fade all effects by its volume.
     /// </summary>
     public AudioSource sfx;
-    public string clip_path = "Sound";
 
     Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
     Dictionary<string, AudioSource> channels = new Dictionary<string, AudioSource>();
@@ -53,7 +52,7 @@ public class sound : MonoBehaviour
         AudioClip clip;
         if (!clips.TryGetValue(clip_name, out clip))
         {
-            clip = Resources.Load<AudioClip>(clip_path + "/" + clip_name);
+            clip = Resources.Load<AudioClip>("Sound/" + clip_name);
             clips.Add(clip_name, clip);
         }
         return clip;

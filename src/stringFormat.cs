@@ -34,10 +34,7 @@ public static class stringFormat
         {
             // A language without a file uses the English table.
             var file = Resources.Load<TextAsset>("lang/" + lang.ToString());
-            if (file != null)
-                table = JSONNode.Parse(file.text);
-            else
-                table = lang == lang_type.en ? new JSONClass() : Get_table(lang_type.en);
+            table = file != null ? JSONNode.Parse(file.text) : Get_table(lang_type.en);
             tables[lang] = table;
         }
         return table;

@@ -23,7 +23,6 @@ public class ui_fishDmg : MonoBehaviour
     public float time;
 
     private List<ui_fishDmg_cell> cell_pool = new List<ui_fishDmg_cell>();
-    private List<ui_fishDmg_cell> cell_using = new List<ui_fishDmg_cell>();
 
     void Awake()
     {
@@ -64,7 +63,6 @@ public class ui_fishDmg : MonoBehaviour
         }
 
         cell.gameObject.SetActive(true);
-        cell_using.Add(cell);
         cell.Play(dmg, pos_start.position, isCrit);
     }
 
@@ -73,7 +71,6 @@ public class ui_fishDmg : MonoBehaviour
     /// </summary>
     public void Set_using_to_pool(ui_fishDmg_cell cell)
     {
-        cell_using.Remove(cell);
         if (cell_pool.Count >= pool_max)
         {
             Destroy(cell.gameObject);

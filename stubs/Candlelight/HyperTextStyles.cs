@@ -5,6 +5,6 @@ namespace Candlelight.UI
 {
     public class HyperTextStyles : ScriptableObject
     {
-        public Font Font { get; set; }
+        public Font Font;
     }
 }

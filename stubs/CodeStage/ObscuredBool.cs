@@ -3,20 +3,18 @@ using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    /// <summary>A bool kept as is; converts to and from bool implicitly.</summary>
     [Serializable]
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         private bool value;
 
-        public ObscuredBool(bool value) { this.value = value; }
+        private ObscuredBool(bool value) { this.value = value; }
 
         public static void SetNewCryptoKey(byte newKey) { }
 
         public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
         public static implicit operator bool(ObscuredBool value) { return value.value; }
 
-        public bool Equals(ObscuredBool other) { return value == other.value; }
         public override bool Equals(object obj) { return obj is ObscuredBool o && o.value == value; }
         public override int GetHashCode() { return value.GetHashCode(); }
 

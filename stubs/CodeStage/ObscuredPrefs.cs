@@ -6,7 +6,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     public static class ObscuredPrefs
     {
         /// <summary>Kept only because callers set it; nothing is encrypted.</summary>
-        public static string CryptoKey { get; set; }
+        public static string CryptoKey;
 
         public static string GetString(string key) { return PlayerPrefs.GetString(key); }
         public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }

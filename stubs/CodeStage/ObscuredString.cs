@@ -5,11 +5,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
     /// <summary>A string kept as is; converts to and from string implicitly; == compares the text.</summary>
     [Serializable]
-    public sealed class ObscuredString : IEquatable<ObscuredString>
+    public sealed class ObscuredString
     {
         private string value;
 
-        public ObscuredString(string value) { this.value = value; }
+        private ObscuredString(string value) { this.value = value; }
 
         public static void SetNewCryptoKey(string newKey) { }
 
@@ -19,7 +19,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static bool operator ==(ObscuredString a, ObscuredString b) { return string.Equals((string)a, (string)b); }
         public static bool operator !=(ObscuredString a, ObscuredString b) { return !(a == b); }
 
-        public bool Equals(ObscuredString other) { return this == other; }
         public override bool Equals(object obj) { return obj is ObscuredString o && this == o; }
         public override int GetHashCode() { return value == null ? 0 : value.GetHashCode(); }
 

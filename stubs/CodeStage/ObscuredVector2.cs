@@ -4,13 +4,12 @@ using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    /// <summary>A Vector2 kept as is; converts to and from Vector2 implicitly.</summary>
     [Serializable]
     public struct ObscuredVector2
     {
         private Vector2 value;
 
-        public ObscuredVector2(Vector2 value) { this.value = value; }
+        private ObscuredVector2(Vector2 value) { this.value = value; }
 
         public static void SetNewCryptoKey(int newKey) { }
 

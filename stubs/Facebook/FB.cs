@@ -12,17 +12,17 @@ namespace Facebook.Unity
         public static bool IsInitialized { get; private set; }
 
         /// <summary>Calls back at once, initialised. The overlay never shows, so onHideUnity is never called.</summary>
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
             IsInitialized = true;
-            if (onInitComplete != null) onInitComplete();
+            onInitComplete?.Invoke();
         }
 
         public static void ActivateApp() { }
 
         // One numeric overload only: with a second one, src's int argument would be ambiguous.
-        public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null) { }
+        public static void LogPurchase(float logPurchase, string currency) { }
 
-        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) { }
+        public static void LogAppEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters) { }
     }
 }

@@ -3,32 +3,16 @@ using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
-    public interface IResult
-    {
-        string Error { get; }
-        IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
-        bool Cancelled { get; }
-    }
+    public interface IResult { }
 
-    public interface IGraphResult : IResult
-    {
-        IList<object> ResultList { get; }
-        UnityEngine.Texture2D Texture { get; }
-    }
+    public interface IGraphResult : IResult { }
 
+    /// Keeps the raw text; the error and cancelled flag are not read by anything here.
     public abstract class ResultBase : IResult
     {
-        protected ResultBase(string result, string error, bool cancelled)
-        {
-            RawResult = result;
-            Error = error;
-            Cancelled = cancelled;
-        }
+        protected ResultBase(string result, string error, bool cancelled) { RawResult = result; }
 
-        public string Error { get; protected set; }
         public IDictionary<string, object> ResultDictionary { get; protected set; }
-        public string RawResult { get; protected set; }
-        public bool Cancelled { get; protected set; }
+        public string RawResult { get; }
     }
 }

@@ -1,18 +1,9 @@
 // Stand-in for the MadPlugin Android permission plugin: this machine grants every permission.
 public class MadPlugin
 {
-    public delegate void RequestPermissionResult(bool success, string[] failPermission);
-
     public static readonly MadPlugin instance = new MadPlugin();
 
     public void setPluginDebug(bool debug) { }
 
     public bool checkPermission(string permission) { return true; }
-
-    public bool shouldShowRequestPermissionRationale(string permission) { return false; }
-
-    public void requestPermission(string permissions, RequestPermissionResult callback)
-    {
-        callback(true, null);
-    }
 }

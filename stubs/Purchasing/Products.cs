@@ -5,25 +5,24 @@ namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; }
 
-        public string id { get; private set; }
-        public ProductType type { get; private set; }
+        public string id { get; }
     }
 
     /// <summary>No store answers here, so the title is the product id and there is no price (0, "").</summary>
     public class ProductMetadata
     {
-        public ProductMetadata(string localizedPriceString, string localizedTitle, decimal localizedPrice)
+        internal ProductMetadata(string localizedPriceString, string localizedTitle, decimal localizedPrice)
         {
             this.localizedPriceString = localizedPriceString;
             this.localizedTitle = localizedTitle;
             this.localizedPrice = localizedPrice;
         }
 
-        public string localizedPriceString { get; private set; }
-        public string localizedTitle { get; private set; }
-        public decimal localizedPrice { get; private set; }
+        public string localizedPriceString { get; }
+        public string localizedTitle { get; }
+        public decimal localizedPrice { get; }
     }
 
     public class Product
@@ -34,8 +33,8 @@ namespace UnityEngine.Purchasing
             metadata = new ProductMetadata("", definition.id, 0m);
         }
 
-        public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; private set; }
+        public ProductDefinition definition { get; }
+        public ProductMetadata metadata { get; }
         /// <summary>Set when a purchase is paid: a Google Play style receipt.</summary>
         public string receipt { get; internal set; }
     }
@@ -57,6 +56,6 @@ namespace UnityEngine.Purchasing
     {
         internal PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
 
-        public Product purchasedProduct { get; private set; }
+        public Product purchasedProduct { get; }
     }
 }

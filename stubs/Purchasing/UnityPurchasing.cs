@@ -29,7 +29,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -52,7 +52,7 @@ namespace UnityEngine.Purchasing
         private static readonly List<Product> pending = new List<Product>();
         private static int orders;
 
-        public ProductCollection products { get; private set; }
+        public ProductCollection products { get; }
 
         internal LocalStore(IStoreListener listener, List<ProductDefinition> definitions)
         {
@@ -66,7 +66,7 @@ namespace UnityEngine.Purchasing
             Product product = products.WithID(productId);
             if (product == null)
             {
-                listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable);
+                listener.OnPurchaseFailed(new Product(new ProductDefinition(productId)), PurchaseFailureReason.ProductUnavailable);
                 return;
             }
             if (!StandardPurchasingModule.TestAnswersPaid)

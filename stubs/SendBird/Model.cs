@@ -5,16 +5,16 @@ namespace SendBird.Model
     {
         internal Channel(string url) { this.url = url; name = url; }
 
-        public string url { get; private set; }
-        public string name { get; private set; }
+        public string url { get; }
+        public string name { get; }
     }
 
     public class Sender
     {
         internal Sender(string id, string name) { this.id = id; this.name = name; }
 
-        internal string id { get; private set; }
-        public string name { get; private set; }
+        internal string id { get; }
+        public string name { get; }
     }
 
     public abstract class MessageModel
@@ -27,7 +27,7 @@ namespace SendBird.Model
     {
         internal Message(Sender sender, string text) { this.sender = sender; message = text; }
 
-        public Sender sender { get; private set; }
+        public Sender sender { get; }
 
         public string GetSenderId() { return sender.id; }
     }

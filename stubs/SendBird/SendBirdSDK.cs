@@ -9,33 +9,30 @@ namespace SendBird
     {
         internal ChannelEventArgs(Channel channel) { Channel = channel; }
 
-        public Channel Channel { get; private set; }
+        public Channel Channel { get; }
     }
 
     public class MessageModelEventArgs : EventArgs
     {
         internal MessageModelEventArgs(MessageModel message) { Message = message; }
 
-        public MessageModel Message { get; private set; }
+        public MessageModel Message { get; }
     }
 
     public class SendBirdExceptionEventArgs : EventArgs
     {
         internal SendBirdExceptionEventArgs(Exception exception) { Exception = exception; }
 
-        public Exception Exception { get; private set; }
+        public Exception Exception { get; }
     }
 
+    /// Only OnConnect, OnError and OnMessageReceived are ever raised here.
     public class SendBirdEventHandler
     {
-        public EventHandler<ChannelEventArgs> OnConnect { get; set; }
-        public EventHandler<SendBirdExceptionEventArgs> OnError { get; set; }
-        public EventHandler<ChannelEventArgs> OnChannelLeft { get; set; }
-        public EventHandler<MessageModelEventArgs> OnMessageReceived { get; set; }
-        public EventHandler<MessageModelEventArgs> OnBroadcastMessageReceived { get; set; }
-        public EventHandler<MessageModelEventArgs> OnSystemMessageReceived { get; set; }
-        public EventHandler<EventArgs> OnAllDataReceived { get; set; }
-        public EventHandler<EventArgs> OnMessageDelivery { get; set; }
+        public EventHandler<ChannelEventArgs> OnConnect, OnChannelLeft;
+        public EventHandler<SendBirdExceptionEventArgs> OnError;
+        public EventHandler<MessageModelEventArgs> OnMessageReceived, OnBroadcastMessageReceived, OnSystemMessageReceived;
+        public EventHandler<EventArgs> OnAllDataReceived, OnMessageDelivery;
     }
 
     public static class SendBirdSDK
@@ -63,14 +60,12 @@ namespace SendBird
             if (appId == null || user == null || joined == null)
             {
                 connected = false;
-                if (handler != null && handler.OnError != null)
-                    handler.OnError(null, new SendBirdExceptionEventArgs(new InvalidOperationException("SendBird: Init, Login and Join come before Connect")));
+                handler?.OnError?.Invoke(null, new SendBirdExceptionEventArgs(new InvalidOperationException("SendBird: Init, Login and Join come before Connect")));
                 return;
             }
             if (!channels.ContainsKey(joined.url)) channels[joined.url] = new List<MessageModel>();
             connected = true;
-            if (handler != null && handler.OnConnect != null)
-                handler.OnConnect(null, new ChannelEventArgs(joined));
+            handler?.OnConnect?.Invoke(null, new ChannelEventArgs(joined));
         }
 
         public static void Disconnect() { connected = false; }
@@ -81,8 +76,7 @@ namespace SendBird
             if (!connected) return;
             Message m = new Message(user, message);
             channels[joined.url].Add(m);
-            if (handler != null && handler.OnMessageReceived != null)
-                handler.OnMessageReceived(null, new MessageModelEventArgs(m));
+            handler?.OnMessageReceived?.Invoke(null, new MessageModelEventArgs(m));
         }
     }
 }

@@ -3,14 +3,14 @@ using System.Text;
 
 namespace SimpleJSON_Ex
 {
-    public class JSONData : JSONNode
+    internal class JSONData : JSONNode
     {
         internal enum Kind { String, Number, Bool, Null }
 
         private string text;
         private Kind kind;
 
-        public JSONData(string value)
+        internal JSONData(string value)
         {
             text = value ?? "";
             kind = value == null ? Kind.Null : Kind.String;

@@ -13,7 +13,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => Get<bool>(name);
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => Get<float>(name);
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => Get<int>(name);
         /// With no controller to follow, a trigger also makes its name the current state.
@@ -26,7 +25,7 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         readonly string name;
-        public AnimatorStateInfo(string name) { this.name = name; }
+        internal AnimatorStateInfo(string name) { this.name = name; }
         /// Every state lasts one second, since no clips exist.
         public float length => 1f;
         public bool IsName(string n) => n == name || n == "Base Layer." + name;

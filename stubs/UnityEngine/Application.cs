@@ -6,18 +6,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum NetworkReachability { ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { Chinese, English, Japanese, Korean, ChineseSimplified, ChineseTraditional }
 
     public static class Application
     {
-        /// A player build, never the editor.
         public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -34,7 +27,7 @@ namespace UnityEngine
             }
         }
 
-        /// The machine's UI language; English for an invariant or unlisted one.
+        /// The machine's UI language, among those the game tells apart; English for any other.
         public static SystemLanguage systemLanguage
         {
             get
@@ -45,17 +38,11 @@ namespace UnityEngine
                     case "ko": return SystemLanguage.Korean;
                     case "ja": return SystemLanguage.Japanese;
                     case "zh": return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
-                    case "de": return SystemLanguage.German;
-                    case "fr": return SystemLanguage.French;
-                    case "es": return SystemLanguage.Spanish;
-                    case "ru": return SystemLanguage.Russian;
-                    case "pt": return SystemLanguage.Portuguese;
                     default: return SystemLanguage.English;
                 }
             }
         }
 
-        /// Nothing is opened here: the URL is printed.
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
 
         /// Every component gets OnApplicationQuit (the game saves); the process itself goes on.
@@ -69,12 +56,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log("Warning: " + message);
-        public static void LogError(object message) => Log("Error: " + message);
-        public static void LogException(Exception e) => Log("Exception: " + e);
+        internal static void LogWarning(object message) => Log("Warning: " + message);
+        internal static void LogError(object message) => Log("Error: " + message);
+        internal static void LogException(Exception e) => Log("Exception: " + e);
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {
@@ -82,15 +69,15 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { P, U }
 
     /// No input device: nothing is touched, and a key or the mouse is down only when the host or a test presses it.
     public static class Input
     {
         internal static readonly Dictionary<string, int> _pressed = new Dictionary<string, int>();
         /// Not Unity: presses a key (Unity's key name: "escape", "u") for the next frame.
-        public static void PressKey(string name) => _pressed[name.ToLowerInvariant()] = Time.frameCount + 1;
-        public static bool simulateMouseWithTouches { get; set; } = true;
+        public static void PressKey(string name) => _pressed[name.ToLowerInvariant()] = Time._frame + 1;
+        public static bool simulateMouseWithTouches = true;
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static Touch GetTouch(int index) => touches[index];
@@ -99,14 +86,14 @@ namespace UnityEngine
         /// Not Unity: holds the left button down at a screen point from the next frame (a second call drags it), null lets go.
         public static void HoldMouse(Vector3? position)
         {
-            if (_mouse == null && position != null) _mouseDown = Time.frameCount + 1;
+            if (_mouse == null && position != null) _mouseDown = Time._frame + 1;
             _mouse = position;
         }
         public static Vector3 mousePosition => _mouse ?? Vector3.zero;
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
-        public static bool GetKeyDown(string name) => _pressed.TryGetValue(name.ToLowerInvariant(), out int frame) && frame == Time.frameCount;
+        public static bool GetKeyDown(string name) => _pressed.TryGetValue(name.ToLowerInvariant(), out int frame) && frame == Time._frame;
         public static bool GetMouseButton(int button) => button == 0 && _mouse != null;
-        public static bool GetMouseButtonDown(int button) => button == 0 && _mouse != null && _mouseDown == Time.frameCount;
+        public static bool GetMouseButtonDown(int button) => button == 0 && _mouse != null && _mouseDown == Time._frame;
         public static void ResetInputAxes() { }
     }
 

@@ -10,11 +10,10 @@ namespace UnityEngine
     public abstract class PropertyAttribute : Attribute { }
 
     /// AddComponent adds the required type first.
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     public class HeaderAttribute : PropertyAttribute

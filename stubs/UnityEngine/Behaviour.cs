@@ -18,8 +18,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => _onEnableSent;
-
         internal override void Activate()
         {
             if (!_awoken)

@@ -5,15 +5,14 @@ namespace UnityEngine
     {
     }
 
-    /// Records what it was told: clip, volume, loop, and whether Play or Stop came last.
+    /// Holds its clip, volume and loop; nothing is heard.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
@@ -53,8 +52,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.position + center, Vector3.Scale(size, transform.lossyScale));
+        public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(size, transform.lossyScale));
     }
 }

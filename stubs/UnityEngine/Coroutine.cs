@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _routine;
@@ -25,16 +25,12 @@ namespace UnityEngine
             if (_done || _endOfFrame || Time._frame < _readyFrame) return false;
             switch (_wait)
             {
-                case null: return true;
                 case WaitForSeconds _: return Time._time >= _until - 1e-5;
                 case Coroutine c: return c._done;
-                case CustomYieldInstruction y: return !y.keepWaiting;
+                case WaitUntil u: return !u.keepWaiting;
+                case WWW w: return !w.keepWaiting;
+                default: return true;
             }
-            var t = _wait.GetType();
-            var keepWaiting = t.GetProperty("keepWaiting");
-            if (keepWaiting?.PropertyType == typeof(bool)) return !(bool)keepWaiting.GetValue(_wait);
-            var isDone = t.GetProperty("isDone");
-            return isDone?.PropertyType != typeof(bool) || (bool)isDone.GetValue(_wait);
         }
 
         /// Runs the body to its next yield and records what it waits on.
@@ -44,7 +40,7 @@ namespace UnityEngine
             _endOfFrame = false;
             bool more;
             try { more = _routine.MoveNext(); }
-            catch (Exception e) { _done = true; Engine.LogException(e); return; }
+            catch (Exception e) { _done = true; Debug.LogException(e); return; }
             if (!more)
             {
                 _done = true;
@@ -55,7 +51,7 @@ namespace UnityEngine
             _readyFrame = Time._frame + 1;
             if (_wait is WaitForSeconds w) _until = Time._time + w._seconds;
             else if (_wait is WaitForEndOfFrame) _endOfFrame = true;
-            else if (_wait is IEnumerator nested && !(_wait is CustomYieldInstruction)) _wait = _owner.StartCoroutine(nested);
+            else if (_wait is IEnumerator nested) _wait = _owner.StartCoroutine(nested);
             if (_wait is Coroutine c) c._waiter = this;
         }
     }

@@ -46,30 +46,30 @@ namespace UnityEngine
             _pendingStart.Clear();
             foreach (var mb in starts)
             {
-                if (mb._destroyed || mb._started || !mb.isActiveAndEnabled) continue;
+                if (mb._destroyed || mb._started || !mb._onEnableSent) continue;
                 mb._started = true;
                 if (Find(mb.GetType(), "Update") != null || Find(mb.GetType(), "LateUpdate") != null) _updaters.Add(mb);
                 Send(mb, "Start");
             }
 
-            foreach (var mb in _updaters.ToArray()) if (!mb._destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
+            foreach (var mb in _updaters.ToArray()) if (!mb._destroyed && mb._onEnableSent) Send(mb, "Update");
 
             foreach (var inv in _invokes.ToArray())
             {
                 if (inv.at > Time._time + 1e-5) continue;
                 _invokes.Remove(inv);
-                if (!inv.mb._destroyed) CallByName(inv.mb, inv.method, null);
+                if (!inv.mb._destroyed) CallByName(inv.mb, inv.method);
             }
             foreach (var c in _coroutines.ToArray())
             {
                 if (c._owner._destroyed || !c._owner.gameObject._aih) { c.Stop(); continue; }
                 bool ready;
                 try { ready = c.Ready(); }
-                catch (Exception e) { c.Stop(); LogException(e is TargetInvocationException ? e.InnerException : e); continue; }
+                catch (Exception e) { c.Stop(); Debug.LogException(e); continue; }
                 if (ready) c.Resume();
             }
 
-            foreach (var mb in _updaters.ToArray()) if (!mb._destroyed && mb.isActiveAndEnabled) Send(mb, "LateUpdate");
+            foreach (var mb in _updaters.ToArray()) if (!mb._destroyed && mb._onEnableSent) Send(mb, "LateUpdate");
 
             foreach (var c in _coroutines.ToArray()) if (c._endOfFrame && !c._done) c.Resume();
             FlushDestroy();
@@ -77,10 +77,8 @@ namespace UnityEngine
             _updaters.RemoveAll(mb => mb._destroyed);
         }
 
-        /// OnApplicationQuit to every live MonoBehaviour in the scene.
         public static void Quit() => Broadcast("OnApplicationQuit", null);
 
-        /// OnApplicationPause(paused) to every live MonoBehaviour in the scene.
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", new object[] { paused });
 
         /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes, pressed keys and the held mouse, resets Time.
@@ -106,7 +104,6 @@ namespace UnityEngine
         /// Every live GameObject in the scene, inactive ones too, in creation order.
         public static GameObject[] AllGameObjects() => _objects.FindAll(go => go.InScene()).ToArray();
 
-        /// A GameObject outside the scene, like a prefab asset.
         public static GameObject Prefab(string name) => new GameObject(name, true, false);
 
         static void Broadcast(string message, object[] args)
@@ -134,7 +131,7 @@ namespace UnityEngine
             {
                 if (m.Invoke(mb, args) is IEnumerator e && message == "Start") mb.StartCoroutine(e);
             }
-            catch (TargetInvocationException e) { LogException(e.InnerException); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         /// A message method declared below MonoBehaviour (OnApplicationPause takes a bool, the others nothing).
@@ -147,22 +144,18 @@ namespace UnityEngine
             return _messages[(type, message)] = found;
         }
 
-        /// SendMessage and Invoke: the named method with no parameter, or with one when a value is given.
-        internal static void CallByName(MonoBehaviour mb, string method, object value)
+        /// SendMessage and Invoke: the named method with no parameter, private ones and base classes' too.
+        internal static void CallByName(MonoBehaviour mb, string method)
         {
             MethodInfo m = null;
             for (var t = mb.GetType(); t != null && m == null; t = t.BaseType)
-                foreach (var mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (mi.Name == method && mi.GetParameters().Length == (value == null ? 0 : 1)) { m = mi; break; }
+                m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             if (m == null) return;
             try
             {
-                if (m.Invoke(mb, value == null ? null : new[] { value }) is IEnumerator e) mb.StartCoroutine(e);
+                if (m.Invoke(mb, null) is IEnumerator e) mb.StartCoroutine(e);
             }
-            catch (TargetInvocationException e) { LogException(e.InnerException); }
-            catch (ArgumentException e) { LogException(e); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
-
-        internal static void LogException(Exception e) => Debug.LogException(e);
     }
 }

@@ -6,21 +6,15 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    [Serializable]
-    public abstract class UnityEventBase
-    {
-        public abstract void RemoveAllListeners();
-    }
-
     /// Listeners in call order; a duplicate AddListener adds a second call.
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { if (call != null) calls.Add(call); }
         /// Removes every call equal to this one (same target and method), as Unity does.
         public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c.Equals(call));
-        public override void RemoveAllListeners() => calls.Clear();
+        public void RemoveAllListeners() => calls.Clear();
         /// Runs over a snapshot, so listeners may add or remove listeners meanwhile; a listener
         /// of a destroyed object is skipped, as in Unity.
         public void Invoke()

@@ -15,10 +15,6 @@ namespace UnityEngine
         internal bool _destroying;
         readonly Transform _transform;
 
-        public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
         public GameObject(string name, params Type[] components) : this(name, false, false)
         {
@@ -39,7 +35,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _aih;
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -96,15 +91,11 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return _transform;
-            foreach (var req in type.GetCustomAttributes(true))
-            {
-                if (req.GetType().Name != "RequireComponent") continue;
-                foreach (var f in req.GetType().GetFields())
-                    if (f.GetValue(req) is Type rt && GetComponent(rt) == null) AddComponent(rt);
-            }
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(req.type) == null) AddComponent(req.type);
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
-            catch (Exception e) { Engine.LogException(e is TargetInvocationException ? e.InnerException : e); return null; }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); return null; }
             Attach(c);
             if (_aih) c.Activate();
             return c;
@@ -116,17 +107,12 @@ namespace UnityEngine
             foreach (var c in _components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public T[] GetComponents<T>() => Find<T>(false, false, true);
-        public T GetComponentInChildren<T>() => First(Find<T>(true, false, false));
-        public T GetComponentInChildren<T>(bool includeInactive) => First(Find<T>(true, false, includeInactive));
         public T[] GetComponentsInChildren<T>() => Find<T>(true, false, false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Find<T>(true, false, includeInactive);
         public T GetComponentInParent<T>() => First(Find<T>(false, true, false));
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Find<T>(false, true, includeInactive);
 
-        static T First<T>(T[] a) => a.Length > 0 ? a[0] : default;
+        internal static T First<T>(T[] a) => a.Length > 0 ? a[0] : default;
 
-        T[] Find<T>(bool children, bool parents, bool includeInactive)
+        internal T[] Find<T>(bool children, bool parents, bool includeInactive)
         {
             var list = new List<T>();
             Collect(this, list, children, parents, includeInactive);
@@ -143,21 +129,19 @@ namespace UnityEngine
                 Collect(go._transform._parent.gameObject, list, false, true, includeInactive);
         }
 
-        /// Calls the named method on every MonoBehaviour of this object.
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
+        /// The named method without parameters, on every MonoBehaviour of this object.
+        internal void SendMessage(string methodName)
         {
             foreach (var c in _components.ToArray())
-                if (c is MonoBehaviour mb) Engine.CallByName(mb, methodName, value);
+                if (c is MonoBehaviour mb) Engine.CallByName(mb, methodName);
         }
 
-        /// SendMessage on this object and every descendant.
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null);
-        public void BroadcastMessage(string methodName, object parameter)
+        /// SendMessage on this object and every active descendant.
+        internal void BroadcastMessage(string methodName)
         {
             if (!_aih) return;
-            SendMessage(methodName, parameter);
-            foreach (var child in _transform._children.ToArray()) child.gameObject.BroadcastMessage(methodName, parameter);
+            SendMessage(methodName);
+            foreach (var child in _transform._children.ToArray()) child.gameObject.BroadcastMessage(methodName);
         }
 
         internal void DestroyNow()

@@ -18,7 +18,6 @@ namespace UnityEngine
         internal virtual string GetName() => _name;
         internal virtual void SetName(string value) => _name = value;
 
-        public int GetInstanceID() => _id;
         public override string ToString() => _destroyed ? "null" : name + " (" + GetType().FullName + ")";
         public override int GetHashCode() => _id;
         public override bool Equals(object other) => (other == null || other is Object) && Same(this, other as Object);
@@ -32,7 +31,6 @@ namespace UnityEngine
         }
         public static bool operator ==(Object a, Object b) => Same(a, b);
         public static bool operator !=(Object a, Object b) => !Same(a, b);
-        public static implicit operator bool(Object o) => !Same(o, null);
 
         /// Takes effect at the end of the frame (at the start of the next one when called between frames).
         public static void Destroy(Object obj)
@@ -40,7 +38,7 @@ namespace UnityEngine
             if ((object)obj != null && !obj._destroyed) Engine._pendingDestroy.Add(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
+        internal static void DestroyImmediate(Object obj)
         {
             if ((object)obj == null || obj._destroyed) return;
             switch (obj)
@@ -52,42 +50,28 @@ namespace UnityEngine
             }
         }
 
-        public static void DontDestroyOnLoad(Object target) { }
-
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            var all = FindObjectsOfType(type);
+            var all = FindObjectsOfType<T>();
             return all.Length > 0 ? all[0] : null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+
         /// Components on active scene objects.
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var list = new List<Object>();
+            var list = new List<T>();
             foreach (var go in Engine.AllGameObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) list.Add(go);
-                foreach (var c in go._components) if (type.IsInstanceOfType(c)) list.Add(c);
-            }
+                if (go.activeInHierarchy)
+                    foreach (var c in go._components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, (position, rotation));
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, (position, rotation));
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, (position, rotation));
 
         /// A GameObject (or a component's GameObject) is cloned deeply: children and components, every instance field
         /// copied, references into the original hierarchy pointing into the clone. Other objects: a memberwise copy.
-        static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? at)
+        static Object Clone(Object original, (Vector3, Quaternion)? at)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var go = original as GameObject ?? (original as Component)?.gameObject;
@@ -103,7 +87,6 @@ namespace UnityEngine
             var root = CloneTree(go, map, pairs);
             root.name = go.name + "(Clone)";
             foreach (var (from, to) in pairs) CopyFields(from, to, from.GetType(), map);
-            if (parent != null) root.transform.SetParent(parent, worldStays);
             if (at != null) { root.transform.position = at.Value.Item1; root.transform.rotation = at.Value.Item2; }
             Built(root);
             root.RefreshActive();
@@ -112,7 +95,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> pairs)
         {
-            var go = new GameObject(src.name, false, true) { _activeSelf = src._activeSelf, tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name, false, true) { _activeSelf = src._activeSelf };
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.CopyLocal(src.transform);
@@ -187,7 +170,6 @@ namespace UnityEngine
                 {
                     var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(args[0]));
                     foreach (var e in en) items.Add(Map(e, map));
-                    if (t.Name.StartsWith("Stack")) ArrayList.Adapter(items).Reverse();
                     try { var n = Activator.CreateInstance(t, items); map[v] = n; return n; } catch (Exception) { return v; }
                 }
                 return v;

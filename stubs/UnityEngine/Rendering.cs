@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float orthographicSize = 5f;
 
         /// The first enabled camera on an active object.
         public static Camera main
@@ -23,14 +22,14 @@ namespace UnityEngine
             }
         }
 
-        // A plain orthographic view centred on the camera, orthographicSize being half the view height.
-        float UnitsPerPixel => 2f * orthographicSize / Screen.height;
+        // A plain orthographic view centred on the camera, 5 units being half the view height.
+        static float UnitsPerPixel => 2f * 5f / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 w)
+        Vector3 WorldToScreenPoint(Vector3 w)
         {
             Vector3 c = transform.position;
             return new Vector3(Screen.width / 2f + (w.x - c.x) / UnitsPerPixel, Screen.height / 2f + (w.y - c.y) / UnitsPerPixel, w.z - c.z);
@@ -45,16 +44,13 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         bool ownMaterial;
         public Material sharedMaterial;
         /// Like Unity: the first read gives this renderer its own copy of the shared material.
         public Material material
         {
             get { if (!ownMaterial && sharedMaterial != null) { sharedMaterial = new Material(sharedMaterial); ownMaterial = true; } return sharedMaterial; }
-            set { sharedMaterial = value; ownMaterial = true; }
         }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public class MeshRenderer : Renderer
@@ -74,9 +70,8 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Material() { }
-        public Material(Material source) { name = source.name; colors = new Dictionary<string, Color>(source.colors); }
+        internal Material(Material source) { name = source.name; colors = new Dictionary<string, Color>(source.colors); }
         public void SetColor(string name, Color color) => colors[name] = color;
-        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
     }
 
     public class Mesh : Object
@@ -87,20 +82,15 @@ namespace UnityEngine
     {
     }
 
-    public class Texture : Object
-    {
-    }
-
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
     }
 
     public enum TextureFormat { RGB24 = 3 }
 
-    public class Cubemap : Texture
+    public class Cubemap : Object
     {
         public Cubemap(int width, TextureFormat textureFormat, bool mipChain) { }
-        Cubemap() { }
     }
 
     public class Font : Object
@@ -109,6 +99,6 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static Cubemap customReflection { get; set; }
+        public static Cubemap customReflection;
     }
 }

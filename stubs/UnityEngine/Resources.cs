@@ -10,17 +10,12 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    /// What UnloadUnusedAssets answers: already done.
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation { }
 
     public class TextAsset : Object
     {
-        public TextAsset(string text) { this.text = text; }
-        TextAsset() { }
-        public string text { get; private set; } = "";
+        internal TextAsset(string text) { this.text = text; }
+        public string text { get; }
     }
 
     /// An asset is `Resources/<path>.json`: an object whose keys are serialized field names, "$type" optionally
@@ -44,7 +39,6 @@ namespace UnityEngine
                 if (Directory.Exists(root))
                     foreach (var f in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
                     {
-                        if (f.EndsWith(".meta")) continue;
                         string rel = Path.GetRelativePath(root, f).Replace('\\', '/');
                         string key = Key(rel.Substring(0, rel.Length - Path.GetExtension(rel).Length));
                         if (!index.TryGetValue(key, out var l)) index[key] = l = new List<string>();
@@ -56,7 +50,7 @@ namespace UnityEngine
 
         static string Key(string path) => path.Replace('\\', '/').Trim('/').ToLowerInvariant();
 
-        static bool IsArt(Type t) => typeof(Sprite).IsAssignableFrom(t) || typeof(Texture).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t)
+        static bool IsArt(Type t) => typeof(Sprite).IsAssignableFrom(t) || typeof(Texture2D).IsAssignableFrom(t) || typeof(AudioClip).IsAssignableFrom(t)
             || typeof(Material).IsAssignableFrom(t) || typeof(Font).IsAssignableFrom(t) || typeof(Mesh).IsAssignableFrom(t);
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -218,8 +212,9 @@ namespace UnityEngine
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
         }
 
-        static readonly Type[] integral = { typeof(int), typeof(long), typeof(double), typeof(float), typeof(decimal), typeof(short), typeof(byte), typeof(uint), typeof(ulong) };
-        static readonly Type[] fractional = { typeof(double), typeof(float), typeof(decimal), typeof(int), typeof(long) };
+        // What the anti-cheat types convert from, in order of preference.
+        static readonly Type[] integral = { typeof(int), typeof(double), typeof(float) };
+        static readonly Type[] fractional = { typeof(double), typeof(float), typeof(int) };
 
         static object Convert(JsonElement v, Type t, int depth, string file)
         {

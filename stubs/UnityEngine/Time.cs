@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Time, simulated; only Engine advances it (a fixed step per frame).
 namespace UnityEngine
 {
-    public class Time
+    public static class Time
     {
         internal static double _time, _unscaledTime;
         internal static float _deltaTime = Engine.Step;
@@ -9,10 +9,7 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float deltaTime => _deltaTime;
-        public static float unscaledDeltaTime => Engine.Step;
         public static float time => (float)_time;
-        public static float unscaledTime => (float)_unscaledTime;
         public static float realtimeSinceStartup => (float)_unscaledTime;
-        public static int frameCount => _frame;
     }
 }

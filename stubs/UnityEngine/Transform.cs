@@ -19,19 +19,15 @@ namespace UnityEngine
         protected Transform() { }
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
-        public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (_parent == null) return;
             _parent._children.Remove(this);
-            _parent._children.Insert(Math.Clamp(index, 0, _parent._children.Count), this);
+            _parent._children.Add(this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -59,7 +55,7 @@ namespace UnityEngine
         }
 
         /// Child by name, or by a "a/b" path.
-        public Transform Find(string n)
+        public Transform FindChild(string n)
         {
             var t = this;
             foreach (var part in n.Split('/'))
@@ -71,10 +67,8 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
-        public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
 
         public Vector3 position
@@ -86,10 +80,10 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { var r = _localRotation; for (var t = _parent; t != null; t = t._parent) r = Mul(t._localRotation, r); return r; }
-            set => _localRotation = _parent == null ? value : Mul(Inverse(_parent.rotation), value);
+            internal set => _localRotation = _parent == null ? value : Mul(Inverse(_parent.rotation), value);
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {

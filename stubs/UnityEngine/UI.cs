@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.UI widgets and CanvasGroup, holders of the values set.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
@@ -12,32 +10,28 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public void Select() { }
@@ -59,11 +53,7 @@ namespace UnityEngine.UI
         public float maxValue { get => _max; set { _max = value; this.value = _value; } }
         /// Kept within [minValue, maxValue].
         public float value { get => _value; set => _value = Mathf.Clamp(value, Mathf.Min(_min, _max), Mathf.Max(_min, _max)); }
-        public float normalizedValue
-        {
-            get => _max == _min ? 0f : Mathf.Clamp01((_value - _min) / (_max - _min));
-            set => this.value = Mathf.Lerp(_min, _max, value);
-        }
+        public float normalizedValue => _max == _min ? 0f : Mathf.Clamp01((_value - _min) / (_max - _min));
     }
 
     public class InputField : Selectable
@@ -72,17 +62,13 @@ namespace UnityEngine.UI
         public void ActivateInputField() { }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
         public RectTransform viewport;
     }
 
-    public class Shadow : UIBehaviour
-    {
-    }
-
-    public class Outline : Shadow
+    public class Outline : MonoBehaviour
     {
     }
 }

@@ -21,8 +21,7 @@ namespace UnityEngine
         /// Upper-case header names, plus "STATUS" ("HTTP/1.1 200 OK"), as Unity gives them.
         public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         public Texture2D texture => new Texture2D { name = "www" };
-        public bool isDone => task.IsCompleted;
-        public bool keepWaiting => !isDone && !task.Wait(TimeSpan.FromSeconds(20));
+        internal bool keepWaiting => !task.Wait(TimeSpan.FromSeconds(20));
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)

@@ -1,6 +1,5 @@
 // Stand-in for iTween: moves, rotates or shakes a transform over time, then calls the oncomplete method by name.
 using System.Collections;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -88,7 +87,7 @@ public class iTween : MonoBehaviour
         if (t >= 1f)
         {
             Destroy(this);
-            if (!string.IsNullOrEmpty(oncomplete)) Call(oncompletetarget, oncomplete);
+            if (!string.IsNullOrEmpty(oncomplete)) oncompletetarget.SendMessage(oncomplete);
         }
     }
 
@@ -98,16 +97,5 @@ public class iTween : MonoBehaviour
         if (d > 180f) d -= 360f;
         if (d < -180f) d += 360f;
         return a + d * t;
-    }
-
-    // Like SendMessage: every script on that object with a method of that name (no arguments) is called.
-    private static void Call(GameObject target, string method)
-    {
-        foreach (MonoBehaviour script in target.GetComponentsInChildren<MonoBehaviour>(true))
-        {
-            if (script.gameObject != target) continue;
-            MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
-            if (m != null) m.Invoke(script, null);
-        }
     }
 }
