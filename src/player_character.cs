@@ -112,13 +112,7 @@ public class player_character : MonoBehaviour
     public void Upgrade_Rod()
     {
         if (rod_lv >= ROD_LV_MAX) return;
-        CurNumPair need = rod_upgrade_need;
-        if (!player.ins.currency.Can_Use(need))
-        {
-            ui.ins.alert.alert("alert_no_currency", true);
-            return;
-        }
-        player.ins.currency.Use(need);
+        if (!player.ins.currency.Try_Use(rod_upgrade_need)) return;
         sound.ins.Play_Sfx("sfx_fx_upgrade");
         rod_lv++;
         Refresher.UI.Invoke();

@@ -72,6 +72,19 @@ public class player_currency : MonoBehaviour
     {
         Get_dic(pair.currency.name).Use(pair.num);
     }
+    /// <summary>
+    /// Spends the pair if it can, else alerts that the currency is short; says which.
+    /// </summary>
+    public bool Try_Use(CurNumPair pair)
+    {
+        if (!Can_Use(pair))
+        {
+            ui.ins.alert.alert("alert_no_currency", true);
+            return false;
+        }
+        Use(pair);
+        return true;
+    }
     public bool Can_Add(CurNumPair pair)
     {
         return Get_dic(pair.currency.name).Can_Add(pair.num);

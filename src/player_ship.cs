@@ -134,13 +134,7 @@ public class player_ship : MonoBehaviour
     public void Portal(data_place_element p)
     {
         if (p == null || isPlace(p)) return;
-        int need = PortalManaCalculator.Get_Portal_needMana(p);
-        if (!player.ins.currency.mana.Can_Use(need))
-        {
-            ui.ins.alert.alert("alert_no_currency", true);
-            return;
-        }
-        player.ins.currency.mana.Use(need);
+        if (!player.ins.currency.Try_Use(new CurNumPair(data.ins.currecny.mana, PortalManaCalculator.Get_Portal_needMana(p)))) return;
         sound.ins.Play_Sfx("sfx_fx_skill");
         Arrive(p);
     }
@@ -155,13 +149,7 @@ public class player_ship : MonoBehaviour
             ui.ins.alert.alert("alert_dimension_closed", true);
             return;
         }
-        int need = PortalManaCalculator.Get_Portal_needMana_For_Dimension_Switch();
-        if (!player.ins.currency.mana.Can_Use(need))
-        {
-            ui.ins.alert.alert("alert_no_currency", true);
-            return;
-        }
-        player.ins.currency.mana.Use(need);
+        if (!player.ins.currency.Try_Use(new CurNumPair(data.ins.currecny.mana, PortalManaCalculator.Get_Portal_needMana_For_Dimension_Switch()))) return;
         player.ins.dimension.enter_portal();
     }
 

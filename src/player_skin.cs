@@ -143,13 +143,7 @@ public class player_skin : MonoBehaviour
             ui.ins.alert.alert("alert_lvMax", true);
             return;
         }
-        var price = skin.price_upgrade(rank);
-        if (!player.ins.currency.Can_Use(price))
-        {
-            ui.ins.alert.alert("alert_no_currency", true);
-            return;
-        }
-        player.ins.currency.Use(price);
+        if (!player.ins.currency.Try_Use(skin.price_upgrade(rank))) return;
         ranks[skin] = rank + 1;
         sound.ins.Play_Sfx("sfx_fx_upgrade");
         Refresher.UI.Invoke();

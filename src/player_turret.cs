@@ -66,13 +66,7 @@ public class player_turret : MonoBehaviour
     public void Upgrade()
     {
         if (!canUse || lv >= LV_MAX) return;
-        CurNumPair need = upgrade_need;
-        if (!player.ins.currency.Can_Use(need))
-        {
-            ui.ins.alert.alert("alert_no_currency", true);
-            return;
-        }
-        player.ins.currency.Use(need);
+        if (!player.ins.currency.Try_Use(upgrade_need)) return;
         sound.ins.Play_Sfx("sfx_fx_upgrade");
         lv++;
         Refresher.UI.Invoke();

@@ -93,13 +93,7 @@ public class ui_popup_skin : MonoBehaviour
         var pair = price;
         ui.ins.warning.Add("warning_buy", "continue", "cancel", () =>
         {
-            var currency_player = player.ins.currency.Get_dic(pair.currency.name);
-            if (!currency_player.Can_Use(pair.num))
-            {
-                ui.ins.alert.alert("alert_no_currency", true);
-                return;
-            }
-            currency_player.Use(pair.num);
+            if (!player.ins.currency.Try_Use(pair)) return;
             player.ins.skin.Add(skin);
             Refresher.UI.Invoke();
         }, pair.toStringFormat(true));
