@@ -64,8 +64,7 @@ public class BootTests
     [Fact]
     public void A_save_from_an_older_build_loads()
     {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        var dir = TestGame.Folder();
         ObscuredPrefs.SetString("player_data", "{\"version\":0.9,\"time\":{\"passed\":500},\"currency\":{\"cur_gold\":{\"num\":1234}}}");
         ObscuredPrefs.Save();
         TestGame.Boot(dir);
@@ -81,8 +80,7 @@ public class BootTests
     [Fact]
     public void A_save_from_a_newer_build_is_dropped_with_an_alert()
     {
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        var dir = TestGame.Folder();
         ObscuredPrefs.SetString("player_data", "{\"version\":2.0,\"time\":{\"passed\":500}}");
         ObscuredPrefs.Save();
         TestGame.Boot(dir);

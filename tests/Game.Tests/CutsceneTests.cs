@@ -61,12 +61,6 @@ public class CutsceneTests
                 Fill_prefab(prefab);
             }
 
-            // The scene's fader panel is an Image (player_cutscene fades it).
-            if (ui.ins.loading.Panel_Fader.GetComponent<Image>() == null)
-            {
-                ui.ins.loading.Panel_Fader.AddComponent<Image>();
-            }
-
             player.ins.cutscene.Show(element);
             // Fade (1 s), black (3 s), fade-in (2 s), letterbox (1.5 s), then both lines: the second
             // waits for the event.

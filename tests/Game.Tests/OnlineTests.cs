@@ -188,15 +188,11 @@ public class OnlineTests
     public void In_the_EU_the_game_waits_for_consent_once()
     {
         var culture = CultureInfo.CurrentCulture;
-        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        var dir = TestGame.Folder();
         try
         {
             CultureInfo.CurrentCulture = new CultureInfo("en-GB");
-            Engine.Reset();
-            typeof(player).GetProperty("isLoaded").SetValue(null, false);
-            Scene.Build();
-            Engine.Run(1f);
+            TestGame.Start(dir);
             Assert.True(ui.ins.gdpr.gameObject.activeSelf);
             Assert.False(player.isLoaded);
 

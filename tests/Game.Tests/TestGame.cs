@@ -7,15 +7,29 @@ using Xunit;
 /// <summary>Boots the scene as the host does, each time on a fresh save folder, as a new process would.</summary>
 static class TestGame
 {
-    public static string Boot(string dir = null)
+    /// <summary>A fresh save folder, set as the game's data path.</summary>
+    public static string Folder()
     {
-        dir = dir ?? Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        return dir;
+    }
+
+    /// <summary>Builds the scene on that folder and runs the first second of the start.</summary>
+    public static void Start(string dir)
+    {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         Engine.Reset();
         // A new process starts with nothing loaded.
         typeof(player).GetProperty("isLoaded").SetValue(null, false);
         Scene.Build();
         Engine.Run(1f);
+    }
+
+    public static string Boot(string dir = null)
+    {
+        dir = dir ?? Folder();
+        Start(dir);
         Assert.True(player.isLoaded);
         return dir;
     }
