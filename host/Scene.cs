@@ -18,6 +18,7 @@ public static class Scene
     static readonly Dictionary<Type, Component> singles = new Dictionary<Type, Component>();
     static readonly List<Component> made = new List<Component>();
     static Server.GameServer server;
+    static readonly string resources = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
     /// <summary>
     /// Builds everything switched off and filled, then switches the hubs on, so that Awake and
@@ -265,8 +266,11 @@ public static class Scene
     }
 
     /// <summary>
-    /// Runs one typed command: "type.method args" (as the scene's button, toggle or slider would
-    /// call it), "wait seconds", "key name" (a key press, as "key escape"), "screen" or "quit".
+    /// Runs one typed command: "target.method args" (as the scene's button would call it), "set target value"
+    /// (a Slider's value, a Toggle's isOn or an InputField's text, as a finger sets it), "touch x y" (a press
+    /// and release of the screen), "wait seconds", "key name" (a key press, as "key escape"), "screen" or "quit".
+    /// A target is a path (see Resolve); an argument is a number, bool, enum name, text, "x,y,z", a data
+    /// asset's name, or a path.
     /// </summary>
     public static void Command(string line)
     {
@@ -285,19 +289,32 @@ public static class Scene
         if (words[0] == "key" && words.Length > 1) { Input.PressKey(words[1]); Engine.Frame(); return; }
 
         int dot = words[0].LastIndexOf('.');
-        var type = dot > 0 ? game_assembly.GetType(words[0].Substring(0, dot)) : null;
-        var target = type == null ? null : Engine.AllGameObjects().Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
-        var method = target == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m =>
-            m.Name == words[0].Substring(dot + 1) && m.GetParameters().Length >= words.Length - 1 && m.GetParameters().Count(p => !p.IsOptional) <= words.Length - 1);
+        var target = dot > 0 ? Resolve(words[0].Substring(0, dot)) : null;
+        var methods = target == null ? new MethodInfo[0] : target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == words[0].Substring(dot + 1)).ToArray();
         try
         {
             if (words[0] == "wait") Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
-            else if (method == null) Console.WriteLine("no such command: " + line);
+            else if (words[0] == "touch") { Input.HoldMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0)); Engine.Frame(); Input.HoldMouse(null); Engine.Frame(); }
+            else if (words[0] == "set" && words.Length > 2)
+            {
+                var control = Resolve(words[1]);
+                string value = string.Join(" ", words.Skip(2));
+                if (control is UnityEngine.UI.Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+                else if (control is UnityEngine.UI.Toggle toggle) toggle.isOn = bool.Parse(value);
+                else if (control is UnityEngine.UI.InputField field) field.text = value;
+                else Console.WriteLine("no such command: " + line);
+            }
+            else if (methods.Length == 0) Console.WriteLine("no such command: " + line);
             else
             {
-                var args = method.GetParameters().Select((p, i) => i + 1 < words.Length ? Parse(words[i + 1], p.ParameterType) : p.DefaultValue).ToArray();
-                var result = method.Invoke(target, args);
-                if (result != null) Console.WriteLine(result);
+                object[] args = null;
+                var method = methods.FirstOrDefault(m => (args = Args(m, words.Skip(1).ToArray())) != null);
+                if (method == null) Console.WriteLine("bad arguments: " + line);
+                else
+                {
+                    var result = method.Invoke(target, args);
+                    if (result != null) Console.WriteLine(result);
+                }
             }
         }
         // An exception from the game is printed and play goes on, as in Unity; so is a bad argument.
@@ -305,8 +322,50 @@ public static class Scene
         catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is IndexOutOfRangeException) { Console.WriteLine("bad arguments: " + line); }
     }
 
-    static object Parse(string s, Type t) =>
-        t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
+    /// <summary>
+    /// The object a path names: "type" or "type#N", the first (or Nth, from 0) component of that type whose
+    /// GameObject is active (what a finger can reach), then ".member" (field or property) or ".index" steps;
+    /// null if there is none.
+    /// </summary>
+    static object Resolve(string path)
+    {
+        var steps = path.Split('.');
+        var head = steps[0].Split('#');
+        var type = game_assembly.GetType(head[0]);
+        if (type == null || !typeof(Component).IsAssignableFrom(type) || head.Length > 1 && !int.TryParse(head[1], out _)) return null;
+        object o = Engine.AllGameObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent(type)).Where(c => c != null).ElementAtOrDefault(head.Length > 1 ? int.Parse(head[1]) : 0);
+        foreach (var step in steps.Skip(1))
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (o == null) return null;
+            if (int.TryParse(step, out int i)) o = o is System.Collections.IList list && i >= 0 && i < list.Count ? list[i] : null;
+            else if (o.GetType().GetField(step, flags) is FieldInfo f) o = f.GetValue(o);
+            else o = o.GetType().GetProperty(step, flags)?.GetValue(o);
+        }
+        return o is UnityEngine.Object u && u == null ? null : o;
+    }
+
+    /// <summary>The method's arguments parsed from the words, a left-out optional or nullable one at its default; null if they do not fit.</summary>
+    static object[] Args(MethodInfo m, string[] words)
+    {
+        var ps = m.GetParameters();
+        if (words.Length > ps.Length || ps.Skip(words.Length).Any(p => !p.IsOptional && Nullable.GetUnderlyingType(p.ParameterType) == null)) return null;
+        try { return ps.Select((p, i) => i < words.Length ? Parse(words[i], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray(); }
+        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException) { return null; }
+    }
+
+    static object Parse(string s, Type t)
+    {
+        t = Nullable.GetUnderlyingType(t) ?? t;
+        if (t == typeof(string)) return s;
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t == typeof(Vector3)) { var v = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
+        if (t.IsPrimitive) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        // A data asset by its name, as Resources loads it; else a path to an object.
+        string file = typeof(ScriptableObject).IsAssignableFrom(t) ? System.IO.Directory.EnumerateFiles(resources, s + ".json", System.IO.SearchOption.AllDirectories).FirstOrDefault() : null;
+        object o = file != null ? Resources.Load(System.IO.Path.GetRelativePath(resources, file)[..^5], t) : Resolve(s);
+        return t.IsInstanceOfType(o) ? o : throw new FormatException();
+    }
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 }

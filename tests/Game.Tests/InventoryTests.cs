@@ -193,6 +193,7 @@ public class InventoryTests
         TestGame.Run(() =>
         {
             player.ins.currency.autosell.Add(50);
+            ui.ins.window.Open("win_autoMove");
             Scene.Command("ui_win_autoMove.OnClick_Add_Autosell_fast");
             Assert.Equal("Currency is full.", Alert);
             player.ins.currency.potion.Use(4);
@@ -226,6 +227,7 @@ public class InventoryTests
         TestGame.Run(() =>
         {
             player.ins.currency.gem.Add(5);
+            ui.ins.window.Open("shop");
             Scene.Command("ui_currency_exchange.Click_Button");
             ui.ins.warning.Agree();
             Assert.Equal("Not enough currency.", Alert);
