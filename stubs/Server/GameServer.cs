@@ -14,7 +14,8 @@ using System.Threading;
 namespace Server
 {
     /// <summary>
-    /// Plain HTTP on 127.0.0.1. State (payloads, saves, used coupons) lives in memory for the server's life;
+    /// Plain HTTP on 127.0.0.1. State (payloads, saves, used coupons) is kept in server_state.json under
+    /// GAME_SERVER_PATH, read at construction and written after each change, so it outlives a run;
     /// coupons, notices and version thresholds come from server_data.json beside the assembly.
     /// </summary>
     public class GameServer
@@ -35,10 +36,8 @@ namespace Server
 
         readonly object gate = new object();
         readonly JsonObject data;
-        // Issued payload -> already redeemed. Kept for the whole process, as the real server keeps them while the game restarts.
-        static readonly Dictionary<string, bool> payloads = new Dictionary<string, bool>();
-        readonly Dictionary<string, string> saves = new Dictionary<string, string>();
-        readonly HashSet<string> usedCoupons = new HashSet<string>();
+        readonly string statePath = StatePath();
+        readonly State state;
         TcpListener listener;
         Thread thread;
 
@@ -52,6 +51,32 @@ namespace Server
                 Console.Error.WriteLine("GameServer: no server_data.json at " + path + "; no coupons or notices");
                 data = new JsonObject();
             }
+            state = File.Exists(statePath) ? JsonSerializer.Deserialize<State>(File.ReadAllText(statePath)) : new State();
+        }
+
+        /// <summary>What the server keeps between runs.</summary>
+        class State
+        {
+            /// <summary>Issued payload -> already redeemed.</summary>
+            public Dictionary<string, bool> payloads { get; set; } = new Dictionary<string, bool>();
+            public Dictionary<string, string> saves { get; set; } = new Dictionary<string, string>();
+            /// <summary>"user\ncode" of each coupon used.</summary>
+            public HashSet<string> usedCoupons { get; set; } = new HashSet<string>();
+        }
+
+        /// <summary>GAME_SERVER_PATH if set, else ~/.local/share/idle-fishing-server, beside the game's default save folder.</summary>
+        static string StatePath()
+        {
+            string dir = Environment.GetEnvironmentVariable("GAME_SERVER_PATH");
+            if (string.IsNullOrEmpty(dir))
+                dir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "idle-fishing-server");
+            return Path.Combine(dir, "server_state.json");
+        }
+
+        void Keep()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(statePath));
+            File.WriteAllText(statePath, JsonSerializer.Serialize(state, JsonOut));
         }
 
         /// <summary>Binds a free loopback port and answers on it until Stop.</summary>
@@ -202,7 +227,8 @@ namespace Server
                 return "userId and itemId needed";
             }
             string payload = user + ":" + item + ":" + Guid.NewGuid().ToString("N");
-            payloads[payload] = false;
+            state.payloads[payload] = false;
+            Keep();
             return new JsonObject { ["developerPayLoad"] = payload }.ToJsonString(JsonOut);
         }
 
@@ -212,9 +238,10 @@ namespace Server
             string payload = purchase == null ? null : FindPayload(purchase);
             if (payload == null) return Fail(DETAIL_BAD_REQUEST);
             bool used;
-            if (!payloads.TryGetValue(payload, out used)) return Fail(DETAIL_UNKNOWN);
+            if (!state.payloads.TryGetValue(payload, out used)) return Fail(DETAIL_UNKNOWN);
             if (used) return Fail(DETAIL_USED);
-            payloads[payload] = true;
+            state.payloads[payload] = true;
+            Keep();
             return new JsonObject { ["success"] = true }.ToJsonString(JsonOut);
         }
 
@@ -248,7 +275,8 @@ namespace Server
             string user = Text(request["userId"]);
             string save = Text(request["data"]);
             if (string.IsNullOrEmpty(user) || string.IsNullOrEmpty(save)) return Fail(DETAIL_BAD_REQUEST);
-            saves[user] = save;
+            state.saves[user] = save;
+            Keep();
             return new JsonObject { ["success"] = true }.ToJsonString(JsonOut);
         }
 
@@ -257,7 +285,7 @@ namespace Server
             string user = Text(request["userId"]);
             if (string.IsNullOrEmpty(user)) return Fail(DETAIL_BAD_REQUEST);
             string save;
-            if (!saves.TryGetValue(user, out save)) return Fail(DETAIL_UNKNOWN);
+            if (!state.saves.TryGetValue(user, out save)) return Fail(DETAIL_UNKNOWN);
             return new JsonObject { ["success"] = true, ["data"] = save }.ToJsonString(JsonOut);
         }
 
@@ -269,7 +297,8 @@ namespace Server
             code = code.Trim().ToUpperInvariant();
             JsonObject coupon = data["coupons"]?[code] as JsonObject;
             if (coupon == null) return Fail(DETAIL_UNKNOWN);
-            if (!usedCoupons.Add(user + "\n" + code)) return Fail(DETAIL_USED);
+            if (!state.usedCoupons.Add(user + "\n" + code)) return Fail(DETAIL_USED);
+            Keep();
             return new JsonObject
             {
                 ["success"] = true,

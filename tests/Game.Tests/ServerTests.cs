@@ -26,28 +26,30 @@ public class ServerTests
         });
     }
 
+    /// <summary>A cloud save loads on another install of the same account, from the next run's server.</summary>
     [Fact]
-    public void A_cloud_save_loads_back_under_the_same_id()
+    public void A_cloud_save_loads_on_a_new_install_in_the_next_run()
     {
-        TestGame.Run(() =>
+        var dir = TestGame.Boot();
+        var other = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        try
         {
             Assert.True(addon.ins.social.isConnected);
             player.ins.mail.Add(new CurNumPair(data.ins.currecny.gold, 7), "cloud test");
-
             addon.ins.ralvaren.Cloud_Save_Warn();
             ui.ins.warning.Agree();
             Engine.Run(1f);
 
-            // The local record loses the mail; the cloud copy still has it.
-            player.ins.mail.list.RemoveAll(m => m.text == "cloud test");
-            player.ins.Save();
+            // The same account on the new install, as the README says; the new run starts a new server on the same folder.
+            File.WriteAllText(Path.Combine(other, "playerprefs.json"), "{\"string\": {\"social_local_id\": \"" + addon.ins.social.id + "\"}}");
+            TestGame.Boot(other);
             Assert.Equal(0, Mails("cloud test"));
-
             addon.ins.ralvaren.Cloud_Load_Warn(addon.ins.social.id);
             ui.ins.warning.Agree();
             Engine.Run(1f);
             Assert.Equal(1, Mails("cloud test"));
-        });
+        }
+        finally { TestGame.Done(other); TestGame.Done(dir); }
     }
 
     [Fact]

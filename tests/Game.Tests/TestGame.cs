@@ -7,11 +7,12 @@ using Xunit;
 /// <summary>Boots the scene as the host does, each time on a fresh save folder, as a new process would.</summary>
 static class TestGame
 {
-    /// <summary>A fresh save folder, set as the game's data path.</summary>
+    /// <summary>A fresh save folder, set as the game's data path; the stand-in server keeps its state in a folder inside it.</summary>
     public static string Folder()
     {
         var dir = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PATH", Path.Combine(dir, "server"));
         return dir;
     }
 
@@ -38,6 +39,7 @@ static class TestGame
     {
         Engine.Reset();
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PATH", null);
         Directory.Delete(dir, true);
     }
 
