@@ -35,7 +35,7 @@ public class ui_currency_exchange : MonoBehaviour
             if (!cur_target.Can_Add(currency_target.num)) { ui.ins.alert.alert("alert_max", true); return; }
 
             cur_from.Use(currency_from.num);
-            cur_target.Add(currency_target.num, transform.position, false);
+            cur_target.Add(currency_target.num, transform.position);
 
             Refresher.UI.Invoke();
         };

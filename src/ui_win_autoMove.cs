@@ -104,7 +104,7 @@ public class ui_win_autoMove : ui_win_base
             return;
         }
         player.ins.currency.potion.Use(POTION_TO_AUTOSELL_NEEDNUM);
-        player.ins.currency.autosell.Add(1, button_autosell_add.transform.position, false);
+        player.ins.currency.autosell.Add(1, button_autosell_add.transform.position);
         // Broadcast so every listening window redraws the new counts.
         Refresher.UI.Invoke();
     }

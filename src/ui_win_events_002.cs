@@ -44,7 +44,7 @@ public class ui_win_events_002 : MonoBehaviour {
         }
 
         player.ins.skin.Add(skin_exam, button_skin.transform.position);
-        player.ins.currency.potion.Add(10, button_skin.transform.position, false);
+        player.ins.currency.potion.Add(10, button_skin.transform.position);
         Refresher.UI.Invoke();
 
 

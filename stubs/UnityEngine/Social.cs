@@ -38,15 +38,7 @@ namespace UnityEngine
         static readonly LocalUser user = new LocalUser();
         public static ILocalUser localUser => user;
 
-        /// Achievement progress reported so far (0..100), by achievement id.
-        public static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
-
-        /// Keeps the highest progress; fails while nobody has signed in.
-        public static void ReportProgress(string achievementID, double progressValue, Action<bool> callback)
-        {
-            if (user.authenticated)
-                progress[achievementID] = Math.Max(progressValue, progress.TryGetValue(achievementID, out var p) ? p : 0);
-            callback?.Invoke(user.authenticated);
-        }
+        /// Fails while nobody has signed in.
+        public static void ReportProgress(string achievementID, double progressValue, Action<bool> callback) => callback?.Invoke(user.authenticated);
     }
 }

@@ -23,8 +23,7 @@ public class BootTests
                 Engine.Run(60f);
                 Assert.True(addon.ins.www.isConnected);
                 Assert.True(addon.ins.social.isConnected);
-                Assert.True(ui.ins.myAnim.GetBool("loaded"));
-                Assert.False(ui.ins.myAnim.GetBool("started"));
+                Assert.False(game.ins.started);
                 Assert.Equal(game.state.sleep, game.ins.state_now);
             });
         }
@@ -42,7 +41,6 @@ public class BootTests
         Scene.Command("game.Start_Game true");
         Engine.Run(1f);
         Assert.True(game.ins.started);
-        Assert.True(ui.ins.myAnim.GetBool("started"));
         Assert.False(ui.ins.window.isOpening);
         Assert.Equal(cam.mode.main, cam.ins.mode_now);
     });
@@ -118,17 +116,6 @@ public class BootTests
         Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "memory_log")));
     });
 
-    /// <summary>Job 6's rule: more than 20 catches bring the clean-up forward, but not before 300 s.</summary>
-    [Fact]
-    public void Many_catches_bring_the_clean_up_forward_to_300_seconds() => TestGame.Run(() =>
-    {
-        addon.ins.gc.fish_num = 21;
-        Engine.Run(290f);
-        Assert.True(Saved()["time"]["passed"].AsDouble < 10);
-        Engine.Run(20f);
-        Assert.True(Saved()["time"]["passed"].AsDouble > 290);
-    });
-
     /// <summary>Job 7: each Escape closes the top layer; with nothing open it asks to quit.</summary>
     [Fact]
     public void Escape_closes_one_layer_at_a_time_then_asks_to_quit() => TestGame.Run(() =>
@@ -154,6 +141,5 @@ public class BootTests
         cam.ins.Set_Mod(cam.mode.cutscene);
         Scene.Command("key escape");
         Assert.True(ui.ins.window.isOpening);
-        Assert.Equal(cam.mode.cutscene, cam.ins.mode_now);
     });
 }

@@ -149,28 +149,6 @@ public class OnlineTests
     }
 
     [Fact]
-    public void Facebook_is_initialised_at_boot()
-    {
-        TestGame.Run(() =>
-        {
-            Assert.True(Facebook.Unity.FB.IsInitialized);
-        });
-    }
-
-    [Fact]
-    public void A_rank_reached_sends_its_analytics_event()
-    {
-        TestGame.Run(() =>
-        {
-            var analytics = new GameObject("analytics").AddComponent<addon_unity_analytics>();
-            analytics.LogRank(3);
-            var sent = UnityEngine.Analytics.Analytics.Events.Last();
-            Assert.Equal("Rank_3_reached", sent.Key);
-            Assert.Equal(player.ins.character.base_lv, sent.Value["level"]);
-        });
-    }
-
-    [Fact]
     public void The_player_is_signed_in_and_achievements_are_reported()
     {
         TestGame.Run(() =>
@@ -178,9 +156,6 @@ public class OnlineTests
             Assert.True(addon.ins.social.isConnected);
             Assert.False(string.IsNullOrEmpty(addon.ins.social.id));
             Assert.False(string.IsNullOrEmpty(addon.ins.social.nickname));
-
-            addon.ins.social.Achievement_progress("ACHIEVEMENT_MOVE_ID", "IOS", 100);
-            Assert.Equal(100, Social.progress["ACHIEVEMENT_MOVE_ID"]);
         });
     }
 

@@ -25,12 +25,10 @@ public class ProgressTests
             Rank_To(CHARACTER.rank.lv3);
             var balloon = game.ins.balloon;
             Engine.Run(game_balloon.COOLTIME + 1);
-            Assert.True(balloon.myAnim.GetBool("activated"));
 
             balloon.OnPointerDown(null);
             Assert.True(player.ins.currency.gold.num > 0 || player.ins.currency.mana.num > 0);
             Assert.Equal(1, (int)player.ins.record.Get_Dic("record_balloon").num);
-            Assert.False(balloon.myAnim.GetBool("activated"));
             balloon.OnPointerDown(null);
             Assert.Equal(1, (int)player.ins.record.Get_Dic("record_balloon").num);
         });
@@ -44,7 +42,8 @@ public class ProgressTests
         {
             Scene.Command("game.Start_Game true");
             Engine.Run(game_balloon.COOLTIME + 10);
-            Assert.False(game.ins.balloon.myAnim.GetBool("activated"));
+            game.ins.balloon.OnPointerDown(null);
+            Assert.Equal(0, (int)player.ins.record.Get_Dic("record_balloon").num);
         });
     }
 

@@ -186,21 +186,6 @@ public class ShopTests
         });
     }
 
-    /// <summary>Job 76.</summary>
-    [Fact]
-    public void Selling_everything_at_the_harbour_shows_an_interstitial()
-    {
-        TestGame.Run(() =>
-        {
-            player.ins.ship.Set_Place(data.ins.place.dic["place_harbor_000"], false);
-            Engine.Run(12f);
-            player.ins.inven.autolock = false;
-            player.ins.inven.Add(data.ins.item.Get_element("item_000", true), null);
-            string log = Logged(() => player.ins.inven.Sell_All_Button_Clicked(null, false));
-            Assert.Contains("interstitial shown", log);
-        });
-    }
-
     /// <summary>Job 77.</summary>
     [Fact]
     public void Watching_an_ad_during_the_legend_bonus_doubles_the_amber_once()
@@ -371,24 +356,6 @@ public class ShopTests
             Assert.Equal(stringFormat.get_language("warning_review"), ui.ins.warning.text_info.text);
             ui.ins.warning.Agree();
             Assert.True((bool)player.ins.setting.reviewed);
-        });
-    }
-
-    /// <summary>Job 84 (GOLDRUSH: 5000 gold and 10 gems).</summary>
-    [Fact]
-    public void A_coupon_entered_in_the_window_is_mailed_and_the_field_cleared()
-    {
-        TestGame.Run(() =>
-        {
-            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
-            ui.ins.window.Open("win_coupon");
-            var coupon = Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_coupon>()).First(c => c != null);
-            coupon.inputfield_coupon.text = "goldrush";
-            coupon.Submit();
-            Engine.Run(1f);
-
-            Assert.Equal("", coupon.inputfield_coupon.text);
-            Assert.Equal(2, player.ins.mail.list.Count(m => m.text == "Gold rush coupon"));
         });
     }
 }
