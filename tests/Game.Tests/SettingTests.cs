@@ -101,6 +101,30 @@ public class SettingTests
         });
     }
 
+    /// <summary>Job 99: each language has its own table with every key of the English one; a switch shows it once the window refreshes, and back.</summary>
+    [Fact]
+    public void A_language_switch_shows_its_table_and_every_table_has_every_key()
+    {
+        TestGame.Run(() =>
+        {
+            var win = Open_setting();
+            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
+            var en = stringFormat.lang_json;
+            foreach (stringFormat.lang_type lang in Enum.GetValues(typeof(stringFormat.lang_type)))
+            {
+                addon.ins.setting.Set_Language((int)lang);
+                Assert.Equal(en.Keys.OrderBy(k => k), stringFormat.lang_json.Keys.OrderBy(k => k));
+                Assert.Equal(lang == stringFormat.lang_type.en, stringFormat.lang_json["cancel"].Value == "Cancel");
+            }
+            addon.ins.setting.Set_Language((int)stringFormat.lang_type.kr);
+            win.Refreshser();
+            Assert.Equal("저장된 ID : 없음", win.text_gpgs_id_data.text);
+            addon.ins.setting.Set_Language((int)stringFormat.lang_type.en);
+            win.Refreshser();
+            Assert.Equal("Saved ID : None", win.text_gpgs_id_data.text);
+        });
+    }
+
     [Fact]
     public void The_settings_show_the_account_ids_and_the_version()
     {
