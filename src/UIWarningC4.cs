@@ -30,10 +30,10 @@ public static class UIWarningC4
     }
 
     /// <summary>
-    /// Escape with nothing open asks before quitting, as addon_android does.
+    /// Escape with nothing open asks before quitting; cancel or Escape again closes the prompt.
     /// </summary>
     public static void ShowExit()
     {
-        ui.ins.warning.Add("warning_android_quit", "quit", string.Empty, () => { Application.Quit(); });
+        ui.ins.warning.Add("warning_android_quit", "quit", "cancel", () => { Application.Quit(); });
     }
 }

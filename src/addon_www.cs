@@ -158,7 +158,7 @@ public class addon_www : MonoBehaviour
 				ui.ins.alert.alert("alert_www_connect");
 			}
 			MyDebug.Log(www.error);
-			isConnected = true;
+			isConnected = false;
 			url_lastSuccess = string.Empty;
 			time = DateTime.MinValue;
 			events = new List<data_events_element>();

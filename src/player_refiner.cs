@@ -8,6 +8,7 @@ public static class player_refiner
     public static JSONNode Refine(string data)
     {
         // Text that does not parse to a tree counts as an empty record.
-        return JSONNode.Parse(data) ?? new JSONClass();
+        try { return JSONNode.Parse(data) ?? new JSONClass(); }
+        catch (System.FormatException) { return new JSONClass(); }
     }
 }

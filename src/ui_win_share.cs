@@ -59,14 +59,9 @@ public class ui_win_share : ui_win_base
                 break;
         }
 
-        // Twitter marks the share at once, so give_reward later sees shared and grants no
-        // diamonds; the state change also closes the window.
         if (player.ins.sharestate != player.share_state.shared)
         {
             Invoke("give_reward", 1f);
-
-            player.ins.sharestate = player.share_state.shared;
-            Refresher.UI.Invoke();
         }
 
         addon.ins.url.Open(url);

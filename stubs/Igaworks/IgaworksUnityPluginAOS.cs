@@ -1,4 +1,4 @@
-// Stand-in for the IGAWorks Android plugin: no native side here, so the calls do nothing and no popup resource ever arrives.
+// Stand-in for the IGAWorks Android plugin: no native side here, so the calls do nothing but the popup: its resource is ready at once and showing it prints its space key.
 namespace IgaworksUnityAOS
 {
     public static class IgaworksUnityPluginAOS
@@ -23,8 +23,8 @@ namespace IgaworksUnityAOS
             public static void setNotificationIconName(string name) { }
             public static void enableService(bool enable) { }
             public static void resume() { }
-            public static void requestPopupResource() { }
-            public static void showPopUp(string spaceKey) { }
+            public static void requestPopupResource() => OnRequestPopupResource?.Invoke(true);
+            public static void showPopUp(string spaceKey) => System.Console.Out.WriteLine("showPopUp: " + spaceKey);
         }
     }
 }

@@ -62,36 +62,28 @@ public class BootTests
 
     /// <summary>Job 4: a save from an older build loads its values.</summary>
     [Fact]
-    public void A_save_from_an_older_build_loads()
+    public void A_save_from_an_older_build_loads() => TestGame.Run(() =>
     {
-        var dir = TestGame.Folder();
-        ObscuredPrefs.SetString("player_data", "{\"version\":0.9,\"time\":{\"passed\":500},\"currency\":{\"cur_gold\":{\"num\":1234}}}");
-        ObscuredPrefs.Save();
-        TestGame.Boot(dir);
-        try
-        {
-            Assert.True(player.ins.time.passed >= 500);
-            Assert.Equal(1234, (double)player.ins.currency.gold.num);
-        }
-        finally { TestGame.Done(dir); }
-    }
+        Assert.True(player.ins.time.passed >= 500);
+        Assert.Equal(1234, (double)player.ins.currency.gold.num);
+    }, "{\"version\":0.9,\"time\":{\"passed\":500},\"currency\":{\"cur_gold\":{\"num\":1234}}}");
+
+    /// <summary>Job 4: a cut-off save counts as empty; the game starts fresh and saves a good record over it.</summary>
+    [Fact]
+    public void A_cut_off_save_starts_fresh_and_is_replaced() => TestGame.Run(() =>
+    {
+        Engine.Pause(true);
+        Assert.Equal(1f, Saved()["version"].AsFloat);
+    }, "{\"version\":1,\"time\":{\"passed\":5");
 
     /// <summary>Job 4's gate: a save from a newer build is dropped, the player starts fresh and is told why.</summary>
     [Fact]
-    public void A_save_from_a_newer_build_is_dropped_with_an_alert()
+    public void A_save_from_a_newer_build_is_dropped_with_an_alert() => TestGame.Run(() =>
     {
-        var dir = TestGame.Folder();
-        ObscuredPrefs.SetString("player_data", "{\"version\":2.0,\"time\":{\"passed\":500}}");
-        ObscuredPrefs.Save();
-        TestGame.Boot(dir);
-        try
-        {
-            Assert.True(player.ins.time.passed < 500);
-            Assert.Equal("The save is from a newer version.", ui.ins.alert.myText.text);
-            Assert.True(ui.ins.alert.transform.localScale.x > 0);
-        }
-        finally { TestGame.Done(dir); }
-    }
+        Assert.True(player.ins.time.passed < 500);
+        Assert.Equal("The save is from a newer version.", ui.ins.alert.myText.text);
+        Assert.True(ui.ins.alert.transform.localScale.x > 0);
+    }, "{\"version\":2.0,\"time\":{\"passed\":500}}");
 
     /// <summary>Job 5: the clock counts game time and ticks once a second.</summary>
     [Fact]
@@ -129,7 +121,7 @@ public class BootTests
         Assert.True(Saved()["time"]["passed"].AsDouble > 290);
     });
 
-    /// <summary>Job 7: each Escape closes the top layer; with nothing open it asks to quit.</summary>
+    /// <summary>Job 7: each Escape closes the top layer; with nothing open it asks to quit, and Escape again says no.</summary>
     [Fact]
     public void Escape_closes_one_layer_at_a_time_then_asks_to_quit() => TestGame.Run(() =>
     {
@@ -144,6 +136,9 @@ public class BootTests
         Scene.Command("key escape");
         Assert.True(ui.ins.warning.isOpened);
         Assert.Equal("Quit the game?", ui.ins.warning.text_info.text);
+        Assert.Equal("Cancel", ui.ins.warning.text_cancel.text);
+        Scene.Command("key escape");
+        Assert.False(ui.ins.warning.isOpened);
     });
 
     /// <summary>Job 7's gate: Escape does nothing during a cutscene.</summary>

@@ -50,10 +50,11 @@ public class OnlineTests
             player.ins.www.Get_daily_reward(null);
             Assert.False(player.ins.www.can_daily_reward);
 
-            // No server reachable: the player is told, and the server time is unknown.
+            // No server reachable: the player is told, is not connected, and the server time is unknown.
             Environment.SetEnvironmentVariable("GAME_HOSTS", null);
             addon.ins.www.Connect(true, false);
             Engine.Run(1f);
+            Assert.False(addon.ins.www.isConnected);
             Assert.Equal(stringFormat.get_language("alert_www_connect"), ui.ins.alert.myText.text);
             Assert.Equal(DateTime.MinValue, addon.ins.www.time);
         });
@@ -171,6 +172,13 @@ public class OnlineTests
     }
 
     [Fact]
+    public void A_rank_A_save_shows_the_LiveOps_popup_on_load()
+    {
+        string printed = Printed(() => TestGame.Run(() => { }, "{\"version\":1,\"character\":{\"base\":{\"rank\":5}}}"));
+        Assert.Contains("showPopUp: " + addon_igaworks.POPUP_KEY, printed);
+    }
+
+    [Fact]
     public void The_player_is_signed_in_and_achievements_are_reported()
     {
         TestGame.Run(() =>
@@ -221,8 +229,9 @@ public class OnlineTests
     {
         TestGame.Run(() =>
         {
-            string printed = Printed(() => addon.ins.url.Open_Ralvaren());
+            string printed = Printed(() => { addon.ins.url.Open_Ralvaren(); addon.ins.url.Open_Market(); });
             Assert.Contains("OpenURL: https://developer-page.example/android", printed);
+            Assert.Contains("OpenURL: market://details?id=APP_PACKAGE_ID", printed);
         });
     }
 }

@@ -342,6 +342,20 @@ public class ShopTests
         });
     }
 
+    /// <summary>Job 81 by Twitter: the reward is left to give_reward, as for Facebook.</summary>
+    [Fact]
+    public void Sharing_on_Twitter_pays_200_diamonds_once() => TestGame.Run(() =>
+    {
+        var share = Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_share>()).First(s => s != null);
+        for (int i = 0; i < 2; i++)
+        {
+            ui.ins.window.Open("win_share");
+            share.Onclick_Twitter();
+            Engine.Run(1.5f);
+        }
+        Assert.Equal(200, Diamonds());
+    });
+
     /// <summary>Job 82.</summary>
     [Fact]
     public void Following_on_social_media_mails_20_diamonds_once_each()
@@ -361,7 +375,7 @@ public class ShopTests
         });
     }
 
-    /// <summary>Job 83 (the store page opens only on a device).</summary>
+    /// <summary>Job 83.</summary>
     [Fact]
     public void Agreeing_to_the_review_prompt_marks_the_game_reviewed()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -41,10 +42,12 @@ static class TestGame
         Directory.Delete(dir, true);
     }
 
-    /// <summary>Boots, runs the job, and cleans up whatever it did.</summary>
-    public static void Run(Action job)
+    /// <summary>Boots (on a save holding that text, if given), runs the job, and cleans up whatever it did.</summary>
+    public static void Run(Action job, string save = null)
     {
-        var dir = Boot();
+        var dir = Folder();
+        if (save != null) { ObscuredPrefs.SetString("player_data", save); ObscuredPrefs.Save(); }
+        Boot(dir);
         try { job(); }
         finally { Done(dir); }
     }
