@@ -18,6 +18,8 @@ public static class Scene
     static readonly Dictionary<Type, Component> singles = new Dictionary<Type, Component>();
     static readonly List<Component> made = new List<Component>();
     static Server.GameServer server;
+    // A GAME_HOSTS given at the start points the game there (elsewhere, or nowhere to play offline) instead of at the stand-in server.
+    static readonly string hosts_given = Environment.GetEnvironmentVariable("GAME_HOSTS");
     static readonly string resources = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
     /// <summary>
@@ -191,7 +193,7 @@ public static class Scene
         server?.Stop();
         server = new Server.GameServer();
         int port = server.Start();
-        Environment.SetEnvironmentVariable("GAME_HOSTS", string.Join(",", Server.GameServer.Hosts.Select(h => h + "=127.0.0.1:" + port)));
+        Environment.SetEnvironmentVariable("GAME_HOSTS", hosts_given ?? string.Join(",", Server.GameServer.Hosts.Select(h => h + "=127.0.0.1:" + port)));
         foreach (var t in hubs) singles[t].gameObject.SetActive(true);
     }
 
