@@ -148,10 +148,14 @@ public static class Scene
         Part<ui_bottom_page_amber_cell>("amber_cell", amber).place = data.ins.place.dic["place_monument_dps"];
         // Job 30: the amber page's row of the legend place, with its refund button.
         Part<ui_bottom_page_amber_cell>("amber_cell_legend", amber).place = data.ins.place.dic["place_legend_000"];
-        // Jobs 37, 41-44: the special places' and the farm's own objects stand in the world, hidden until the ship is
-        // there (what shows them on arrival is missing), with the wheel's slices and the mole and alchemy settings.
-        foreach (var t in new[] { typeof(prefab_place_special_000), typeof(prefab_place_special_001), typeof(prefab_place_special_002), typeof(prefab_place_special_alchemy), typeof(prefab_place_farm_000) })
-            ((Component)Make(t, t.Name.Substring(7), singles[typeof(map)].transform, new List<Component>())).gameObject.SetActive(false);
+        // Jobs 21, 29, 37, 41-50: each place's own object stands in the world under map, named after its place, off until
+        // the ship is there (player_ship switches them); the wheel's slices, the mole and alchemy settings, the farm's parts.
+        var world = new (Type, string)[] { (typeof(prefab_place_special_000), "place_special_000"), (typeof(prefab_place_special_001), "place_special_001"),
+            (typeof(prefab_place_special_002), "place_special_002"), (typeof(prefab_place_special_003), "place_special_003"), (typeof(prefab_place_special_alchemy), "place_special_alchemy"),
+            (typeof(prefab_place_special_portal), "place_special_portal"), (typeof(prefab_place_farm_000), "place_farm_000"), (typeof(prefab_place_monument), "place_monument_dps"),
+            (typeof(prefab_place_legend), "place_legend_000"), (typeof(prefab_place_harbor_003), "place_harbor_003"), (typeof(prefab_place_npc), "place_harbor_000"),
+            (typeof(prefab_place_conditionchecker), "place_field_000"), (typeof(place_field_045_anim_manager), "place_field_045") };
+        foreach (var (t, name) in world) ((Component)Make(t, name, singles[typeof(map)].transform, new List<Component>())).gameObject.SetActive(false);
         var wheel = made.OfType<prefab_place_special_000>().First();
         wheel.scores = new[] { 10, 20, 30, 40, 50, 60, 70, 80 }; wheel.move_round_mult = 2; wheel.move_speed_div = 0.5f; wheel.move_speed_min = 1;
         var moles = made.OfType<prefab_place_special_001>().First();
@@ -160,11 +164,17 @@ public static class Scene
         var alchemy = made.OfType<prefab_place_special_alchemy>().First();
         alchemy.reward_mastery = 10; alchemy.reward_gem = 5;
         foreach (var part in Enum.GetNames(typeof(data_farm.Type))) Child(part, made.OfType<prefab_place_farm_000>().First().transform);
-        // Job 29: the dps monument stands in the world, hidden like the places above.
-        var monument = (prefab_place_monument)Make(typeof(prefab_place_monument), "place_monument_dps", singles[typeof(map)].transform, new List<Component>()); monument.place = data.ins.place.dic["place_monument_dps"]; monument.gameObject.SetActive(false);
-        // Job 21: field 045's boss stands in the world, hidden like the places above; it throws toys from three hands, and its
-        // pools hold three toys and three fish (of three kinds, gone after 3 taps) that swim in a box above the angler, all pooled inactive.
-        var boss_045 = (place_field_045_anim_manager)Make(typeof(place_field_045_anim_manager), "place_field_045", singles[typeof(map)].transform, new List<Component>());
+        made.OfType<prefab_place_monument>().First().place = data.ins.place.dic["place_monument_dps"];
+        made.OfType<prefab_place_legend>().First().place = data.ins.place.dic["place_legend_000"];
+        made.OfType<prefab_place_npc>().First().npc = data.ins.npc.Get_Default;
+        // Job 49: field 000 shows its base part, and its parallel part instead in the parallel dimension.
+        var checker = made.OfType<prefab_place_conditionchecker>().First();
+        checker.conditions_list.Add(new prefab_place_conditionchecker.PlaceActivateCondition { obj = Child("base", checker.transform), condition_checker = new DimensionalConditionChecker() });
+        checker.conditions_list.Add(new prefab_place_conditionchecker.PlaceActivateCondition { obj = Child("parallel", checker.transform), condition_checker = new DimensionalConditionChecker { check_mode = DimensionalConditionChecker.Check_Mode.Check_Conditions,
+            conditions = new List<DimensionalConditionChecker.Condition> { new DimensionalConditionChecker.Condition { type = DimensionalConditionChecker.Condition.Condition_Type.Parallel_Dimension } } } });
+        // Job 21: field 045's boss throws toys from three hands, and its pools hold three toys and three fish (of three kinds,
+        // gone after 3 taps) that swim in a box above the angler, all pooled inactive.
+        var boss_045 = made.OfType<place_field_045_anim_manager>().First();
         boss_045.toy_attatch_points = Enumerable.Range(0, 3).Select(i => Child("hand" + i, boss_045.transform).transform).ToList();
         boss_045.fish_float_box.size = new Vector3(4, 2, 0); boss_045.fish_float_box.transform.position = boss_045.fish_spawn_position.position = new Vector3(0, 4, 0);
         for (int i = 0; i < 3; i++)
@@ -174,7 +184,15 @@ public static class Scene
             var fish = (place_field_045_fish_object)Make(typeof(place_field_045_fish_object), "fish" + i, boss_045.fish_spawner.fish_pool.transform, new List<Component>());
             fish.mesh_target.AddComponent<MeshFilter>(); fish.gameObject.AddComponent<BoxCollider>(); fish.meshes = new Mesh[3]; fish.touch_counts_to_explode = 3; fish.gameObject.SetActive(false);
         }
-        boss_045.gameObject.SetActive(false);
+        // Job 48: the world map marks each place with a cell; its camera scrolls within the base sea, the parallel sea beyond it.
+        var the_map = (map)singles[typeof(map)];
+        the_map.prefab_map_place = Prefab<map_place>("map_place");
+        var map_cam = Part<cam_map>("cam_map", the_map); map_cam.move_speed = 4000;
+        foreach (var (sea, x, d) in new[] { ("base_sea", 0, Dimension_Type.Base), ("parallel_sea", 8000, Dimension_Type.Parallel) })
+        {
+            var bg = Part<map_background>(sea, map_cam.rect_parent); bg.target_Dimension = d; bg.transform.localPosition = new Vector3(x, 0, 0); bg.rectTransform.sizeDelta = new Vector2(4000, 1000);
+            bg.gameObject.AddComponent<UnityEngine.UI.RawImage>();
+        }
         // Job 22: the essence legend's model holds its animator and attack, which drops 5 projectiles (a prefab holding the
         // projectile) from a box above the fish; assets are cached, so it is made once.
         var essence = Resources.Load<GameObject>("Prefab/fish/fish_legend_essence");

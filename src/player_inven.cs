@@ -151,8 +151,11 @@ public class player_inven : MonoBehaviour {
             if (craft.Need_item(item.element)) {
                 this.Consume(item);
                 craft.Add_item(item.element);
+                // The last item needed finishes the level; a farm part so built shows at once.
+                craft.Done();
                 sound.ins.Play_Sfx("sfx_pop_pos");
                 Refresher.UI.Invoke();
+                Refresher.Skin.Invoke();
             } else {
                 ui.ins.alert.alert("alert_item_notNeed");
             }

@@ -22,6 +22,17 @@ public class player_ship : MonoBehaviour
     {
         Refresher.Save.AddListener(Save);
         Refresher.Load.AddListener(Load);
+        // Arrival, departure and load all refresh the UI, after the whole save has loaded.
+        Refresher.UI.AddListener(Show_Place);
+    }
+
+    /// <summary>
+    /// Each place's own object stands under map, named after its place, and shows only while the ship is there.
+    /// </summary>
+    void Show_Place()
+    {
+        foreach (Transform t in map.ins.transform)
+            if (data.ins.place.dic.ContainsKey(t.name)) t.gameObject.SetActive(isPlace(data.ins.place.dic[t.name]));
     }
 
     public void Load()
@@ -67,6 +78,12 @@ public class player_ship : MonoBehaviour
         place = p;
         place_now = p;
         moving = false;
+        // At a harbor one auto-sell charge sells the bag.
+        if (isHarbor && player.ins.inven.Can_SellAnyItems() && player.ins.currency.autosell.Can_Use(1))
+        {
+            player.ins.currency.autosell.Use(1);
+            player.ins.inven.Sell_All_Autosell(null, false);
+        }
         Refresher.UI.Invoke();
     }
 

@@ -124,8 +124,6 @@ public class InventoryTests
             player.ins.inven.Sell(player.ins.inven.item_list[0], Vector3.zero, true);
             player.ins.inven.Sell(player.ins.inven.item_list[0], Vector3.zero, true);
             Assert.Empty(player.ins.inven.item_list);
-            Assert.True(craft.isFull);
-            craft.Done();
             Assert.Equal(1, (int)craft.lv);
             Assert.Equal(450, data.ins.place.dic["place_special_000"].charge_time_now());
         });
@@ -156,8 +154,7 @@ public class InventoryTests
             player.ins.inven.Add(Item("item_001"), Vector3.zero);
             player.ins.inven.Add(Item("item_001"), Vector3.zero);
             Sail("place_special_002");
-            var shop = Engine.AllGameObjects().Select(go => go.GetComponent<prefab_place_special_002>()).First(c => c != null);
-            shop.gameObject.SetActive(true);
+            var shop = map.ins.GetComponentInChildren<prefab_place_special_002>();
             Assert.Equal("50<size=30>%</size>", shop.text_ready.text);
             player.ins.inven.Sell(player.ins.inven.item_list[0], Vector3.zero, true);
             Assert.Equal(2, player.ins.inven.item_list.Count);
@@ -172,7 +169,7 @@ public class InventoryTests
         });
     }
 
-    /// <summary>Job 38: two potions buy one auto-sell charge after the confirmation.</summary>
+    /// <summary>Job 38: two potions buy one auto-sell charge after the confirmation; arriving at a harbor, the charge sells the bag.</summary>
     [Fact]
     public void Potions_buy_autosell_charges()
     {
@@ -183,6 +180,10 @@ public class InventoryTests
             ui.ins.warning.Agree();
             Assert.Equal(1, (double)player.ins.currency.autosell.num);
             Assert.Equal(3, (double)player.ins.currency.potion.num);
+            player.ins.inven.Add(Item("item_001"), null);
+            Sail("place_harbor_000");
+            Assert.Empty(player.ins.inven.item_list);
+            Assert.Equal(0, (double)player.ins.currency.autosell.num);
         });
     }
 

@@ -120,16 +120,13 @@ public class ProgressTests
     {
         TestGame.Run(() =>
         {
-            var boss = map.ins.GetComponentInChildren<place_field_045_anim_manager>(true);
-            boss.gameObject.SetActive(true);
             Scene.Command("game.Start_Game true");
             Tap();
             Until(() => g.state_now == game.state.idle);
-            player.ins.ship.Set_Place(data.ins.place.dic["place_field_000"], false);
-            Until(() => player.ins.ship.place_now != null);
+            Sail("place_field_045");
+            var boss = map.ins.GetComponentInChildren<place_field_045_anim_manager>();
             for (int i = 0; i < 30; i++)
             {
-                player.ins.place.Get_dic("place_field_000").Set_Rand_int(90, 100);
                 Cast();
                 if (g.fish.fish.type == data_fish.Type.boss) break;
                 Fight();
@@ -396,8 +393,8 @@ public class ProgressTests
         {
             Rank_To(2);
             player.ins.currency.gold.Add(1000);
-            var monument = map.ins.GetComponentInChildren<prefab_place_monument>(true);
-            monument.gameObject.SetActive(true);
+            Sail("place_monument_dps");
+            var monument = map.ins.GetComponentInChildren<prefab_place_monument>();
             Assert.Equal("0", monument.text_lv.text);
             double dps = player.ins.status.dps_mult;
             monument.OnClick();
@@ -417,8 +414,8 @@ public class ProgressTests
         TestGame.Run(() =>
         {
             Rank_To(2);
-            var monument = map.ins.GetComponentInChildren<prefab_place_monument>(true);
-            monument.gameObject.SetActive(true);
+            Sail("place_monument_dps");
+            var monument = map.ins.GetComponentInChildren<prefab_place_monument>();
             monument.OnClick();
             ui.ins.warning.Agree();
             Assert.Equal("0", monument.text_lv.text);

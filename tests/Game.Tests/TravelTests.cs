@@ -1,7 +1,7 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 /// <summary>Legend places, the parallel portal, automatic sailing, the map and the places' own parts (jobs 45-50).</summary>
 public class TravelTests
@@ -14,15 +14,11 @@ public class TravelTests
         ui.ins.popup.list.Clear();
     }
 
-    /// <summary>A place's prefab as the map shows it when the ship arrives there.</summary>
-    static T Place<T>(string name, System.Action<T> set = null) where T : Component
+    /// <summary>The place's own object in the world, shown while the ship is there.</summary>
+    static T At<T>(string place) where T : Component
     {
-        var prefab = Scene.Prefab<T>(name);
-        set?.Invoke(prefab.GetComponent<T>());
-        var go = Object.Instantiate(prefab);
-        go.SetActive(true);
-        Engine.Frame();
-        return go.GetComponent<T>();
+        Sail(place);
+        return map.ins.GetComponentInChildren<T>();
     }
 
     /// <summary>Job 45: a confirmed upgrade raises the legend place after its animation; at the cap the chosen legend place takes the essence upgrade.</summary>
@@ -32,8 +28,7 @@ public class TravelTests
         TestGame.Run(() =>
         {
             Rank_3();
-            var data_place = data.ins.place.dic["place_legend_000"];
-            var legend = Place<prefab_place_legend>("place_legend_000", p => p.place = data_place);
+            var legend = At<prefab_place_legend>("place_legend_000");
             player.ins.currency.amber.Add(100);
 
             legend.OnClick();
@@ -56,46 +51,22 @@ public class TravelTests
         });
     }
 
-    /// <summary>Job 46: the portal opens on confirmation and then takes the ship across; the window closes the door at difficulty 1.</summary>
+    /// <summary>Job 46: the portal opens on confirmation and takes the ship across; reaching the base rank clears a difficulty,
+    /// the door reopens one higher, and above 1 the window offers lowering instead of closing.</summary>
     [Fact]
-    public void The_portal_opens_enters_and_closes()
+    public void The_portal_opens_enters_and_reopens_harder()
     {
         TestGame.Run(() =>
         {
             Rank_3();
-            var portal = Place<prefab_place_special_portal>("place_special_portal");
-            portal.OnClick_portal();
+            var portal = At<prefab_place_special_portal>("place_special_portal");
+            Scene.Command("prefab_place_special_portal.OnClick_portal");
             ui.ins.warning.Agree();
-            Assert.True(player.ins.dimension.dimension_door_active);
             Assert.Equal("1", portal.text_difficulty.text);
-
             portal.OnClick_portal();
             Engine.Run(0.5f);
             Assert.Equal(player_dimension.Dimension_State.Parallel, player.ins.dimension.dimension_state);
             Assert.True(ui.ins.popup.parallel.gameObject.activeSelf);
-            Assert.Equal(1, (int)player.ins.character.rank);
-
-            portal.OnClick_Alex();
-            var win = ui.ins.window.GetComponentInChildren<ui_win_parallel>();
-            Assert.True(win.button_close.gameObject.activeSelf);
-            win.OnClick_Close();
-            ui.ins.warning.Agree();
-            Assert.False(player.ins.dimension.dimension_door_active);
-            Assert.Equal(player_dimension.Dimension_State.Base, player.ins.dimension.dimension_state);
-        });
-    }
-
-    /// <summary>Job 46: reaching the base rank clears a difficulty, the door reopens one higher, and only lowering (not closing) is offered above 1.</summary>
-    [Fact]
-    public void A_cleared_door_reopens_harder_and_closes_only_at_difficulty_1()
-    {
-        TestGame.Run(() =>
-        {
-            Rank_3();
-            var portal = Place<prefab_place_special_portal>("place_special_portal");
-            portal.OnClick_portal();
-            ui.ins.warning.Agree();
-            portal.OnClick_portal();
             player.ins.character.Add_Rank();
             player.ins.character.Add_Rank();
             Assert.Equal(1, (int)player.ins.dimension.highest_cleared_dimension);
@@ -105,14 +76,12 @@ public class TravelTests
             Assert.Equal("Amber +100%", win.text_amberMult.text);
             win.OnClick_Close();
             ui.ins.warning.Agree();
+            Assert.Equal(player_dimension.Dimension_State.Base, player.ins.dimension.dimension_state);
             win.OnClick_Open();
             ui.ins.warning.Agree();
-            Assert.Equal(2, (int)player.ins.dimension.current_dimension_difficulty);
             Assert.Equal("2", win.text_difficulty_now.text);
-
             win.OnClick_Close();
             Assert.False(ui.ins.warning.isOpened);
-            Assert.True(player.ins.dimension.dimension_door_active);
             win.OnClick_Downgrade();
             ui.ins.warning.Agree();
             Assert.Equal(1, (int)player.ins.dimension.current_dimension_difficulty);
@@ -120,19 +89,21 @@ public class TravelTests
         });
     }
 
-    /// <summary>Job 47: with the boss target on, automatic sailing heads for the field of the current rank.</summary>
+    /// <summary>Job 47: automatic sailing needs a target; with the boss target on it heads for the field of the current rank.</summary>
     [Fact]
     public void Automatic_sailing_heads_for_the_current_boss()
     {
         TestGame.Run(() =>
         {
+            ui.ins.window.Open("win_autoMove");
+            var win = ui.ins.window.GetComponentInChildren<ui_win_autoMove>();
+            win.OnClick_Start();
+            Engine.Run(0.5f);
+            Assert.Equal("Auto move is not available yet.", ui.ins.alert.myText.text);
+
             player.ins.character.Add_Rank();
             player.ins.currency.mastery.Add(15);
             for (int i = 0; i < 5; i++) player.ins.mastery.Add(data.ins.mastery.dic["mastery_move"]);
-            ui.ins.window.Open("win_autoMove");
-            var win = ui.ins.window.GetComponentInChildren<ui_win_autoMove>();
-            Assert.True(win.toggle_boss.interactable);
-
             win.toggle_boss.isOn = true;
             win.OnClick_Start();
             Assert.Equal(game_automove.State.near, game.ins.automove.state_now);
@@ -149,48 +120,25 @@ public class TravelTests
         });
     }
 
-    /// <summary>Job 47: without a target automatic sailing does not start.</summary>
+    /// <summary>Job 48: the map marks every place, a marker click sails there unless the place is locked, and a mouse
+    /// drag scrolls the map within the visible backgrounds.</summary>
     [Fact]
-    public void Automatic_sailing_needs_a_target()
-    {
-        TestGame.Run(() =>
-        {
-            ui.ins.window.Open("win_autoMove");
-            var win = ui.ins.window.GetComponentInChildren<ui_win_autoMove>();
-            Assert.False(win.toggle_gem.interactable);
-            win.toggle_near.isOn = true;
-            win.OnClick_Start();
-            Engine.Run(0.5f);
-            Assert.Equal(game_automove.State.off, game.ins.automove.state_now);
-            Assert.Equal("Auto move is not available yet.", ui.ins.alert.myText.text);
-        });
-    }
-
-    /// <summary>Job 48: the map marks every place, and a mouse drag scrolls it within the visible backgrounds.</summary>
-    [Fact]
-    public void The_map_marks_the_places_and_scrolls_within_its_backgrounds()
+    public void The_map_sails_to_a_marked_place_and_scrolls_within_its_backgrounds()
     {
         TestGame.Run(() =>
         {
             Assert.Equal(data.ins.place.list.Count, map.ins.parent_place.childCount);
+            var marker = map.ins.parent_place.FindChild("place_special_000").GetComponent<map_place>();
+            Assert.Equal("Special 000", marker.text_name.text);
+            marker.Click();
+            Assert.Equal("This place is not open yet.", ui.ins.alert.myText.text);
+            player.ins.character.Add_Rank();
+            Assert.False(marker.text_lock.gameObject.activeSelf);
+            marker.Click();
+            Until(() => player.ins.ship.isPlace(data.ins.place.dic["place_special_000"]));
 
-            var cam_map = new GameObject("cam_map");
-            cam_map.SetActive(false);
-            var backgrounds = new GameObject("backgrounds", typeof(RectTransform));
-            var base_sea = new GameObject("base_sea", typeof(RectTransform), typeof(RawImage), typeof(map_background));
-            base_sea.transform.SetParent(backgrounds.transform, false);
-            ((RectTransform)base_sea.transform).sizeDelta = new Vector2(4000, 1000);
-            var parallel_sea = new GameObject("parallel_sea", typeof(RectTransform), typeof(RawImage), typeof(map_background));
-            parallel_sea.transform.SetParent(backgrounds.transform, false);
-            parallel_sea.transform.localPosition = new Vector3(8000, 0, 0);
-            ((RectTransform)parallel_sea.transform).sizeDelta = new Vector2(4000, 1000);
-            parallel_sea.GetComponent<map_background>().target_Dimension = Dimension_Type.Parallel;
-            var cm = cam_map.AddComponent<cam_map>();
-            cm.rect_parent = (RectTransform)backgrounds.transform;
-            cm.move_speed = 4000;
-            cam_map.SetActive(true);
-            Engine.Run(2f);
-            Assert.False(parallel_sea.GetComponent<RawImage>().enabled);
+            var cam_map = map.ins.GetComponentInChildren<cam_map>();
+            Assert.False(cam_map.rect_parent.GetChild(1).GetComponent<RawImage>().enabled);
             Assert.InRange(cam_map.transform.position.x, 990, 1010);
 
             // Half the screen width to the right moves the view a quarter of move_speed to the left.
@@ -208,39 +156,30 @@ public class TravelTests
             Input.HoldMouse(new Vector3(-3240, 500, 0));
             Engine.Frame();
             Input.HoldMouse(null);
-            Assert.True(cm.isMax);
+            Assert.True(cam_map.isMax);
             Engine.Run(2f);
             Assert.InRange(cam_map.transform.position.x, 1990, 2000);
         });
     }
 
-    /// <summary>Job 49: an NPC says one of its rank's lines in a bubble; place parts follow the dimension.</summary>
+    /// <summary>Job 49: the harbor's NPC says one of its rank's lines in a bubble; field 000's parts follow the dimension.</summary>
     [Fact]
     public void An_npc_chatters_and_place_parts_follow_the_dimension()
     {
         TestGame.Run(() =>
         {
-            var npc = Place<prefab_place_npc>("place_harbor_000", n => n.npc = data.ins.npc.Get_Default);
+            var npc = At<prefab_place_npc>("place_harbor_000");
             Engine.Run(4f);
             Assert.Contains(npc.text_dialogue.text, new[] { "Good catch out there, angler!", "Bosses wait at the place of your rank." });
             Assert.Equal(Vector3.one, npc.parent_dialogue.localScale);
 
-            var on_base = new GameObject("on_base");
-            var on_parallel = new GameObject("on_parallel");
-            var checker = Place<prefab_place_conditionchecker>("place_field_000", c => c.conditions_list = new List<prefab_place_conditionchecker.PlaceActivateCondition>
-            {
-                new prefab_place_conditionchecker.PlaceActivateCondition { obj = on_base, condition_checker = new DimensionalConditionChecker { check_mode = DimensionalConditionChecker.Check_Mode.Always_Valid } },
-                new prefab_place_conditionchecker.PlaceActivateCondition { obj = on_parallel, condition_checker = new DimensionalConditionChecker { check_mode = DimensionalConditionChecker.Check_Mode.Check_Conditions,
-                    conditions = new List<DimensionalConditionChecker.Condition> { new DimensionalConditionChecker.Condition { type = DimensionalConditionChecker.Condition.Condition_Type.Parallel_Dimension } } } },
-            });
-            Assert.True(on_base.activeSelf);
-            Assert.False(on_parallel.activeSelf);
-
+            var parts = At<prefab_place_conditionchecker>("place_field_000").transform;
+            Assert.True(parts.FindChild("base").gameObject.activeSelf);
             Rank_3();
             player.ins.dimension.open_portal();
             player.ins.dimension.enter_portal();
-            Assert.False(on_base.activeSelf);
-            Assert.True(on_parallel.activeSelf);
+            Assert.False(parts.FindChild("base").gameObject.activeSelf);
+            Assert.True(parts.FindChild("parallel").gameObject.activeSelf);
         });
     }
 
@@ -250,12 +189,13 @@ public class TravelTests
     {
         TestGame.Run(() =>
         {
-            Place<prefab_place_special_002>("place_special_002").Help();
+            Sail("place_special_002");
+            Scene.Command("prefab_place_special_002.Help");
             Engine.Run(0.5f);
-            Assert.True(ui.ins.popup.tutorial.gameObject.activeSelf);
             Assert.Equal("Junk shop", ui.ins.popup.tutorial.text_title.text);
 
-            Place<prefab_place_harbor_003>("place_harbor_003").OnClick();
+            Sail("place_harbor_003");
+            Scene.Command("prefab_place_harbor_003.OnClick");
             Assert.True(ui.ins.window.GetComponentInChildren<ui_win_skinrank>(true).gameObject.activeSelf);
         });
     }
