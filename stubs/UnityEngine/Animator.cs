@@ -9,12 +9,9 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
 
-        T Get<T>(string name) => parameters.TryGetValue(name, out var v) && v is T t ? t : default;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => Get<bool>(name);
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
         /// With no controller to follow, a trigger also makes its name the current state.
         public void SetTrigger(string name) { parameters[name] = true; state = name; }
         public void Play(string stateName) => state = stateName;

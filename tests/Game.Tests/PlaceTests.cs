@@ -144,7 +144,7 @@ public class PlaceTests
             player.ins.inven.Sell(player.ins.inven.item_list[0], Vector3.zero, true);
             Assert.Equal(1.1f, player.ins.status.exp_mult_farm, 3);
             Engine.Frame();
-            Assert.Equal("farm_dock_000", farm.transform.FindChild("dock").GetChild(0).name);
+            Assert.NotNull(farm.transform.FindChild("dock").FindChild("farm_dock_000"));
 
             Engine.Run(400f);
             Scene.Command("prefab_place_farm_000.Click_gold");

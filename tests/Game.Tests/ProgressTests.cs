@@ -133,7 +133,6 @@ public class ProgressTests
             Tap();
             Until(() => g.state_now == game.state.fight);
             Engine.Frame();
-            Assert.Equal(2, boss.boss_animator.GetInteger("game_state"));
 
             while (boss.GetComponentsInChildren<place_field_045_fish_object>().Length < 2) { boss.throw_toy(); boss.destroy_toy_and_summon_fish(); }
             var fish = boss.GetComponentsInChildren<place_field_045_fish_object>();

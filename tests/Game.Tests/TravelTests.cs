@@ -138,7 +138,7 @@ public class TravelTests
             Until(() => player.ins.ship.isPlace(data.ins.place.dic["place_special_000"]));
 
             var cam_map = map.ins.GetComponentInChildren<cam_map>();
-            Assert.False(cam_map.rect_parent.GetChild(1).GetComponent<RawImage>().enabled);
+            Assert.False(cam_map.GetComponentsInChildren<map_background>()[1].rawImage.enabled);
             Assert.InRange(cam_map.transform.position.x, 990, 1010);
 
             // Half the screen width to the right moves the view a quarter of move_speed to the left.
