@@ -84,8 +84,24 @@ public static class Scene
         Part<game_input_touch>("touch", u);
         // Back button (job 7): the confirm dialog's panel waits closed, as in the scene.
         u.warning.Panel.SetActive(false);
+        // The dialog's text and button rows sit on its panel, each label on the row that shows it, so a closed dialog
+        // shows no text.
+        foreach (var part in new Component[] { u.warning.text_info, u.warning.button_agree.transform, u.warning.button_next.transform }) part.transform.SetParent(u.warning.Panel.transform, false);
+        foreach (var label in new[] { u.warning.text_agree, u.warning.text_cancel }) label.transform.SetParent(u.warning.button_agree.transform, false);
+        u.warning.text_next.transform.SetParent(u.warning.button_next.transform, false);
         // Story cutscenes (job 101, god mode's replay in 103): the fader panel they fade is an Image.
         u.loading.Panel_Fader.AddComponent<UnityEngine.UI.Image>();
+        // Job 101: the story cutscene's prefab holds its manager and controller (fader, letterboxes, script panel with portrait
+        // and text, audio) and two cuts, each waiting for a tap; assets are cached, so it is made once.
+        var story = data.ins.cutscene.Get_element("cutscene_000").prefab;
+        if (story.GetComponent<cutscene_mgr>() == null)
+        {
+            var controller = story.AddComponent<GarlicCutsceneController>();
+            Fill(controller, story.transform, new List<Component> { controller }, 0);
+            foreach (var part in new Component[] { controller.cutscenePortraitUI, controller.cutsceneTextUI }) part.transform.SetParent(controller.scriptPanelObject.transform, false);
+            controller.cutscene.cuts = new[] { "cutscene_000_000", "cutscene_000_001" }.Select(code => new GarlicCutscene_Cut { script_code = code, printNextScriptCondition = GarlicNextScriptConditionType.AnyKeyDown }).ToList();
+            story.AddComponent<cutscene_mgr>();
+        }
         // Windows that no field names sit under ui.window, named as ui_win.Open finds them ("win_parallel").
         var window = u.window;
         foreach (var t in game_assembly.GetTypes().Where(t => typeof(ui_win_base).IsAssignableFrom(t) && !t.IsAbstract && !made.Any(t.IsInstanceOfType)))
@@ -138,6 +154,12 @@ public static class Scene
         setting.slider_volume_sfx.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.sfx;
         // Job 100: the version label of the main screen.
         Part<ui_version>("version", u);
+        // Job 99: the water whose one tile's material follows the quality setting.
+        var water = Part<anim_water>("water", a); var tile = Child("water_tile", water.transform).AddComponent<SkinnedMeshRenderer>(); water.waters.Add(tile.transform); water.waters_renderer.Add(tile);
+        // Job 102: the credit window's roll (the P key) shows two images in turn, each fading with its own fader.
+        var credit = Part<GarlicCreditController>("credit_roll", made.OfType<ui_win_credit>().First());
+        credit.creditImages = Slots<UnityEngine.UI.RawImage>(credit, "credit_image", 2);
+        foreach (var image in credit.creditImages) { image.gameObject.AddComponent<GarlicUIImageFader>(); image.gameObject.SetActive(false); }
         // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon.
         Part<ui_bottom>("bottom", u);
         // Job 39: the shop's exchange button trades gems for a potion.
@@ -186,6 +208,19 @@ public static class Scene
             attack.projectile_front = Prefab<prefab_fish_legend_essence_prj>("fish_legend_essence_prj");
             attack.fall_projectile_summon_range.size = new Vector3(6, 0, 0); attack.fall_projectile_summon_range.transform.localPosition = new Vector3(0, 8, 0);
             attack.fallProjectileCount = 5; attack.fallProjectSummonOffsetTime = 0.3f; attack.projectFallSpeed = new Vector2(0, -4);
+            // Its controller: the fight state (the default) calls the attack every 3 to 5 s; the attack state summons the
+            // projectiles and goes back to the fight at its clip's end.
+            var fight = ScriptableObject.CreateInstance<fish_legend_essence_fight_state>(); fight.nextAttackTimeOffsetMin = 3; fight.nextAttackTimeOffsetMax = 5;
+            essence.GetComponent<Animator>().states = new List<AnimatorState> { new AnimatorState { name = "fight", is_default = true, behaviours = { fight } },
+                new AnimatorState { name = "fight_attack", next = "fight", behaviours = { ScriptableObject.CreateInstance<fish_legend_essence_fight_attack_state>() } } };
+        }
+        // Job 42: a mole cell's animator sits on the cell: its hide clip, entered when active goes false, calls
+        // Anim_isPlaying_false at its end, which frees the cell.
+        foreach (var cell in made.OfType<prefab_place_special_001_cell>())
+        {
+            UnityEngine.Object.Destroy(cell.myAnim.gameObject);
+            cell.myAnim = cell.gameObject.AddComponent<Animator>();
+            cell.myAnim.states.Add(new AnimatorState { name = "hide", when_bool = "active", value = false, clip_end_event = "Anim_isPlaying_false" });
         }
 
         server?.Stop();

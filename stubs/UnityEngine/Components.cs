@@ -5,11 +5,12 @@ namespace UnityEngine
     {
     }
 
-    /// Holds its clip, volume and loop; nothing is heard.
+    /// Holds its clip, volume (kept within 0..1, as the engine keeps it) and loop; nothing is heard.
     public class AudioSource : Behaviour
     {
+        float _volume = 1f;
         public AudioClip clip;
-        public float volume = 1f;
+        public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
         public bool loop;
         public void Play() { }
         public void Stop() { }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the player loop. Not a Unity type: the host and the tests drive frames through it.
 // A frame: destroys requested between frames, Start (for behaviours enabled before this frame), Update, Invoke calls
-// and coroutines, LateUpdate, then end of frame (WaitForEndOfFrame, Destroy). Time advances by Step * Time.timeScale.
+// and coroutines, animators (their states' behaviours and clip ends), LateUpdate, then end of frame (WaitForEndOfFrame,
+// Destroy). Time advances by Step * Time.timeScale.
 // Messages (Awake, OnEnable, Start, ...) are found by reflection, private ones too; an exception thrown by one is
 // printed and the frame goes on. Engine.Prefab(name) makes a GameObject that is not in the scene (no messages, not in
 // AllGameObjects), for assets that stand in for prefabs: Instantiate it to use it.
@@ -19,6 +20,7 @@ namespace UnityEngine
         internal static readonly List<Object> _pendingDestroy = new List<Object>();
         internal static readonly List<MonoBehaviour> _pendingStart = new List<MonoBehaviour>();
         internal static readonly List<MonoBehaviour> _updaters = new List<MonoBehaviour>();
+        internal static readonly List<Animator> _animators = new List<Animator>();
         internal static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour mb, string method, double at)> _invokes = new List<(MonoBehaviour, string, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
@@ -68,6 +70,11 @@ namespace UnityEngine
                 catch (Exception e) { c.Stop(); Debug.LogException(e); continue; }
                 if (ready) c.Resume();
             }
+            foreach (var a in _animators.ToArray())
+            {
+                try { if (!a._destroyed && a._onEnableSent) a.Tick(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
 
             foreach (var mb in _updaters.ToArray()) if (!mb._destroyed && mb._onEnableSent) Send(mb, "LateUpdate");
 
@@ -75,6 +82,7 @@ namespace UnityEngine
             FlushDestroy();
             _coroutines.RemoveAll(c => c._done);
             _updaters.RemoveAll(mb => mb._destroyed);
+            _animators.RemoveAll(a => a._destroyed);
         }
 
         public static void Quit() => Broadcast("OnApplicationQuit", null);
@@ -91,6 +99,7 @@ namespace UnityEngine
             _pendingDestroy.Clear();
             _pendingStart.Clear();
             _updaters.Clear();
+            _animators.Clear();
             _coroutines.Clear();
             _invokes.Clear();
             Input._pressed.Clear();

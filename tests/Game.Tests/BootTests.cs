@@ -138,6 +138,7 @@ public class BootTests
 
         Scene.Command("key escape");
         Assert.False(ui.ins.warning.isOpened);
+        Assert.False(ui.ins.warning.text_info.gameObject.activeInHierarchy);
         Assert.True(ui.ins.window.isOpening);
         Scene.Command("key escape");
         Assert.False(ui.ins.window.isOpening);

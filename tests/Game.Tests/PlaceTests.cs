@@ -96,9 +96,12 @@ public class PlaceTests
             var moles = Show<prefab_place_special_001>();
             Scene.Command("prefab_place_special_001.button_start");
             Assert.True(ui.ins.alert.pause);
-            Engine.Run(11.5f);
-            moles.button_cell(moles.cells.ToList().FindIndex(c => c.isPlaying && c.type == 1));
-            Engine.Run(10f);
+            Until(() => moles.cells.Any(c => c.isPlaying && c.type == 1));
+            int i = moles.cells.ToList().FindIndex(c => c.isPlaying && c.type == 1);
+            moles.button_cell(i);
+            // The hide clip's end frees the cell, so a hit mole scores once.
+            Until(() => !moles.cells[i].isPlaying, 2f);
+            Engine.Run(16f);
             Assert.Equal(10, Mastery);
             Assert.Equal(1, player.ins.record.Get_num("record_place_special_001"));
             Assert.False(player.ins.place.dic["place_special_001"].charge_isReady);

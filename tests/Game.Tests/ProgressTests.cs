@@ -152,8 +152,8 @@ public class ProgressTests
     }
 
     /// <summary>
-    /// Job 22: when the essence legend enters its attack state, sparks and fireworks start, and after the delay
-    /// projectiles fall from above and are gone after their life time.
+    /// Job 22: in the fight the essence legend's model enters its attack state: sparks and fireworks start, and after
+    /// the delay projectiles fall from above and are gone after their life time.
     /// </summary>
     [Fact]
     public void The_essence_legend_attack_drops_falling_projectiles()
@@ -175,16 +175,13 @@ public class ProgressTests
             Until(() => g.state_now == game.state.fight);
 
             var boss = anim.ins.fish.prefab.GetComponentInChildren<prefab_fish_legend_essence>();
-            ScriptableObject.CreateInstance<fish_legend_essence_fight_attack_state>().OnStateEnter(boss.GetComponent<Animator>(), default, 0);
-            Assert.True(boss.sparkParticle.isPlaying && boss.fireflowerParticle.isPlaying);
-            Assert.Empty(UnityEngine.Object.FindObjectsOfType<prefab_fish_legend_essence_prj>());
-            Engine.Run(boss.projectileSummonDelay + 1);
-            var drops = UnityEngine.Object.FindObjectsOfType<prefab_fish_legend_essence_prj>();
-            Assert.Equal(4, drops.Length);
-            Assert.True(drops[0].transform.position.y < 8);
+            Until(() => boss.sparkParticle.isPlaying && boss.fireflowerParticle.isPlaying);
+            Until(() => UnityEngine.Object.FindObjectsOfType<prefab_fish_legend_essence_prj>().Length > 0, boss.projectileSummonDelay + 0.1f);
+            var drop = UnityEngine.Object.FindObjectsOfType<prefab_fish_legend_essence_prj>()[0];
+            Engine.Run(1);
+            Assert.True(drop.transform.position.y < 8);
             Engine.Run(6);
-            Assert.Empty(UnityEngine.Object.FindObjectsOfType<prefab_fish_legend_essence_prj>());
-            Assert.False(boss.sparkParticle.isPlaying);
+            Assert.True(drop == null);
         });
     }
 

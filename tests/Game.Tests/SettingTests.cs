@@ -89,6 +89,8 @@ public class SettingTests
                 Assert.Equal(30, Application.targetFrameRate);
                 Assert.Equal(540, Screen.width);
                 Assert.Equal("kr", addon_setting.lang_type_string);
+                var water = UnityEngine.Object.FindObjectOfType<anim_water>();
+                Assert.Same(water.mat_low, water.waters_renderer[0].sharedMaterial);
                 Assert.False(win.button_fps_mid.interactable);
                 Assert.False(win.button_res_min.interactable);
                 Assert.False(win.button_quality_low.interactable);
@@ -130,28 +132,15 @@ public class SettingTests
     {
         TestGame.Run(() =>
         {
-            var root = new GameObject("credit");
-            var fader = new GameObject("fader");
-            fader.transform.SetParent(root.transform, false);
-            var images = Enumerable.Range(0, 2).Select(i =>
-            {
-                var go = new GameObject("image" + i);
-                go.transform.SetParent(root.transform, false);
-                var image = go.AddComponent<RawImage>();
-                go.AddComponent<GarlicUIImageFader>();
-                return image;
-            }).ToArray();
-            var text = new GameObject("text").AddComponent<Text>();
-            var credit = root.AddComponent<GarlicCreditController>();
-            credit.screenFader = fader.AddComponent<GarlicScreenFader>();
-            credit.screenFader.faderUIImage = fader.AddComponent<Image>();
-            credit.creditImages = images;
-            credit.creditText = text;
+            Scene.Command("ui_win.Open win_credit");
+            var credit = UnityEngine.Object.FindObjectOfType<GarlicCreditController>();
+            var images = credit.creditImages;
+            var text = credit.creditText;
             bool finished = false;
             credit.onCreditFinished = () => finished = true;
 
             // The debug key starts it.
-            Input.PressKey("p");
+            Scene.Command("key p");
             Engine.Run(3f);
             Assert.Equal("00", text.text);
             Assert.True(images[0].gameObject.activeSelf);
