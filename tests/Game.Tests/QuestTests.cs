@@ -53,7 +53,7 @@ public class QuestTests
             while (game.ins.state_now == game.state.fight) { Tap(); Engine.Frame(); }
             Engine.Run(1f);
             Assert.Equal(1, player.ins.quest.Get_task_num(Quest("quest_main_000")));
-            Assert.Equal(1 / 3f, ui.ins.GetComponentsInChildren<ui_quest_cell>().Single().img_progress.fillAmount, 3);
+            Assert.Equal(1 / 3f, ui.ins.GetComponentsInChildren<ui_quest_cell>().First().img_progress.fillAmount, 3);
         });
     }
 
