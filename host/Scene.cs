@@ -72,8 +72,16 @@ public static class Scene
         var u = (ui)singles[typeof(ui)];
         u.fishDmg.prefab = Prefab<ui_fishDmg_cell>("fishDmg_cell");
         u.effect.prefab = Prefab<ui_effect_cell>("effect_cell");
-        // Job 28: the dimension page (a bottom tab, closed) lists one cell per enhancement, made from a prefab holding the cell.
-        var page_dimension = Part<ui_bottom_page_dimension>("page_dimension", u); page_dimension.cell_prefab = Prefab<ui_bottom_page_dimension_cell>("dimension_cell"); page_dimension.gameObject.SetActive(false);
+        // Bottom tab (jobs 7, 27, 28, 30): its pages wait closed under parent_page, in the order of their tab buttons; a tab opens or
+        // closes its page, and Escape closes an open one.
+        var tab = u.tab_bottom; tab.allowSwitchOff = true;
+        T Page<T>(string name) where T : Component { var page = (T)Make(typeof(T), name, tab.parent_page, new List<Component> { tab }); page.gameObject.SetActive(false); return page; }
+        // Job 27: the gem page lists one cell per relic, made from a prefab holding the cell.
+        Page<ui_bottom_page_gem>("page_gem").cell_prefab = Prefab<ui_bottom_page_gem_cell>("gem_cell");
+        // Job 30: the amber page's rows are the places paid in amber, the legend places: its row of the legend place, with its refund button.
+        Part<ui_bottom_page_amber_cell>("amber_cell_legend", Page<ui_bottom_page_amber>("page_amber")).place = data.ins.place.dic["place_legend_000"];
+        // Job 28: the dimension page lists one cell per enhancement, made from a prefab holding the cell.
+        Page<ui_bottom_page_dimension>("page_dimension").cell_prefab = Prefab<ui_bottom_page_dimension_cell>("dimension_cell");
         // Tip banner (job 20): a tip every routine_time seconds, random ones drawn from routine_codes.
         u.alert.routine_time = 15; u.alert.routine_codes = new[] { "alert_tip_fish_charge", "alert_tip_fish_fight" };
         // Quests (jobs 51-52): the main screen's list of running quests, one cell a quest.
@@ -111,11 +119,25 @@ public static class Scene
         // Job 60: a tutorial's prefab holds one page per text (<code>_000, _001...); assets are cached, so they are made once.
         foreach (var t in data.ins.tutorial.dic.Values)
             for (string key; (key = t.name + "_" + t.prefab.transform.childCount.ToString("000")).get_language() != key;) Engine.Prefab("page").transform.SetParent(t.prefab.transform, false);
+        // Job 60: the tutorials window lists one group a group number and one cell a tutorial, from prefabs holding them; the
+        // alchemy window's help opens the alchemy tutorial.
+        var tutorial_group = Prefab<ui_win_tutorial_group>("tutorial_group"); tutorial_group.GetComponent<ui_win_tutorial_group>().prefab = Prefab<ui_win_tutorial_cell>("tutorial_cell");
+        made.OfType<ui_win_tutorial>().First().prefab_group = tutorial_group;
+        u.window.alchemy.tutorial = tuto["tutorial_special_alchemy"];
+        // Every pool's prefab holds its cell: the mastery rows (job 26, their level text outlined), the rank-up and infinite
+        // popups' icons and rewards, the rank rewards' icons (job 58), and the lines between quest groups (job 55), bare cells
+        // since a line shows nothing of its own.
+        u.window.mastery.prefab = Prefab<ui_win_mastery_cell>("mastery_cell"); u.window.mastery.prefab.GetComponent<ui_win_mastery_cell>().text_lv.gameObject.AddComponent<UnityEngine.UI.Outline>();
+        u.popup.rank.pool_prefab = Prefab<ui_popup_rank_cell>("rank_icon_cell"); u.popup.infinite.pool_prefab = Prefab<ui_popup_infinite_reward_cell>("infinite_reward_cell");
+        made.OfType<ui_win_rewards_rank>().First().pool_prefab.GetComponent<ui_win_rewards_rank_cell>().icons_prefab = Prefab<ui_win_rewards_rank_cell_icon>("rank_cell_icon");
+        quest_page.pool_group_line_prefab = Prefab<SimplePool_element<int>>("quest_group_line");
         // Skin window (job 63) and skin ranks (job 64): their cells.
         made.OfType<ui_win_skin>().First().cell_prefab = Prefab<ui_win_skin_cell>("skin_cell");
         made.OfType<ui_win_skinrank>().First().cell_prefab = Prefab<ui_win_skinrank_cell>("skinrank_cell");
         // Diamond skin store (job 66) with its four slots, and the VIP login-day skin (job 67), in the shop window.
         var special = Part<ui_win_shop_special>("shop_special", u.window.shop);
+        // Job 75: beside the daily buttons, a potion ad gives 3 potions and a buff ad 20 minutes of buff.
+        special.ads_potion = 3; special.ads_buff = 1200;
         special.button_store_skins = Slots<ui_win_shop_special_skin>(special, "store_skin", player_www.STORE_MAX).ToList();
         Part<ui_win_shop_special_vip_skin>("shop_special_vip_skin", u.window.shop)
             .skins = new List<ui_win_shop_special_vip_skin.vip_skin> { new ui_win_shop_special_vip_skin.vip_skin { need_days = 3, skin = data.ins.skin.Get_item("skin_hat_002") } };
@@ -128,6 +150,15 @@ public static class Scene
             page.events = events_000;
             page.cell_prefab = Prefab<ui_win_events_skin_cell>("events_skin_cell");
         }
+        // Job 69: event 002's prefab holds its page, which gives skin_rod_001, and (job 60) its help button opening the event's tutorial.
+        var events_002 = data.ins.events.Get_element("events_002");
+        if (events_002.prefab_ui.GetComponent<ui_win_events_002>() == null)
+        {
+            var page = events_002.prefab_ui.AddComponent<ui_win_events_002>();
+            Fill(page, page.transform, new List<Component> { page }, 0);
+            page.skin_exam = data.ins.skin.Get_item("skin_rod_001");
+            Part<ui_tutorial>("button_help", page).tutorial = events_002.tutorial;
+        }
         // Job 88: the chat keeps its last lines (the scene's history length) in cells made from a prefab.
         ((addon)singles[typeof(addon)]).sendbird.list_message_max = 50;
         foreach (var chat in new ui_win_sendbird[] { u.window.sendbird_global, u.window.sendbird_china }) chat.cell_prefab = Prefab<ui_win_sendbird_cell>("sendbird_cell");
@@ -138,16 +169,17 @@ public static class Scene
         setting.slider_volume_sfx.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.sfx;
         // Job 100: the version label of the main screen.
         Part<ui_version>("version", u);
-        // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon.
-        Part<ui_bottom>("bottom", u);
+        // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon; its gem, amber and dimension buttons are the bottom tab's buttons.
+        var bottom = Part<ui_bottom>("bottom", u);
+        foreach (var button in new[] { bottom.button_gem, bottom.button_amber, bottom.button_dimension }) button.transform.SetParent(tab.parent_button, false);
         // Job 39: the shop's exchange button trades gems for a potion.
         var exchange = Part<ui_currency_exchange>("currency_exchange", u.window.shop);
         exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
-        // Job 40: the amber page's row of a monument place, with its shortcut and portal buttons.
-        var amber = made.OfType<ui_bottom_page_amber>().First();
-        Part<ui_bottom_page_amber_cell>("amber_cell", amber).place = data.ins.place.dic["place_monument_dps"];
-        // Job 30: the amber page's row of the legend place, with its refund button.
-        Part<ui_bottom_page_amber_cell>("amber_cell_legend", amber).place = data.ins.place.dic["place_legend_000"];
+        // Jobs 70, 74, 79: the shop window's cells, one a product (each its own button), its remove-ads entry, and its buff button
+        // (two hours for 50 diamonds).
+        foreach (var product in data.ins.iap.elements) { var cell = Part<ui_win_shop_cell>(product.name, u.window.shop); cell.product = product; cell.gameObject.AddComponent<ui_button>(); }
+        Part<ui_win_shop_removeAds>("shop_removeAds", u.window.shop);
+        var buff = Part<ui_win_shop_special_buff>("shop_special_buff", u.window.shop); buff.price = new CurNumPair(data.ins.currecny.diamond, 50); buff.time_buff = 7200;
         // Jobs 37, 41-44: the special places' and the farm's own objects stand in the world, hidden until the ship is
         // there (what shows them on arrival is missing), with the wheel's slices and the mole and alchemy settings.
         foreach (var t in new[] { typeof(prefab_place_special_000), typeof(prefab_place_special_001), typeof(prefab_place_special_002), typeof(prefab_place_special_alchemy), typeof(prefab_place_farm_000) })

@@ -228,6 +228,14 @@ public class player_skill : MonoBehaviour {
         dic[ skill ].boost_cooltime = BOOST_COOLTIME;
 	}
 
+    /// <summary>
+    /// Turns the skill's auto-cast on or off; refused until auto-cast mastery is learnt.
+    /// </summary>
+    public void Use_Auto ( data_skill_element skill ) {
+        if ( !canAuto ) return;
+        dic[ skill ].auto_enabled = !dic[ skill ].auto_enabled;
+    }
+
     public bool canAuto {
         get {
             return player.ins.mastery.dic[ "mastery_skill_auto" ] > 0;

@@ -8,6 +8,7 @@ public class ui_bottom_page_gem : MonoBehaviour
 {
     public GameObject cell_prefab;
     public Transform cell_parent;
+    public ui_button button_random;
 
     public SimplePool<data_relic_element> pool;
 
@@ -35,5 +36,12 @@ public class ui_bottom_page_gem : MonoBehaviour
     void Refresh_UI()
     {
         pool.Use_withList(data.ins.relic.list);
+    }
+
+    public void OnClick_Random()
+    {
+        // Ten random draws for gems; the relics fly from the button.
+        player.ins.relic.Add_Randoms(button_random.transform.position, false);
+        Refresher.UI.Invoke();
     }
 }

@@ -19,6 +19,9 @@ public class ui_win_shop_special : MonoBehaviour
 	public ui_button button_daily;
 	public ui_button button_daily_vip;
 	public Image img_daily_vip_done;
+	// Potions a potion ad gives, and seconds of buff a buff ad gives.
+	public ObscuredDouble ads_potion;
+	public ObscuredDouble ads_buff;
 
 	public GameObject obj_store;
 	public List<ui_win_shop_special_skin> button_store_skins;
@@ -132,6 +135,32 @@ public class ui_win_shop_special : MonoBehaviour
 	public void Click_Daily_Reward_Vip()
 	{
 		player.ins.www.Get_daily_vip_reward(button_daily_vip.transform.position);
+	}
+	public void Click_Ads_Potion()
+	{
+		Show_Ads(player_www.Ads_Type.potion, ads_potion);
+	}
+	public void Click_Ads_Buff()
+	{
+		Show_Ads(player_www.Ads_Type.buff, ads_buff);
+	}
+
+	/// <summary>
+	/// Refused during the ad type's cool-down or past its daily count; the reward and the next
+	/// cool-down come only when the ad has played.
+	/// </summary>
+	void Show_Ads(player_www.Ads_Type type, double num)
+	{
+		if (!player.ins.www.Can_Get_Ads(type))
+		{
+			ui.ins.alert.alert("alert_pleaseWait", true);
+			return;
+		}
+		addon.ins.ads.Show(() =>
+		{
+			player.ins.www.Get_Ads(type, num);
+			player.ins.www.Set_Ads_Cooltime(type);
+		});
 	}
 
 

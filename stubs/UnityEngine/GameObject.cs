@@ -46,7 +46,8 @@ namespace UnityEngine
         internal bool ComputeActive()
         {
             var p = _transform._parent;
-            return _activeSelf && !_destroying && !_isPrefab && !_building && (p == null || p.gameObject._aih);
+            // The parent's chain as it stands, so a child switched on in its parent's OnEnable wakes at once, as in Unity.
+            return _activeSelf && !_destroying && !_isPrefab && !_building && (p == null || p.gameObject.ComputeActive());
         }
 
         /// Brings this object and its subtree to their current active state, sending Awake/OnEnable/OnDisable.

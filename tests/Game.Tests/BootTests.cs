@@ -129,10 +129,11 @@ public class BootTests
         Assert.True(Saved()["time"]["passed"].AsDouble > 290);
     });
 
-    /// <summary>Job 7: each Escape closes the top layer; with nothing open it asks to quit.</summary>
+    /// <summary>Job 7: each Escape closes the top layer (warning, window, bottom page); with nothing open it asks to quit.</summary>
     [Fact]
     public void Escape_closes_one_layer_at_a_time_then_asks_to_quit() => TestGame.Run(() =>
     {
+        Scene.Command("ui_global_tab.Open_Page 2");
         ui.ins.window.Open("win_setting");
         ui.ins.warning.Add("warning_android_quit", "agree", "cancel", () => { });
 
@@ -141,6 +142,9 @@ public class BootTests
         Assert.True(ui.ins.window.isOpening);
         Scene.Command("key escape");
         Assert.False(ui.ins.window.isOpening);
+        Assert.Equal(2, ui.ins.tab_bottom.page_opened);
+        Scene.Command("key escape");
+        Assert.Equal(-1, ui.ins.tab_bottom.page_opened);
         Scene.Command("key escape");
         Assert.True(ui.ins.warning.isOpened);
         Assert.Equal("Quit the game?", ui.ins.warning.text_info.text);

@@ -90,12 +90,14 @@ public class MailPopupTests
         Assert.Equal("text_rare", card.img_type.sprite.name);
     });
 
-    /// <summary>Job 60: a help button opens its tutorial, which pages on and closes.</summary>
+    /// <summary>Job 60: the tutorials window lists every tutorial; a cell opens its tutorial, which pages on and closes.</summary>
     [Fact]
     public void A_tutorial_pages_through_and_closes() => TestGame.Run(() =>
     {
-        ui.ins.window.Open("win_skinrank");
-        ui.ins.window.GetComponentInChildren<ui_win_skinrank>().OnClick_Tutorial();
+        ui.ins.window.Open("win_tutorial");
+        var cells = ui.ins.window.GetComponentsInChildren<ui_win_tutorial_cell>();
+        Assert.Equal(data.ins.tutorial.dic.Keys, cells.Select(c => c.Data.name));
+        cells.First(c => c.Data.name == "tutorial_skinrank").OnClick();
         Engine.Run(0.1f);
         var tutorial = ui.ins.popup.tutorial;
         Assert.True(tutorial.gameObject.activeSelf);

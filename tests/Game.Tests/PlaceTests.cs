@@ -17,9 +17,12 @@ public class PlaceTests
         return c;
     }
 
-    /// <summary>The amber page's row of the dps monument.</summary>
-    static ui_bottom_page_amber_cell Row() =>
-        Engine.AllGameObjects().Select(go => go.GetComponent<ui_bottom_page_amber_cell>()).First(c => c != null && c.place == Place("place_monument_dps"));
+    /// <summary>The amber page's row of the legend place, its tab open.</summary>
+    static ui_bottom_page_amber_cell Row()
+    {
+        if (ui.ins.tab_bottom.page_opened != 1) Scene.Command("ui_global_tab.Open_Page 1");
+        return ui.ins.GetComponentInChildren<ui_bottom_page_amber_cell>();
+    }
 
     /// <summary>Job 40: a quest's shortcut sails to its place; an amber row's portal jumps for mana.</summary>
     [Fact]
@@ -40,8 +43,8 @@ public class PlaceTests
 
             player.ins.currency.mana.Add(100);
             Row().Click_Portal();
-            Assert.True(player.ins.ship.isPlace(Place("place_monument_dps")));
-            Assert.Equal(68, (double)player.ins.currency.mana.num);
+            Assert.True(player.ins.ship.isPlace(Place("place_legend_000")));
+            Assert.Equal(85, (double)player.ins.currency.mana.num);
         });
     }
 
@@ -54,12 +57,13 @@ public class PlaceTests
             Row().Click_ShortCut();
             Assert.Equal("This place is not open yet.", Alert);
             player.ins.character.Add_Rank();
+            player.ins.character.Add_Rank();
             Row().Click_Portal();
             Assert.Equal("Not enough currency.", Alert);
             Assert.Null(player.ins.ship.place_now);
             Row().Click_ShortCut();
             Engine.Run(12f);
-            Assert.True(player.ins.ship.isPlace(Place("place_monument_dps")));
+            Assert.True(player.ins.ship.isPlace(Place("place_legend_000")));
             Row().Click_ShortCut();
             Assert.Equal("You are already here.", Alert);
         });

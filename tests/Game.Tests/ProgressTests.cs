@@ -248,7 +248,8 @@ public class ProgressTests
         });
     }
 
-    /// <summary>Job 25: mana charges a skill, whose multiplier holds for the skill's time and then ends.</summary>
+    /// <summary>Job 25: mana charges a skill, whose multiplier holds for the skill's time and then ends; with auto-cast
+    /// mastery, a skill switched to auto-cast charges itself once mana allows.</summary>
     [Fact]
     public void A_skill_charged_with_mana_runs_for_its_time()
     {
@@ -263,6 +264,15 @@ public class ProgressTests
             Assert.True(anim.ins.skill.particle_skill.isPlaying);
             Engine.Run((int)fish.time + 1);
             Assert.Equal(1f, player.ins.skill.Get_mult_now(fish));
+
+            player.ins.currency.mana.Add(10);
+            Scene.Command("player_skill.Use_Auto skill_fish");
+            Engine.Frame();
+            Assert.Equal(1f, player.ins.skill.Get_mult_now(fish));
+            player.ins.mastery.dic["mastery_skill_auto"] = 1;
+            Scene.Command("player_skill.Use_Auto skill_fish");
+            Engine.Frame();
+            Assert.Equal((float)fish.mult, player.ins.skill.Get_mult_now(fish));
         });
     }
 
@@ -327,7 +337,7 @@ public class ProgressTests
         });
     }
 
-    /// <summary>Job 27: a relic's item levels that relic; 300 gems buy ten draws that level relics up and raise their stats.</summary>
+    /// <summary>Job 27: on the gem page a relic's level-up spends its item; 300 gems buy ten draws that level relics up and raise their stats.</summary>
     [Fact]
     public void An_item_and_gem_draws_level_relics_up()
     {
@@ -335,15 +345,20 @@ public class ProgressTests
         {
             var relic = player.ins.relic.Get_element("relic_000");
             player.ins.inven.Add(relic.element.needItem.element, null);
-            relic.Add_withItem(Vector3.zero, true);
+            Scene.Command("ui_global_tab.Open_Page 0");
+            var cell = ui.ins.GetComponentInChildren<ui_bottom_page_gem_cell>();
+            cell.OnClick_Upgrade();
             Assert.Equal(1, (int)relic.lv);
             Assert.Empty(player.ins.inven.item_list);
+            Assert.Equal("<quad class=\"lv\"> 1", cell.text_lv.text);
 
             player.ins.currency.gem.Add(300);
-            player.ins.relic.Add_Randoms(Vector3.zero, true);
+            Scene.Command("ui_bottom_page_gem.OnClick_Random");
             Assert.Equal(0, (double)player.ins.currency.gem.num);
             Assert.True(player.ins.relic.list.Sum(r => (int)r.lv) > 1);
             Assert.True(player.ins.relic.list.Sum(r => r.Get_stat_now()) > relic.element.stat_mult);
+            Scene.Command("ui_bottom_page_gem.OnClick_Random");
+            Assert.Equal("Not enough currency.", ui.ins.alert.myText.text);
         });
     }
 
@@ -355,9 +370,8 @@ public class ProgressTests
         {
             Rank_To(data.ins.currecny.dimension.rank);
             player.ins.currency.dimension.Add(10);
-            var page = ui.ins.GetComponentInChildren<ui_bottom_page_dimension>(true);
-            page.gameObject.SetActive(true);
-            var cell = page.GetComponentInChildren<ui_bottom_page_dimension_cell>();
+            Scene.Command("ui_global_tab.Open_Page 2");
+            var cell = ui.ins.GetComponentInChildren<ui_bottom_page_dimension_cell>();
             Assert.Equal("<quad class=\"locked\">", cell.text_lv.text);
             cell.OnClick_Upgrade();
             Assert.Equal(1, (int)player.ins.enhance.Get_element(cell.Data).lv);
@@ -374,9 +388,8 @@ public class ProgressTests
         TestGame.Run(() =>
         {
             Rank_To(data.ins.currecny.dimension.rank);
-            var page = ui.ins.GetComponentInChildren<ui_bottom_page_dimension>(true);
-            page.gameObject.SetActive(true);
-            var cell = page.GetComponentInChildren<ui_bottom_page_dimension_cell>();
+            Scene.Command("ui_global_tab.Open_Page 2");
+            var cell = ui.ins.GetComponentInChildren<ui_bottom_page_dimension_cell>();
             cell.OnClick_Upgrade();
             Assert.Equal(0, (int)player.ins.enhance.Get_element(cell.Data).lv);
             Assert.Equal("Not enough currency.", ui.ins.alert.myText.text);
@@ -443,9 +456,9 @@ public class ProgressTests
             var legend = player.ins.place.Get_dic("place_legend_000");
             legend.Upgrade();
             double amber = player.ins.currency.amber.num;
-            var page = ui.ins.window.GetComponentInChildren<ui_bottom_page_amber>(true);
-            page.gameObject.SetActive(true);
-            var cell = page.GetComponentsInChildren<ui_bottom_page_amber_cell>().First(c => c.place.name == "place_legend_000");
+            Scene.Command("ui_global_tab.Open_Page 1");
+            var cell = ui.ins.GetComponentsInChildren<ui_bottom_page_amber_cell>().Single();
+            Assert.Equal("place_legend_000".get_language(), cell.text_name.text);
             Assert.Equal("1", cell.text_lv.text);
             Assert.True(cell.button_refund.gameObject.activeSelf);
 

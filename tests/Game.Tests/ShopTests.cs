@@ -10,26 +10,17 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-    /// <summary>A scene object that no field of the game names, made switched off as the scene holds it.</summary>
-    static T Make<T>() where T : Component
+    /// <summary>A part of the scene's shop window, the window open.</summary>
+    static T Shop<T>() where T : Component
     {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        return go.AddComponent<T>();
+        ui.ins.window.Open("shop");
+        return ui.ins.window.shop.GetComponentInChildren<T>();
     }
 
-    static ui_win_shop_cell Cell(string product)
-    {
-        var cell = Make<ui_win_shop_cell>();
-        cell.product = data.ins.iap.Get_element(product, false);
-        return cell;
-    }
+    static ui_win_shop_cell Cell(string product) =>
+        Shop<ui_win_shop_cell>().transform.parent.GetComponentsInChildren<ui_win_shop_cell>().First(c => c.product.name == "iap_" + product);
 
-    /// <summary>The special shop page of the scene's shop window.</summary>
-    static ui_win_shop_special Special()
-    {
-        return Engine.AllGameObjects().Select(g => g.GetComponent<ui_win_shop_special>()).First(s => s != null);
-    }
+    static ui_win_shop_special Special() => Shop<ui_win_shop_special>();
 
     /// <summary>The Debug.Log lines a job prints (the ad stand-ins report there).</summary>
     static string Logged(Action job)
@@ -145,9 +136,7 @@ public class ShopTests
     {
         TestGame.Run(() =>
         {
-            var entry = Make<ui_win_shop_removeAds>();
-            entry.panel = new GameObject("panel");
-            entry.gameObject.SetActive(true);
+            var entry = Shop<ui_win_shop_removeAds>();
             Assert.True(entry.panel.activeSelf);
             addon.ins.admob.Show();
 
@@ -167,22 +156,25 @@ public class ShopTests
         });
     }
 
-    /// <summary>Job 75.</summary>
+    /// <summary>Job 75: the shop's potion ad gives potions and cools down, refusing a second at once; the buff ad still plays.</summary>
     [Fact]
     public void A_rewarded_ad_gives_potions_and_then_cools_down()
     {
         TestGame.Run(() =>
         {
-            var www = player.ins.www;
             double potions = player.ins.currency.potion.num;
-            Assert.True(www.Can_Get_Ads(player_www.Ads_Type.potion));
-            // The ad button (missing in src) rewards and counts the ad once it has played.
-            addon.ins.ads.Show(() => { www.Get_Ads(player_www.Ads_Type.potion, 3); www.Set_Ads_Cooltime(player_www.Ads_Type.potion); }, false, true);
+            Scene.Command("ui_win.Open shop");
+            Scene.Command("ui_win_shop_special.Click_Ads_Potion");
             Engine.Run(1f);
-
             Assert.Equal(potions + 3, (double)player.ins.currency.potion.num);
-            Assert.False(www.Can_Get_Ads(player_www.Ads_Type.potion));
-            Assert.True(www.Can_Get_Ads(player_www.Ads_Type.buff));
+
+            Scene.Command("ui_win_shop_special.Click_Ads_Potion");
+            Engine.Run(1f);
+            Assert.Equal(potions + 3, (double)player.ins.currency.potion.num);
+            Assert.Equal("alert_pleaseWait".get_language(), ui.ins.alert.myText.text);
+            Scene.Command("ui_win_shop_special.Click_Ads_Buff");
+            Engine.Run(1f);
+            Assert.True(player.ins.www.Check_Buff());
         });
     }
 
@@ -261,14 +253,6 @@ public class ShopTests
         });
     }
 
-    static ui_win_shop_special_buff Buff_Button()
-    {
-        var buy = Make<ui_win_shop_special_buff>();
-        buy.price = new CurNumPair(data.ins.currecny.diamond, 50);
-        buy.time_buff = 7200;
-        return buy;
-    }
-
     /// <summary>Job 79.</summary>
     [Fact]
     public void A_bought_buff_spends_its_price_and_runs_for_its_time()
@@ -276,7 +260,7 @@ public class ShopTests
         TestGame.Run(() =>
         {
             player.ins.currency.diamond.Add(80);
-            Buff_Button().Click();
+            Shop<ui_win_shop_special_buff>().Click();
             ui.ins.warning.Agree();
 
             Assert.Equal(30, (double)player.ins.currency.diamond.num);
@@ -292,7 +276,7 @@ public class ShopTests
         TestGame.Run(() =>
         {
             player.ins.currency.diamond.Add(20);
-            Buff_Button().Click();
+            Shop<ui_win_shop_special_buff>().Click();
             ui.ins.warning.Agree();
 
             Assert.Equal(20, (double)player.ins.currency.diamond.num);

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Skins: browsing, ranks, buying and equipping, the diamond and VIP stores, event shops (jobs 63-69).</summary>
@@ -197,15 +196,12 @@ public class SkinTests
         Assert.Equal(potions + 1, (double)player.ins.currency.potion.num);
     });
 
+    /// <summary>Event 002's page in the events window, as it shows while event 002 runs alone.</summary>
     static ui_win_events_002 Event_002()
     {
-        var go = new GameObject("events_002");
-        go.SetActive(false);
-        var page = go.AddComponent<ui_win_events_002>();
-        page.button_skin = new GameObject("button_skin").AddComponent<Button>();
-        page.skin_exam = Skin("skin_rod_001");
-        go.SetActive(true);
-        return page;
+        Scene.Command("addon_www.events.Clear");
+        Scene.Command("addon_www.events.Add events_002");
+        return Page<ui_win_events_002>("win_events");
     }
 
     /// <summary>Job 69: event 002 gives its skin and 10 potions once.</summary>
