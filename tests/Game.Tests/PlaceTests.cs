@@ -16,9 +16,12 @@ public class PlaceTests
         return map.ins.GetComponentInChildren<T>();
     }
 
-    /// <summary>The amber page's row of the dps monument.</summary>
-    static ui_bottom_page_amber_cell Row() =>
-        Engine.AllGameObjects().Select(go => go.GetComponent<ui_bottom_page_amber_cell>()).First(c => c != null && c.place == Place("place_monument_dps"));
+    /// <summary>The amber page's row of the legend place, its tab open.</summary>
+    static ui_bottom_page_amber_cell Row()
+    {
+        if (ui.ins.tab_bottom.page_opened != 1) Scene.Command("ui_global_tab.Open_Page 1");
+        return ui.ins.GetComponentInChildren<ui_bottom_page_amber_cell>();
+    }
 
     /// <summary>Job 40: a quest's shortcut sails to its place; an amber row's portal jumps for mana; a place above the rank,
     /// the place the ship is at and a portal without the mana are refused.</summary>
@@ -44,8 +47,8 @@ public class PlaceTests
 
             player.ins.currency.mana.Add(100);
             Row().Click_Portal();
-            Assert.True(player.ins.ship.isPlace(Place("place_monument_dps")));
-            Assert.Equal(68, (double)player.ins.currency.mana.num);
+            Assert.True(player.ins.ship.isPlace(Place("place_legend_000")));
+            Assert.Equal(85, (double)player.ins.currency.mana.num);
             Row().Click_ShortCut();
             Assert.Equal("You are already here.", Alert);
         });
