@@ -243,6 +243,8 @@ public static class Scene
         // Job 48: the world map marks each place with a cell; its camera scrolls within the base sea, the parallel sea beyond it.
         var the_map = (map)singles[typeof(map)];
         the_map.prefab_map_place = Prefab<map_place>("map_place");
+        // Job 16: the hidden treasures' markers are the map viewer's hidden cell, its icon the treasure's reward item.
+        the_map.prefab_map_hidden = Prefab<editor_map_hidden>("map_hidden");
         var map_cam = Part<cam_map>("cam_map", the_map); map_cam.move_speed = 4000;
         foreach (var (sea, x, d) in new[] { ("base_sea", 0, Dimension_Type.Base), ("parallel_sea", 8000, Dimension_Type.Parallel) })
         {

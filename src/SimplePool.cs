@@ -92,10 +92,6 @@ public class SimplePool<T>
         {
             GameObject obj = Object.Instantiate(prefab);
             var created = obj.GetComponent<SimplePool_element<T>>();
-            // A prefab without a cell component (a blank placeholder) still gets a plain one, so
-            // the list keeps its count.
-            if (created == null)
-                created = obj.AddComponent<SimplePool_element<T>>();
             created.pool_parent = this;
             elements.Add(created);
         }
