@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Unity's part: the scene the game's scripts were wired into, built in code, and typed commands
@@ -195,7 +196,10 @@ public static class Scene
         foreach (var image in credit.creditImages) { image.gameObject.AddComponent<GarlicUIImageFader>(); image.gameObject.SetActive(false); }
         // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon; its gem, amber and dimension buttons are the bottom tab's buttons.
         var bottom = Part<ui_bottom>("bottom", u);
-        foreach (var button in new[] { bottom.button_gem, bottom.button_amber, bottom.button_dimension }) button.transform.SetParent(tab.parent_button, false);
+        var tab_buttons = new[] { bottom.button_gem, bottom.button_amber, bottom.button_dimension };
+        foreach (var button in tab_buttons) button.transform.SetParent(tab.parent_button, false);
+        // Each tab button opens its page, as the scene wires its OnClick (a locked one does nothing).
+        for (int i = 0; i < tab_buttons.Length; i++) { int page = i; tab_buttons[i].OnClick.AddListener(() => tab.Open_Page(page)); }
         // Job 39: the shop's exchange button trades gems for a potion.
         var exchange = Part<ui_currency_exchange>("currency_exchange", u.window.shop);
         exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
@@ -356,8 +360,9 @@ public static class Scene
 
     /// <summary>
     /// Runs one typed command: "target.method args" (as the scene's button would call it), "set target value"
-    /// (a Slider's value, a Toggle's isOn or an InputField's text, as a finger sets it), "touch x y" (a press
-    /// and release of the screen), "wait seconds", "key name" (a key press, as "key escape"), "screen" or "quit".
+    /// (a Slider's value, a Toggle's isOn or an InputField's text, as a finger sets it, refused on a locked or
+    /// hidden control), "touch target" (a press on that part), "touch x y" (a press and release of the screen),
+    /// "drag x1 y1 x2 y2" (the pointer held and moved), "wait seconds", "key name" (a key press, as "key escape"), "screen" or "quit".
     /// A target is a path (see Resolve); an argument is a number, bool, enum name, text, "x,y,z", a data
     /// asset's name, or a path.
     /// </summary>
@@ -383,12 +388,21 @@ public static class Scene
         try
         {
             if (words[0] == "wait") Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+            else if (words[0] == "touch" && words.Length == 2) Press(Resolve(words[1]) as Component, line);
             else if (words[0] == "touch") { Input.HoldMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0)); Engine.Frame(); Input.HoldMouse(null); Engine.Frame(); }
+            else if (words[0] == "drag")
+            {
+                var p = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+                for (int i = 0; i <= 5; i++) { Input.HoldMouse(Vector3.Lerp(new Vector3(p[0], p[1], 0), new Vector3(p[2], p[3], 0), i / 5f)); Engine.Frame(); }
+                Input.HoldMouse(null); Engine.Frame();
+            }
             else if (words[0] == "set" && words.Length > 2)
             {
                 var control = Resolve(words[1]);
                 string value = string.Join(" ", words.Skip(2));
-                if (control is UnityEngine.UI.Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+                // A finger can't move a control that is locked or hidden.
+                if (control is UnityEngine.UI.Selectable s && !(s.interactable && s.gameObject.activeInHierarchy)) Console.WriteLine("cannot be used now: " + line);
+                else if (control is UnityEngine.UI.Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
                 else if (control is UnityEngine.UI.Toggle toggle) toggle.isOn = bool.Parse(value);
                 else if (control is UnityEngine.UI.InputField field) field.text = value;
                 else Console.WriteLine("no such command: " + line);
@@ -409,6 +423,23 @@ public static class Scene
         // An exception from the game is printed and play goes on, as in Unity; so is a bad argument.
         catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
         catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is IndexOutOfRangeException) { Console.WriteLine("bad arguments: " + line); }
+    }
+
+    /// <summary>
+    /// A finger on that part: the pointer held for a frame, then let go; pointer down, up and click reach each
+    /// handler on its object (a button's click runs only while it is interactable).
+    /// </summary>
+    static void Press(Component part, string line)
+    {
+        if (part == null || !part.gameObject.activeInHierarchy) { Console.WriteLine("no such command: " + line); return; }
+        var finger = new PointerEventData(null) { pointerId = 0 };
+        Input.HoldMouse(Input.mousePosition);
+        foreach (var h in part.GetComponents<IPointerDownHandler>()) h.OnPointerDown(finger);
+        Engine.Frame();
+        Input.HoldMouse(null);
+        foreach (var h in part.GetComponents<IPointerUpHandler>()) h.OnPointerUp(finger);
+        foreach (var h in part.GetComponents<IPointerClickHandler>()) h.OnPointerClick(finger);
+        Engine.Frame();
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal override void SetName(string value) { if (_go != null) _go.name = value; else base.SetName(value); }
 
         public T GetComponent<T>() => _go.GetComponent<T>();
+        public T[] GetComponents<T>() => _go.Find<T>(false, false, true);
         public T GetComponentInChildren<T>() => GameObject.First(_go.Find<T>(true, false, false));
         public T GetComponentInChildren<T>(bool includeInactive) => GameObject.First(_go.Find<T>(true, false, includeInactive));
         public T[] GetComponentsInChildren<T>() => _go.GetComponentsInChildren<T>();

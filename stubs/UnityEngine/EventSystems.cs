@@ -16,7 +16,7 @@ namespace UnityEngine.EventSystems
         public int pointerId = -1;
     }
 
-    public interface IPointerClickHandler { }
-    public interface IPointerDownHandler { }
-    public interface IPointerUpHandler { }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 }

@@ -37,8 +37,11 @@ namespace UnityEngine.UI
         public void Select() { }
     }
 
-    public class Button : Selectable
+    /// A click runs onClick while interactable.
+    public class Button : Selectable, EventSystems.IPointerClickHandler
     {
+        public Events.UnityEvent onClick = new Events.UnityEvent();
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
     }
 
     public class Toggle : Selectable

@@ -26,13 +26,15 @@ public class FishingTests
         TestGame.Run(() =>
         {
             Wake();
-            Cast();
+            // A finger on the touch panel: a press casts, hooks the bite and fights.
+            Scene.Command("touch game_input_touch");
+            Until(() => g.state_now == game.state.found);
             Assert.Equal("fish_nor_000", g.fish.fish.name);
-            Tap();
+            Scene.Command("touch game_input_touch");
             Until(() => g.state_now == game.state.fight);
-            Tap();
+            Scene.Command("touch game_input_touch");
             Assert.Contains(ui.ins.fishDmg.GetComponentsInChildren<ui_fishDmg_cell>(), c => c.text_dmg.text != "");
-            while (g.state_now == game.state.fight) { Tap(); Engine.Frame(); }
+            while (g.state_now == game.state.fight) Scene.Command("touch game_input_touch");
             Until(() => g.state_now == game.state.shot);
 
             Assert.Equal(1, Record("record_fish_success"));

@@ -23,13 +23,12 @@ public class ProgressTests
         {
             Scene.Command("game.Start_Game true");
             Rank_To(CHARACTER.rank.lv3);
-            var balloon = game.ins.balloon;
             Engine.Run(game_balloon.COOLTIME + 1);
 
-            balloon.OnPointerDown(null);
+            Scene.Command("touch game_balloon");
             Assert.True(player.ins.currency.gold.num > 0 || player.ins.currency.mana.num > 0);
             Assert.Equal(1, (int)player.ins.record.Get_Dic("record_balloon").num);
-            balloon.OnPointerDown(null);
+            Scene.Command("touch game_balloon");
             Assert.Equal(1, (int)player.ins.record.Get_Dic("record_balloon").num);
         });
     }
@@ -42,7 +41,7 @@ public class ProgressTests
         {
             Scene.Command("game.Start_Game true");
             Engine.Run(game_balloon.COOLTIME + 10);
-            game.ins.balloon.OnPointerDown(null);
+            Scene.Command("touch game_balloon");
             Assert.Equal(0, (int)player.ins.record.Get_Dic("record_balloon").num);
         });
     }
@@ -354,15 +353,18 @@ public class ProgressTests
         });
     }
 
-    /// <summary>Job 28: on the dimension page, a cell's upgrade button buys an enhancement level with dimension currency.</summary>
+    /// <summary>Job 28: the dimension page opens from its tab once unlocked; a cell's upgrade button buys an enhancement level with dimension currency.</summary>
     [Fact]
     public void The_dimension_page_upgrades_an_enhancement()
     {
         TestGame.Run(() =>
         {
+            // Its tab button opens the page only once the currency's rank is reached.
+            Scene.Command("touch ui_bottom.button_dimension");
+            Assert.Equal(-1, ui.ins.tab_bottom.page_opened);
             Rank_To(data.ins.currecny.dimension.rank);
             player.ins.currency.dimension.Add(10);
-            Scene.Command("ui_global_tab.Open_Page 2");
+            Scene.Command("touch ui_bottom.button_dimension");
             var cell = ui.ins.GetComponentInChildren<ui_bottom_page_dimension_cell>();
             Assert.Equal("<quad class=\"locked\">", cell.text_lv.text);
             cell.OnClick_Upgrade();

@@ -103,8 +103,12 @@ public class TravelTests
 
             player.ins.character.Add_Rank();
             player.ins.currency.mastery.Add(15);
-            for (int i = 0; i < 5; i++) player.ins.mastery.Add(data.ins.mastery.dic["mastery_move"]);
-            win.toggle_boss.isOn = true;
+            // The boss toggle can't be switched before mastery_move 5.
+            player.ins.mastery.Add(data.ins.mastery.dic["mastery_move"]);
+            Scene.Command("set ui_win_autoMove.toggle_boss true");
+            Assert.False(win.toggle_boss.isOn);
+            for (int i = 1; i < 5; i++) player.ins.mastery.Add(data.ins.mastery.dic["mastery_move"]);
+            Scene.Command("set ui_win_autoMove.toggle_boss true");
             win.OnClick_Start();
             Assert.Equal(game_automove.State.near, game.ins.automove.state_now);
             Engine.Run(0.5f);
@@ -142,20 +146,12 @@ public class TravelTests
             Assert.InRange(cam_map.transform.position.x, 990, 1010);
 
             // Half the screen width to the right moves the view a quarter of move_speed to the left.
-            Input.HoldMouse(new Vector3(0, 500, 0));
-            Engine.Frame();
-            Input.HoldMouse(new Vector3(540, 500, 0));
-            Engine.Frame();
-            Input.HoldMouse(null);
+            Scene.Command("drag 0 500 540 500");
             Engine.Run(2f);
             Assert.InRange(cam_map.transform.position.x, -10, 10);
 
             // A long drag stops at the edge of the base sea; the parallel sea beyond it is hidden.
-            Input.HoldMouse(new Vector3(1080, 500, 0));
-            Engine.Frame();
-            Input.HoldMouse(new Vector3(-3240, 500, 0));
-            Engine.Frame();
-            Input.HoldMouse(null);
+            Scene.Command("drag 1080 500 -3240 500");
             Assert.True(cam_map.isMax);
             Engine.Run(2f);
             Assert.InRange(cam_map.transform.position.x, 1990, 2000);
