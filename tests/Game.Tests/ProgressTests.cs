@@ -373,7 +373,7 @@ public class ProgressTests
         });
     }
 
-    /// <summary>Job 28 gates: short of currency the upgrade is refused; at the rank's level cap the button locks.</summary>
+    /// <summary>Job 28 gates: short of currency the upgrade is refused; at the rank's level cap the button locks and reads the rank that raises it.</summary>
     [Fact]
     public void An_enhancement_stops_without_currency_and_at_the_rank_cap()
     {
@@ -390,6 +390,10 @@ public class ProgressTests
             for (int i = 0; i < 10; i++) cell.OnClick_Upgrade();
             Assert.Equal(cell.Data.upgrade_manager.lv_max_now, (int)player.ins.enhance.Get_element(cell.Data).lv);
             Assert.False(cell.button_upgrade.interactable);
+            Assert.EndsWith("Rank</green></size> 4", cell.text_upgrade.text);
+            Rank_To(4);
+            cell.OnClick_Upgrade();
+            Assert.Equal(6, (int)player.ins.enhance.Get_element(cell.Data).lv);
         });
     }
 
