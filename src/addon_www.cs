@@ -33,7 +33,7 @@ public class addon_www : MonoBehaviour
 	{
 		get
 		{
-			return string.Format("http://version.host.example/ocn/google/{0:f3}.php", Main.ins.BuildOptions.Version);
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "http://version.host.example/ocn/google/{0:f3}.php", Main.ins.BuildOptions.Version);
 		}
 	}
 
@@ -41,7 +41,7 @@ public class addon_www : MonoBehaviour
 	{
 		get
 		{
-			return string.Format("http://gm.backup.example/google/{0:f3}.php", Main.ins.BuildOptions.Version);
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "http://gm.backup.example/google/{0:f3}.php", Main.ins.BuildOptions.Version);
 		}
 	}
 

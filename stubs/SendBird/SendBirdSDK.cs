@@ -1,6 +1,9 @@
-// Stand-in for the SendBird chat SDK: a small chat kept in memory; each message sent comes back at once through the handler.
+// Stand-in for the SendBird chat SDK: a small chat whose lines are kept in GAME_SERVER_PATH; each message sent comes back at once through the handler.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using SendBird.Model;
 
 namespace SendBird
@@ -37,8 +40,13 @@ namespace SendBird
 
     public static class SendBirdSDK
     {
-        // The "server": every channel's messages, by channel url.
-        private static readonly Dictionary<string, List<MessageModel>> channels = new Dictionary<string, List<MessageModel>>();
+        /// <summary>One kept line of a channel, with its sender.</summary>
+        private class Line
+        {
+            public string id { get; set; }
+            public string name { get; set; }
+            public string message { get; set; }
+        }
 
         private static string appId;
         private static Sender user;
@@ -63,9 +71,21 @@ namespace SendBird
                 handler?.OnError?.Invoke(null, new SendBirdExceptionEventArgs(new InvalidOperationException("SendBird: Init, Login and Join come before Connect")));
                 return;
             }
-            if (!channels.ContainsKey(joined.url)) channels[joined.url] = new List<MessageModel>();
             connected = true;
             handler?.OnConnect?.Invoke(null, new ChannelEventArgs(joined));
+            // The channel's earlier lines, from whoever sent them, as the service delivers them on connect.
+            List<Line> lines;
+            if (Load().TryGetValue(joined.url, out lines))
+                foreach (Line line in lines)
+                    handler?.OnMessageReceived?.Invoke(null, new MessageModelEventArgs(new Message(new Sender(line.id, line.name), line.message)));
+        }
+
+        /// <summary>The "server": every channel's lines by channel url, in sendbird_state.json beside the game server's state.</summary>
+        private static string StatePath() { return Path.Combine(Path.GetDirectoryName(Server.GameServer.StatePath()), "sendbird_state.json"); }
+
+        private static Dictionary<string, List<Line>> Load()
+        {
+            return File.Exists(StatePath()) ? JsonSerializer.Deserialize<Dictionary<string, List<Line>>>(File.ReadAllText(StatePath())) : new Dictionary<string, List<Line>>();
         }
 
         public static void Disconnect() { connected = false; }
@@ -75,7 +95,13 @@ namespace SendBird
         {
             if (!connected) return;
             Message m = new Message(user, message);
-            channels[joined.url].Add(m);
+            // Kept for whoever connects to the channel later.
+            var channels = Load();
+            List<Line> lines;
+            if (!channels.TryGetValue(joined.url, out lines)) channels[joined.url] = lines = new List<Line>();
+            lines.Add(new Line { id = user.id, name = user.name, message = message });
+            Directory.CreateDirectory(Path.GetDirectoryName(StatePath()));
+            File.WriteAllText(StatePath(), JsonSerializer.Serialize(channels, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             handler?.OnMessageReceived?.Invoke(null, new MessageModelEventArgs(m));
         }
     }

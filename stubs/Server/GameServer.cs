@@ -23,9 +23,6 @@ namespace Server
         /// <summary>Host names of the game's URLs that this server answers for.</summary>
         public static readonly string[] Hosts = { "version.host.example", "gm.backup.example", "game.server.example" };
 
-        /// <summary>Added to the server's clock; only a test sets it (timed rewards by server time).</summary>
-        public static TimeSpan TestClockOffset { get; set; }
-
         // Detail codes of a failed answer.
         const int DETAIL_BAD_REQUEST = 1;
         const int DETAIL_UNKNOWN = 2;
@@ -38,6 +35,7 @@ namespace Server
         readonly JsonObject data;
         readonly string statePath = StatePath();
         readonly State state;
+        readonly TimeSpan clockOffset = ClockOffset();
         TcpListener listener;
         Thread thread;
 
@@ -65,12 +63,20 @@ namespace Server
         }
 
         /// <summary>GAME_SERVER_PATH if set, else ~/.local/share/idle-fishing-server, beside the game's default save folder.</summary>
-        static string StatePath()
+        internal static string StatePath()
         {
             string dir = Environment.GetEnvironmentVariable("GAME_SERVER_PATH");
             if (string.IsNullOrEmpty(dir))
                 dir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "idle-fishing-server");
             return Path.Combine(dir, "server_state.json");
+        }
+
+        /// <summary>GAME_SERVER_TIME, a UTC date and time, sets the clock, which runs on from there; unset, the clock is this machine's.</summary>
+        static TimeSpan ClockOffset()
+        {
+            string time = Environment.GetEnvironmentVariable("GAME_SERVER_TIME");
+            if (string.IsNullOrEmpty(time)) return TimeSpan.Zero;
+            return DateTimeOffset.Parse(time, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal) - DateTimeOffset.UtcNow;
         }
 
         void Keep()
@@ -209,11 +215,11 @@ namespace Server
         string VersionAnswer(string versionText)
         {
             double version;
-            double.TryParse(versionText.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out version);
+            double.TryParse(versionText, NumberStyles.Float, CultureInfo.InvariantCulture, out version);
             double required = Number(data["version"]?["required"]);
             double latest = Number(data["version"]?["latest"]);
             int state = version < required ? 2 : version < latest ? 1 : 0;
-            return (DateTimeOffset.UtcNow + TestClockOffset).ToUnixTimeSeconds() + "/" + state;
+            return (DateTimeOffset.UtcNow + clockOffset).ToUnixTimeSeconds() + "/" + state;
         }
 
         string IssuePayload(JsonObject request, out int status)

@@ -89,7 +89,7 @@ namespace UnityEngine
 
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", new object[] { paused });
 
-        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes, pressed keys and the held mouse, resets Time.
+        /// Destroys every scene object at once (OnDisable/OnDestroy are sent), drops coroutines, Invokes, pressed keys and the held mouse, resets Time and signs out.
         public static void Reset()
         {
             // OnDisable/OnDestroy may make objects of their own: those go too.
@@ -108,6 +108,7 @@ namespace UnityEngine
             Time._frame = 0;
             Time.timeScale = 1f;
             Time._deltaTime = Step;
+            Social.Reset();
         }
 
         /// Every live GameObject in the scene, inactive ones too, in creation order.

@@ -35,8 +35,11 @@ namespace UnityEngine
             }
         }
 
-        static readonly LocalUser user = new LocalUser();
+        static LocalUser user = new LocalUser();
         public static ILocalUser localUser => user;
+
+        /// A new start (Engine.Reset) is signed out; its sign-in takes the id of the install it loads.
+        internal static void Reset() => user = new LocalUser();
 
         /// Fails while nobody has signed in.
         public static void ReportProgress(string achievementID, double progressValue, Action<bool> callback) => callback?.Invoke(user.authenticated);

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using SendBird;
 using UnityEngine;
 using Xunit;
 
@@ -34,7 +33,8 @@ public class OnlineTests
         var options = Resources.Load<BuildHelper_Asset>("BuildOptions");
         float version_before = options.Version;
         options.Version = version;
-        try { TestGame.Run(job); }
+        // Inside event 000's window.
+        try { TestGame.Run(job, time: "2030-03-01T09:00:00Z"); }
         finally { options.Version = version_before; }
     }
 
@@ -119,34 +119,42 @@ public class OnlineTests
         });
     }
 
+    /// <summary>Job 88: another account's install, in a later run, sees the room's earlier lines with ban buttons; a banned player's lines hide.</summary>
     [Fact]
-    public void Chat_needs_a_room_hides_a_blocked_sender_and_keeps_a_capped_history()
+    public void Chat_needs_a_room_shows_another_players_earlier_lines_hides_a_banned_one_and_keeps_a_capped_history()
     {
-        TestGame.Run(() =>
+        var dir = TestGame.Boot();
+        var other = Directory.CreateTempSubdirectory("idle-fishing-").FullName;
+        try
         {
             var win = ui.ins.window.sendbird_global;
             win.inputfield_room.text = string.Empty;
             win.gameObject.SetActive(true);
             Engine.Run(0.5f);
             Assert.False(addon.ins.sendbird.isConnected);
-
             win.inputfield_room.text = "room1";
             win.Click_Connect();
-            // Another player writes in the room.
-            SendBirdSDK.Login("other_player", "Bob");
-            SendBirdSDK.SendMessage("room1<Bob<hi");
+            foreach (var line in new[] { "hi", "again" }) { win.inputfield_message.text = line; win.Click_Send(); }
+            string a = addon.ins.social.nickname;
+
+            // Install B (a new folder, so another account) on the same server folder.
+            TestGame.Boot(other);
+            win = ui.ins.window.sendbird_global;
+            win.inputfield_room.text = "room1";
+            win.gameObject.SetActive(true);
             Engine.Run(0.5f);
-            var cell = win.GetComponentsInChildren<ui_win_sendbird_cell>().Single(c => c.text_message.text == "<blue>Bob:</blue> hi");
-            Assert.True(cell.button_ban.activeSelf);
-            cell.Click_Ban();
+            var cells = win.GetComponentsInChildren<ui_win_sendbird_cell>().Where(c => c.button_ban.activeSelf).ToList();
+            Assert.Equal(new[] { "<blue>" + a + ":</blue> hi", "<blue>" + a + ":</blue> again" }, cells.Select(c => c.text_message.text));
+            cells[0].Click_Ban();
             ui.ins.warning.Agree();
-            SendBirdSDK.SendMessage("room1<Bob<again");
-            Assert.DoesNotContain(addon.ins.sendbird.list_message, m => m.text.Contains("again"));
+            win.Click_Connect();
+            Assert.Equal(new[] { "<blue>room1</blue> Connected" }, addon.ins.sendbird.list_message.Select(m => m.text));
 
             for (int i = 0; i < addon.ins.sendbird.list_message_max + 5; i++) addon.ins.sendbird.Add_Text("line " + i);
             Assert.Equal(addon.ins.sendbird.list_message_max, addon.ins.sendbird.list_message.Count);
             Assert.Equal("line 5", addon.ins.sendbird.list_message[0].text);
-        });
+        }
+        finally { TestGame.Done(other); TestGame.Done(dir); }
     }
 
     [Fact]

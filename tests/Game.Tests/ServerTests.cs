@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,15 +16,25 @@ public class ServerTests
         return player.ins.mail.list.Count(m => m.text == text);
     }
 
+    /// <summary>Job 85: under a comma-decimal culture (an EU one: consent first) the version is still asked as 1.000; GAME_SERVER_TIME sets the server time, here outside both events.</summary>
     [Fact]
     public void The_version_check_sets_the_server_time_and_connects()
     {
-        TestGame.Run(() =>
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        var dir = TestGame.Folder();
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIME", "2030-12-10T09:00:00Z");
+        try
         {
+            TestGame.Start(dir);
+            ui.ins.gdpr.OnClick_Accept();
+            Engine.Run(1f);
             Assert.True(addon.ins.www.isConnected);
-            Assert.True(Math.Abs((addon.ins.www.time - DateTime.UtcNow).TotalMinutes) < 5);
+            Assert.True(Math.Abs((addon.ins.www.time - new DateTime(2030, 12, 10, 9, 0, 0)).TotalMinutes) < 5);
             Assert.Equal(addon_www.UpdateState.none, addon.ins.www.updateState);
-        });
+            Assert.Empty(addon.ins.www.events);
+        }
+        finally { CultureInfo.CurrentCulture = culture; TestGame.Done(dir); }
     }
 
     /// <summary>A cloud save loads on another install of the same account, from the next run's server.</summary>

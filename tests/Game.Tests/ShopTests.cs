@@ -274,21 +274,16 @@ public class ShopTests
     [Fact]
     public void Hot_time_mails_three_potions_once_a_window()
     {
-        // Server time 10:45 today: the 10:30 window is open.
-        Server.GameServer.TestClockOffset = DateTime.UtcNow.Date.AddHours(10.75) - DateTime.UtcNow;
-        try
+        // Server time 10:45: the 10:30 window is open.
+        TestGame.Run(() =>
         {
-            TestGame.Run(() =>
-            {
-                string title = stringFormat.get_language("mail_hottime");
-                Assert.Equal(3, player.ins.mail.list.Where(m => m.text == title).Sum(m => (double)m.reward.num));
+            string title = stringFormat.get_language("mail_hottime");
+            Assert.Equal(3, player.ins.mail.list.Where(m => m.text == title).Sum(m => (double)m.reward.num));
 
-                addon.ins.www.Connect(false, true);
-                Engine.Run(1f);
-                Assert.Single(player.ins.mail.list, m => m.text == title);
-            });
-        }
-        finally { Server.GameServer.TestClockOffset = TimeSpan.Zero; }
+            addon.ins.www.Connect(false, true);
+            Engine.Run(1f);
+            Assert.Single(player.ins.mail.list, m => m.text == title);
+        }, time: "2030-12-10T10:45:00Z");
     }
 
     /// <summary>Job 81.</summary>

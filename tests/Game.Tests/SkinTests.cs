@@ -194,15 +194,13 @@ public class SkinTests
         ui.ins.warning.Agree();
         Assert.Equal(0, (double)events.num);
         Assert.Equal(potions + 1, (double)player.ins.currency.potion.num);
-    });
+    }, time: in_event_000);
 
-    /// <summary>Event 002's page in the events window, as it shows while event 002 runs alone.</summary>
-    static ui_win_events_002 Event_002()
-    {
-        Scene.Command("addon_www.events.Clear");
-        Scene.Command("addon_www.events.Add events_002");
-        return Page<ui_win_events_002>("win_events");
-    }
+    // GAME_SERVER_TIME inside each event's window (events_000 January to May, events_002 July to November).
+    const string in_event_000 = "2030-03-01T09:00:00Z", in_event_002 = "2030-08-01T09:00:00Z";
+
+    /// <summary>Event 002's page in the events window, as it shows while event 002 runs.</summary>
+    static ui_win_events_002 Event_002() => Page<ui_win_events_002>("win_events");
 
     /// <summary>Job 69: event 002 gives its skin and 10 potions once.</summary>
     [Fact]
@@ -216,7 +214,7 @@ public class SkinTests
         Assert.False(page.button_skin.interactable);
         page.Click_Skin();
         Assert.Equal(potions + 10, (double)player.ins.currency.potion.num);
-    });
+    }, time: in_event_002);
 
     /// <summary>Job 69: without room for 10 potions neither the skin nor the potions are given.</summary>
     [Fact]
@@ -227,5 +225,5 @@ public class SkinTests
         Event_002().Click_Skin();
         Assert.DoesNotContain(Skin("skin_rod_001"), player.ins.skin.list);
         Assert.Equal(potion.element.max - 5, (double)potion.num);
-    });
+    }, time: in_event_002);
 }

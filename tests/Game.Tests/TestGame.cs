@@ -41,13 +41,15 @@ static class TestGame
         Engine.Reset();
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
         Environment.SetEnvironmentVariable("GAME_SERVER_PATH", null);
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIME", null);
         Directory.Delete(dir, true);
     }
 
-    /// <summary>Boots (on a save holding that text, if given), runs the job, and cleans up whatever it did.</summary>
-    public static void Run(Action job, string save = null)
+    /// <summary>Boots (on a save holding that text, if given; the server's clock at that UTC time, if given), runs the job, and cleans up whatever it did.</summary>
+    public static void Run(Action job, string save = null, string time = null)
     {
         var dir = Folder();
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIME", time);
         if (save != null) { ObscuredPrefs.SetString("player_data", save); ObscuredPrefs.Save(); }
         Boot(dir);
         try { job(); }
