@@ -74,6 +74,8 @@ public static class Scene
         var u = (ui)singles[typeof(ui)];
         u.fishDmg.prefab = Prefab<ui_fishDmg_cell>("fishDmg_cell");
         u.effect.prefab = Prefab<ui_effect_cell>("effect_cell");
+        // Job 98: a reward flies up to 10 icons from a pool of 20 cells, which wait hidden until they fly (ui_effect shows a cell to play it).
+        u.effect.play_max = 10; u.effect.pool_max = 20; u.effect.prefab.SetActive(false);
         // Bottom tab (jobs 7, 27, 28, 30): its pages wait closed under parent_page, in the order of their tab buttons; a tab opens or
         // closes its page, and Escape closes an open one.
         var tab = u.tab_bottom; tab.allowSwitchOff = true;
@@ -185,6 +187,19 @@ public static class Scene
         setting.slider_volume_ambient.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.ambient;
         setting.slider_volume_bgm.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.bgm;
         setting.slider_volume_sfx.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.sfx;
+        // Job 46: the main screen's parallel badge, an image shown in the parallel dimension.
+        Part<ui_isParallel>("isParallel", u).gameObject.AddComponent<UnityEngine.UI.Image>();
+        // Job 98: each skill's effect on the character, its particle shown while the skill is on.
+        foreach (var skill in data.ins.skill.list) Part<anim_character_skillEffect>("skillEffect_" + skill.name, a.character).skill = skill;
+        // Job 106: the ambient cycle, with the debug changer that holds it at a point when switched on (off, as a debug tool waits).
+        var changer = Part<anim_ambient_manualChanger>("ambient_changer", Part<anim_ambient>("ambient", a));
+        changer.state = anim_ambient.LockState.locked; changer.time = 0.5f; changer.enabled = false;
+        // Job 106: clouds cross from pos_start to pos_end, a new one every 4 to 8 s; two blank cloud prefabs, since anim_cloud never
+        // picks the same one twice in a row.
+        var clouds = Part<anim_cloud>("clouds", a);
+        clouds.prefabs = Enumerable.Range(0, 2).Select(i => Prefab<MeshRenderer>("cloud" + i)).ToArray();
+        foreach (var cloud in clouds.prefabs) cloud.GetComponent<MeshRenderer>().sharedMaterial = Resources.Load<Material>("cloud");
+        clouds.pos_start.position = new Vector3(-10, 5, 0); clouds.pos_end.position = new Vector3(10, 6, 2); clouds.term_min = 4; clouds.term_max = 8; clouds.speed = 1; clouds.color = Color.white;
         // Job 100: the version label of the main screen.
         Part<ui_version>("version", u);
         // Job 99: the water whose one tile's material follows the quality setting.
@@ -221,6 +236,9 @@ public static class Scene
         alchemy.reward_mastery = 10; alchemy.reward_gem = 5;
         foreach (var part in Enum.GetNames(typeof(data_farm.Type))) Child(part, made.OfType<prefab_place_farm_000>().First().transform);
         made.OfType<prefab_place_monument>().First().place = data.ins.place.dic["place_monument_dps"];
+        // Job 29: the other monuments stand beside it, each given its own place.
+        foreach (var name in new[] { "place_monument_critrate", "place_monument_critdmg", "place_monument_exp", "place_monument_gold" })
+        { var monument = (prefab_place_monument)Make(typeof(prefab_place_monument), name, singles[typeof(map)].transform, new List<Component>()); monument.place = data.ins.place.dic[name]; monument.gameObject.SetActive(false); }
         made.OfType<prefab_place_legend>().First().place = data.ins.place.dic["place_legend_000"];
         made.OfType<prefab_place_npc>().First().npc = data.ins.npc.Get_Default;
         // Job 49: field 000 shows its base part, and its parallel part instead in the parallel dimension.
@@ -240,6 +258,13 @@ public static class Scene
             var fish = (place_field_045_fish_object)Make(typeof(place_field_045_fish_object), "fish" + i, boss_045.fish_spawner.fish_pool.transform, new List<Component>());
             fish.mesh_target.AddComponent<MeshFilter>(); fish.gameObject.AddComponent<BoxCollider>(); fish.meshes = new Mesh[3]; fish.touch_counts_to_explode = 3; fish.gameObject.SetActive(false);
         }
+        // Job 21: the boss animator sits on field 045's object, which its clip-end events call: while game_state is fighting (2)
+        // it loops throw, summon and boom; idle (1), failed (3) and won (4) leave the loop.
+        UnityEngine.Object.Destroy(boss_045.boss_animator.gameObject);
+        boss_045.boss_animator = boss_045.gameObject.AddComponent<Animator>();
+        boss_045.boss_animator.states = new List<AnimatorState> { new AnimatorState { name = "throw", when_int = "game_state", int_value = 2, clip_end_event = "throw_toy", next = "summon" },
+            new AnimatorState { name = "summon", clip_end_event = "destroy_toy_and_summon_fish", next = "boom" }, new AnimatorState { name = "boom", clip_end_event = "play_boom_particle", next = "throw" } };
+        foreach (var (name, value) in new[] { ("idle", 1), ("fight_failed", 3), ("fight_success", 4) }) boss_045.boss_animator.states.Add(new AnimatorState { name = name, when_int = "game_state", int_value = value });
         // Job 48: the world map marks each place with a cell; its camera scrolls within the base sea, the parallel sea beyond it.
         var the_map = (map)singles[typeof(map)];
         the_map.prefab_map_place = Prefab<map_place>("map_place");

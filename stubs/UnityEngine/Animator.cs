@@ -21,7 +21,13 @@ namespace UnityEngine
             if (changed) Enter(states.Find(s => s.when_bool == name && s.value == value)?.name);
         }
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        /// A change of an int (0 until set) enters the state that waits for that value.
+        public void SetInteger(string name, int value)
+        {
+            bool changed = (parameters.TryGetValue(name, out var v) && v is int i ? i : 0) != value;
+            parameters[name] = value;
+            if (changed) Enter(states.Find(s => s.when_int == name && s.int_value == value)?.name);
+        }
         /// With no controller to follow, a trigger also makes its name the current state.
         public void SetTrigger(string name) { parameters[name] = true; Enter(name); }
         public void Play(string stateName) => Enter(stateName);
@@ -71,6 +77,9 @@ namespace UnityEngine
         /// Entered when this bool parameter changes to value.
         public string when_bool;
         public bool value;
+        /// Entered when this int parameter changes to int_value.
+        public string when_int;
+        public int int_value;
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         /// The method an animation event at the clip's end calls by name on the animator's object.
         public string clip_end_event;

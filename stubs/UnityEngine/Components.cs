@@ -18,7 +18,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
-    /// Plays and stops; no particle is ever alive.
+    /// Plays until it is stopped or its duration has run in game time; no particle is ever alive.
     public class ParticleSystem : Component
     {
         public struct Particle
@@ -27,12 +27,15 @@ namespace UnityEngine
             public Color32 startColor;
         }
 
-        public bool isPlaying { get; private set; }
+        /// The engine's default duration, for a system that does not loop.
+        const float duration = 5f;
+        float stop_at = -1f;
+        public bool isPlaying => Time.time < stop_at;
         public bool isStopped => !isPlaying;
         public float playbackSpeed = 1f;
         public int maxParticles = 1000;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() => stop_at = Time.time + duration;
+        public void Stop() => stop_at = -1f;
         public void Clear() { }
         public int GetParticles(Particle[] particles) => 0;
         public void SetParticles(Particle[] particles, int size) { }

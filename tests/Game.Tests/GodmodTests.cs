@@ -121,6 +121,32 @@ public class GodmodTests
         finally { Console.SetOut(was); options.Debug_Log = false; }
     }
 
+    /// <summary>Job 106: the ambient cycle runs on its own; the debug changer, switched on, holds it at its point.</summary>
+    [Fact]
+    public void The_ambient_cycle_runs_until_the_manual_changer_holds_it() => TestGame.Run(() =>
+    {
+        var ambient = anim.ins.GetComponentInChildren<anim_ambient>();
+        var time_now = typeof(anim_ambient).GetField("time_now", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        float start = (float)time_now.GetValue(ambient);
+        Engine.Run(60);
+        Assert.Equal(start + 0.1f, (float)time_now.GetValue(ambient), 2);
+        Scene.Command("anim_ambient_manualChanger.set_enabled true");
+        Engine.Run(60);
+        Assert.Equal(0.5f, (float)time_now.GetValue(ambient));
+    });
+
+    /// <summary>Job 106: clouds drift from the start point to the end point, then wait hidden for reuse.</summary>
+    [Fact]
+    public void Clouds_cross_the_sky() => TestGame.Run(() =>
+    {
+        var clouds = anim.ins.GetComponentInChildren<anim_cloud>();
+        var cloud = clouds.GetComponentInChildren<MeshRenderer>().transform;
+        float x = cloud.position.x;
+        Engine.Run(1);
+        Assert.True(cloud.position.x > x);
+        TestGame.Until(() => !cloud.gameObject.activeSelf, 21);
+    });
+
     /// <summary>Job 107: a game marked as cheated is not saved.</summary>
     [Fact]
     public void A_cheated_game_is_not_saved() => TestGame.Run(() =>

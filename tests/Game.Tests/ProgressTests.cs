@@ -111,8 +111,8 @@ public class ProgressTests
     }
 
     /// <summary>
-    /// Job 21: in a boss fight at field 045 the boss's toys turn into fish; those tapped 3 times shrink away,
-    /// one left alone reaches the angler and costs a second of fight time.
+    /// Job 21: in a boss fight at field 045 the boss's animator throws toys that turn into fish; one tapped 3 times
+    /// shrinks away, those left alone reach the angler and cost a second of fight time each.
     /// </summary>
     [Fact]
     public void Field_045_toy_fish_cost_fight_time_unless_tapped_away()
@@ -132,17 +132,14 @@ public class ProgressTests
             }
             Tap();
             Until(() => g.state_now == game.state.fight);
-            Engine.Frame();
 
-            while (boss.GetComponentsInChildren<place_field_045_fish_object>().Length < 2) { boss.throw_toy(); boss.destroy_toy_and_summon_fish(); }
-            var fish = boss.GetComponentsInChildren<place_field_045_fish_object>();
-            foreach (var f in fish.Where(f => f != fish[1])) for (int i = 0; i < 3; i++) f.onTouched();
-            Engine.Run(1f);
-            Assert.False(fish[0].gameObject.activeSelf);
-            float left = g.time_left, run = 0;
-            for (; fish[1].gameObject.activeSelf && run < 15; run += Engine.Step) Engine.Frame();
-            Assert.False(fish[1].gameObject.activeSelf);
-            Assert.Equal(left - run - 1, (float)g.time_left, 1);
+            Until(() => boss.GetComponentInChildren<place_field_045_toy_object>() != null, 1.1f);
+            Until(() => boss.GetComponentInChildren<place_field_045_fish_object>() != null, 1.1f);
+            var fish = boss.GetComponentInChildren<place_field_045_fish_object>();
+            for (int i = 0; i < 3; i++) fish.onTouched();
+            Until(() => !fish.gameObject.activeSelf, 1);
+            float left = g.time_left + Time.time;
+            Until(() => g.time_left < left - Time.time - 0.5f, 15);
         });
     }
 
@@ -180,7 +177,8 @@ public class ProgressTests
         });
     }
 
-    /// <summary>Job 23: a press on the screen plays a touch particle at that point; a second press while it plays takes another.</summary>
+    /// <summary>Job 23: a press on the screen plays a touch particle at that point; a second press while it plays takes another,
+    /// a press after they have ended reuses one.</summary>
     [Fact]
     public void A_press_plays_a_touch_particle_where_it_lands()
     {
@@ -198,6 +196,9 @@ public class ProgressTests
             Input.HoldMouse(new Vector3(300, 400, 0));
             Engine.Frame(); Engine.Frame();
             Input.HoldMouse(null);
+            Assert.Equal(2, cam_main.GetComponentsInChildren<ParticleSystem>().Length);
+            Engine.Run(5);
+            Scene.Command("touch 500 600");
             Assert.Equal(2, cam_main.GetComponentsInChildren<ParticleSystem>().Length);
         });
     }
@@ -412,6 +413,26 @@ public class ProgressTests
             Assert.Equal(950, (double)player.ins.currency.gold.num);
             Assert.True(monument.particle_upgrade.isPlaying);
             Assert.True(player.ins.status.dps_mult > dps);
+        });
+    }
+
+    /// <summary>Job 29: each other monument's confirmed upgrade raises its own stat (crit rate, crit damage, exp, gold).</summary>
+    [Fact]
+    public void Each_monument_raises_its_own_stat()
+    {
+        TestGame.Run(() =>
+        {
+            Rank_To(2);
+            player.ins.currency.gold.Add(1000);
+            var s = player.ins.status;
+            foreach (var (place, stat) in new (string, Func<float>)[] { ("critrate", () => s.crit_rate), ("critdmg", () => s.crit_mult), ("exp", () => s.exp_mult_monument), ("gold", () => s.gold_mult_monument) })
+            {
+                Sail("place_monument_" + place);
+                float before = stat();
+                Scene.Command("prefab_place_monument.OnClick");
+                Scene.Command("ui_warning.Agree");
+                Assert.True(stat() > before);
+            }
         });
     }
 

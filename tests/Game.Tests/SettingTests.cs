@@ -103,6 +103,49 @@ public class SettingTests
         });
     }
 
+    /// <summary>Job 98: with item effects on a catch flies reward icons; with them off none flies.</summary>
+    [Fact]
+    public void Reward_icons_fly_only_with_item_effects_on()
+    {
+        TestGame.Run(() =>
+        {
+            Scene.Command("game.Start_Game true");
+            TestGame.Tap();
+            TestGame.Until(() => game.ins.state_now == game.state.idle);
+            foreach (bool on in new[] { false, true })
+            {
+                var win = Open_setting();
+                win.toggle_itemeffect.isOn = on;
+                win.toggle_changed_itemeffect();
+                TestGame.Cast();
+                TestGame.Fight();
+                Engine.Run(0.5f);
+                Assert.Equal(on, ui.ins.effect.GetComponentInChildren<ui_effect_cell>() != null);
+            }
+        });
+    }
+
+    /// <summary>Job 98: a charged skill's effect on the character shows only with skill effects on.</summary>
+    [Fact]
+    public void A_skill_effect_shows_only_with_skill_effects_on()
+    {
+        TestGame.Run(() =>
+        {
+            var fish = data.ins.skill.fish;
+            player.ins.character.Add_Rank();
+            player.ins.currency.mana.Add(30);
+            Scene.Command("player_skill.Charge_skill skill_fish");
+            Engine.Frame();
+            var effect = anim.ins.character.GetComponentsInChildren<anim_character_skillEffect>().First(e => e.skill == fish);
+            Assert.True(effect.particle.activeSelf);
+            var win = Open_setting();
+            win.toggle_skilleffect.isOn = false;
+            win.toggle_changed_skilleffect();
+            Engine.Frame();
+            Assert.False(effect.particle.activeSelf);
+        });
+    }
+
     /// <summary>Job 99: each language has its own table with every key of the English one; a switch shows it once the window refreshes, and back.</summary>
     [Fact]
     public void A_language_switch_shows_its_table_and_every_table_has_every_key()

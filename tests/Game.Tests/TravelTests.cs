@@ -52,7 +52,8 @@ public class TravelTests
     }
 
     /// <summary>Job 46: the portal opens on confirmation and takes the ship across; reaching the base rank clears a difficulty,
-    /// the door reopens one higher, and above 1 the window offers lowering instead of closing.</summary>
+    /// the door reopens one higher, and above 1 the window offers lowering instead of closing; the main screen's badge shows the
+    /// parallel dimension.</summary>
     [Fact]
     public void The_portal_opens_enters_and_reopens_harder()
     {
@@ -67,6 +68,8 @@ public class TravelTests
             Engine.Run(0.5f);
             Assert.Equal(player_dimension.Dimension_State.Parallel, player.ins.dimension.dimension_state);
             Assert.True(ui.ins.popup.parallel.gameObject.activeSelf);
+            var badge = ui.ins.GetComponentInChildren<ui_isParallel>().GetComponent<Image>();
+            Assert.True(badge.enabled);
             player.ins.character.Add_Rank();
             player.ins.character.Add_Rank();
             Assert.Equal(1, (int)player.ins.dimension.highest_cleared_dimension);
@@ -77,6 +80,7 @@ public class TravelTests
             win.OnClick_Close();
             ui.ins.warning.Agree();
             Assert.Equal(player_dimension.Dimension_State.Base, player.ins.dimension.dimension_state);
+            Assert.False(badge.enabled);
             win.OnClick_Open();
             ui.ins.warning.Agree();
             Assert.Equal("2", win.text_difficulty_now.text);
