@@ -409,7 +409,7 @@ public static class Scene
 
         int dot = words[0].LastIndexOf('.');
         var target = dot > 0 ? Resolve(words[0].Substring(0, dot)) : null;
-        var methods = target == null ? new MethodInfo[0] : target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == words[0].Substring(dot + 1)).ToArray();
+        var methods = target == null ? new MethodInfo[0] : target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == words[0].Substring(dot + 1) && !m.IsGenericMethodDefinition).ToArray();
         try
         {
             if (words[0] == "wait") Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
