@@ -153,6 +153,12 @@ public static class Scene
         // Skin window (job 63) and skin ranks (job 64): their cells.
         made.OfType<ui_win_skin>().First().cell_prefab = Prefab<ui_win_skin_cell>("skin_cell");
         made.OfType<ui_win_skinrank>().First().cell_prefab = Prefab<ui_win_skinrank_cell>("skinrank_cell");
+        // Job 63: a skin cell holds one rank icon per rank up to the highest rank_max of the skins.
+        var skin_cell = made.OfType<ui_win_skin>().First().cell_prefab.GetComponent<ui_win_skin_cell>();
+        skin_cell.icon_rank = Slots<UnityEngine.UI.Image>(skin_cell, "icon_rank", data.ins.skin.list.Max(s => s.rank_max) + 1);
+        // Job 63: each skin type's stat, 1% a rank point (the default); hat, hair, body and rod from rank 1, skill and inven
+        // from rank 3, none waiting on a quest.
+        p.skin.stats = Enum.GetValues<data_skin.Type>().Select(t => new player_skin_stat(t, player_skin.STAT_MULT_DEFAULT) { rank = t < data_skin.Type.skill ? 1 : 3 }).ToList();
         // Diamond skin store (job 66) with its four slots, and the VIP login-day skin (job 67), in the shop window.
         var special = Part<ui_win_shop_special>("shop_special", u.window.shop);
         // Job 75: beside the daily buttons, a potion ad gives 3 potions and a buff ad 20 minutes of buff.
@@ -160,6 +166,12 @@ public static class Scene
         special.button_store_skins = Slots<ui_win_shop_special_skin>(special, "store_skin", player_www.STORE_MAX).ToList();
         Part<ui_win_shop_special_vip_skin>("shop_special_vip_skin", u.window.shop)
             .skins = new List<ui_win_shop_special_vip_skin.vip_skin> { new ui_win_shop_special_vip_skin.vip_skin { need_days = 3, skin = data.ins.skin.Get_item("skin_hat_002") } };
+        // The diamond store's count, refill time and slots sit on its panel, and the VIP skin card's parts on its card (the day count on
+        // its need mark), so a hidden panel shows no text.
+        foreach (var part in special.button_store_skins.Select(c => c.transform).Append(special.text_diamond.transform).Append(special.text_store_refill.transform)) part.SetParent(special.obj_store.transform, false);
+        var vip_card = made.OfType<ui_win_shop_special_vip_skin>().First();
+        foreach (var part in new Component[] { vip_card.text_daily_done, vip_card.button, vip_card.img_skin, vip_card.obj_own.transform, vip_card.obj_need.transform }) part.transform.SetParent(vip_card.panel.transform, false);
+        vip_card.text_needDate.transform.SetParent(vip_card.obj_need.transform, false);
         // Job 68: the event's shop prefab holds its page, cells and event; assets are cached, so it is made once.
         var events_000 = data.ins.events.Get_element("events_000");
         if (events_000.prefab_ui.GetComponent<ui_win_events_skin>() == null)
@@ -168,6 +180,8 @@ public static class Scene
             Fill(page, page.transform, new List<Component> { page }, 0);
             page.events = events_000;
             page.cell_prefab = Prefab<ui_win_events_skin_cell>("events_skin_cell");
+            // The bundle's texts sit on its offer, hidden once every event skin is owned.
+            foreach (var text in new[] { page.text_iap, page.text_iap_price_unSale, page.text_iap_price, page.text_iap_info }) text.transform.SetParent(page.obj_iap.transform, false);
         }
         // Job 69: event 002's prefab holds its page, which gives skin_rod_001, and (job 60) its help button opening the event's tutorial.
         var events_002 = data.ins.events.Get_element("events_002");
@@ -181,6 +195,8 @@ public static class Scene
         // Job 88: the chat keeps its last lines (the scene's history length) in cells made from a prefab.
         ((addon)singles[typeof(addon)]).sendbird.list_message_max = 50;
         foreach (var chat in new ui_win_sendbird[] { u.window.sendbird_global, u.window.sendbird_china }) chat.cell_prefab = Prefab<ui_win_sendbird_cell>("sendbird_cell");
+        // Job 88: the chat window lists the banned players, one cell a ban, each lifting its ban.
+        Part<ui_win_sendbird_block>("sendbird_block", u.window.sendbird_global).cell_prefab = Prefab<ui_win_sendbird_block_cell>("sendbird_block_cell");
         // Job 97: each volume slider of the settings window carries the volume part of its group.
         var setting = made.OfType<ui_win_setting>().First();
         setting.slider_volume_ambient.gameObject.AddComponent<ui_win_setting_volume>().group = sound.group_type.ambient;
@@ -194,18 +210,41 @@ public static class Scene
         var credit = Part<GarlicCreditController>("credit_roll", made.OfType<ui_win_credit>().First());
         credit.creditImages = Slots<UnityEngine.UI.RawImage>(credit, "credit_image", 2);
         foreach (var image in credit.creditImages) { image.gameObject.AddComponent<GarlicUIImageFader>(); image.gameObject.SetActive(false); }
+        // Job 105: the follow links are Buttons wired to their handlers, blocked in a tester build.
+        var links = made.OfType<ui_win_credit>().First(); Wire(links.button_twitter.gameObject, links.OnClick_Twitter); Wire(links.button_facebook.gameObject, links.OnClick_Facebook);
+        // Job 105: a tester build has no use for coupons or sharing: those windows remove themselves when first opened.
+        foreach (var w in new ui_win_base[] { made.OfType<ui_win_coupon>().First(), made.OfType<ui_win_share>().First() }) w.gameObject.AddComponent<DestroyOnTesterMode>();
+        // Job 106: the debug tools, each once: the notice and dimension test buttons (with the dimension label) and the click logger
+        // on the god mode hub; the wide shot (the U key hides the main and preview cameras), the screensaver's return and the
+        // reflection baker (its own camera, off after baking the main camera's view) on cam; the drag threshold on the event system.
+        var debug = (godmod)singles[typeof(godmod)];
+        Part<GarlicNoticeTest>("notice_test", debug); Part<GarlicParallelTest>("parallel_test", debug); Part<UI_Test>("ui_test", debug);
+        Part<cam_wideshot>("cam_wideshot", cm).cams_toHide = new[] { cm.cam_main.GetComponent<Camera>(), cm.cam_preview.AddComponent<Camera>() };
+        Part<cam_screensaver>("cam_screensaver", cm);
+        var baker = Child("cubemap", cm.transform); baker.AddComponent<Camera>();
+        var cubemap = baker.AddComponent<CubemapMng>(); cubemap.mainCam = cm.cam_main.GetComponent<Camera>(); Fill(cubemap, baker.transform, new List<Component> { cubemap }, 0);
+        Child("EventSystem", u.transform).AddComponent<EventSystem>().gameObject.AddComponent<DragThresholdInitializer>();
+        // Job 106: the map layout viewer lists the places (and hidden spots) up to its slider's rank, from rank 0 to the highest place rank.
+        var viewer = Part<editor_map>("editor_map", singles[typeof(map)]);
+        viewer.prefab_place = Prefab<editor_map_place>("editor_map_place"); viewer.prefab_hidden = Prefab<editor_map_hidden>("editor_map_hidden");
+        viewer.slider_rank.maxValue = data.ins.place.list.Max(pl => (int)pl.rank);
         // Jobs 33, 40: the bottom bar shows the bag count and the harbor icon; its gem, amber and dimension buttons are the bottom tab's buttons.
         var bottom = Part<ui_bottom>("bottom", u);
         var tab_buttons = new[] { bottom.button_gem, bottom.button_amber, bottom.button_dimension };
         foreach (var button in tab_buttons) button.transform.SetParent(tab.parent_button, false);
         // Each tab button opens its page, as the scene wires its OnClick (a locked one does nothing).
         for (int i = 0; i < tab_buttons.Length; i++) { int page = i; tab_buttons[i].OnClick.AddListener(() => tab.Open_Page(page)); }
+        // Jobs 24, 25: the bottom bar's gold button shows the upgrade notice, its skill button the mana count and the full-mana notice.
+        Part<ui_bottom_button_gold>("button_gold", bottom); Part<ui_bottom_button_skill>("button_skill", bottom);
         // Job 39: the shop's exchange button trades gems for a potion.
         var exchange = Part<ui_currency_exchange>("currency_exchange", u.window.shop);
         exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
         // Jobs 70, 74, 79: the shop window's cells, one a product (each its own button), its remove-ads entry, and its buff button
         // (two hours for 50 diamonds).
         foreach (var product in data.ins.iap.elements) { var cell = Part<ui_win_shop_cell>(product.name, u.window.shop); cell.product = product; cell.gameObject.AddComponent<ui_button>(); }
+        // Job 105: a product cell's click is its Button's, wired to the purchase as the scene's listener and blocked in a tester
+        // build; the cell's ui_button is switched off, only passing the product's purchasability on to that Button.
+        foreach (var cell in made.OfType<ui_win_shop_cell>()) { Wire(cell.gameObject, cell.OnClick); cell.GetComponent<ui_button>().enabled = false; }
         Part<ui_win_shop_removeAds>("shop_removeAds", u.window.shop);
         var buff = Part<ui_win_shop_special_buff>("shop_special_buff", u.window.shop); buff.price = new CurNumPair(data.ins.currecny.diamond, 50); buff.time_buff = 7200;
         // Jobs 21, 29, 37, 41-50: each place's own object stands in the world under map, named after its place, off until
@@ -343,6 +382,13 @@ public static class Scene
     static T[] Slots<T>(Component owner, string name, int n) where T : Component =>
         Enumerable.Range(0, n).Select(i => Part<T>(name + i, owner)).ToArray();
 
+    /// <summary>A Button wired to its handler, as the scene's persistent listener, that a tester build blocks (job 105).</summary>
+    static void Wire(GameObject go, UnityEngine.Events.UnityAction handler)
+    {
+        go.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+        go.AddComponent<BlockOnClickInTesterMode>();
+    }
+
     /// <summary>A prefab (outside the scene) holding one filled component, for a pool to clone.</summary>
     public static GameObject Prefab<T>(string name) where T : Component
     {
@@ -434,11 +480,13 @@ public static class Scene
         if (part == null || !part.gameObject.activeInHierarchy) { Console.WriteLine("no such command: " + line); return; }
         var finger = new PointerEventData(null) { pointerId = 0 };
         Input.HoldMouse(Input.mousePosition);
-        foreach (var h in part.GetComponents<IPointerDownHandler>()) h.OnPointerDown(finger);
+        // As Unity's event system, only enabled behaviours get the events.
+        IEnumerable<T> Handlers<T>() => part.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled);
+        foreach (var h in Handlers<IPointerDownHandler>()) h.OnPointerDown(finger);
         Engine.Frame();
         Input.HoldMouse(null);
-        foreach (var h in part.GetComponents<IPointerUpHandler>()) h.OnPointerUp(finger);
-        foreach (var h in part.GetComponents<IPointerClickHandler>()) h.OnPointerClick(finger);
+        foreach (var h in Handlers<IPointerUpHandler>()) h.OnPointerUp(finger);
+        foreach (var h in Handlers<IPointerClickHandler>()) h.OnPointerClick(finger);
         Engine.Frame();
     }
 

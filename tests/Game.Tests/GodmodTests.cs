@@ -132,4 +132,36 @@ public class GodmodTests
         Engine.Pause(true);
         Assert.Equal(saved, ObscuredPrefs.GetString("player_data"));
     });
+
+    /// <summary>Job 106: the notice test mails a gift not yet received, the parallel test switches the dimension, U hides the
+    /// cameras and shows them again, the screensaver returns to the main camera, the map viewer lists the places up to its rank.</summary>
+    [Fact]
+    public void The_debug_tools_answer_their_methods() => TestGame.Run(() =>
+    {
+        int mails = player.ins.mail.list.Count;
+        player.ins.www.last_gift_received = 0;
+        Scene.Command("GarlicNoticeTest.Get_Notice");
+        Engine.Run(1f);
+        Assert.Equal(mails + 1, player.ins.mail.list.Count);
+
+        player.ins.dimension.open_portal();
+        Scene.Command("GarlicParallelTest.SwitchParallel");
+        Engine.Frame();
+        Assert.Equal("Parallel", UnityEngine.Object.FindObjectOfType<GarlicParallelTest>().dimensionText.text);
+
+        var cams = UnityEngine.Object.FindObjectOfType<cam_wideshot>().cams_toHide;
+        Scene.Command("key u");
+        Assert.All(cams, c => Assert.False(c.enabled));
+        Scene.Command("key u");
+        Assert.All(cams, c => Assert.True(c.enabled));
+
+        cam.ins.Set_Mod(cam.mode.preview);
+        Scene.Command("cam_screensaver.OnClick");
+        Assert.Equal(cam.mode.main, cam.ins.mode_now);
+
+        Scene.Command("set editor_map.slider_rank 1");
+        Scene.Command("editor_map.Refresh");
+        var shown = UnityEngine.Object.FindObjectOfType<editor_map>().parent_place.GetComponentsInChildren<editor_map_place>();
+        Assert.Equal(data.ins.place.list.Where(pl => pl.rank <= 1).Select(pl => pl.name), shown.Select(c => c.Data.name));
+    });
 }

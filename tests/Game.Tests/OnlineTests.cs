@@ -149,6 +149,24 @@ public class OnlineTests
         });
     }
 
+    /// <summary>Job 88: the chat window lists a banned player; lifting the ban, once agreed, takes it off the list.</summary>
+    [Fact]
+    public void The_chat_window_lists_a_ban_and_lifts_it()
+    {
+        TestGame.Run(() =>
+        {
+            addon.ins.sendbird.Add_Ban("other_player", "Bob");
+            Scene.Command("ui_win.Open sendbird_global");
+            var cell = ui.ins.window.sendbird_global.GetComponentInChildren<ui_win_sendbird_block_cell>();
+            Assert.Equal("<blue>Bob</blue>", cell.text_message.text);
+
+            Scene.Command("ui_win_sendbird_block_cell.Click_UnBan");
+            ui.ins.warning.Agree();
+            Assert.False(addon.ins.sendbird.Has_Ban("other_player"));
+            Assert.False(cell.gameObject.activeSelf);
+        });
+    }
+
     [Fact]
     public void A_rank_A_save_shows_the_LiveOps_popup_on_load()
     {

@@ -220,6 +220,24 @@ public class ProgressTests
         });
     }
 
+    /// <summary>Jobs 24, 25: the bottom bar's gold button notices an affordable upgrade; its skill button counts the mana.</summary>
+    [Fact]
+    public void The_bottom_bar_notices_an_affordable_upgrade_and_counts_the_mana() => TestGame.Run(() =>
+    {
+        var notice = ui.ins.GetComponentInChildren<ui_bottom_button_gold>().img_noice.gameObject;
+        Assert.False(notice.activeSelf);
+        player.ins.currency.gold.Add(300);
+        Scene.Command("player_character.Upgrade_Rod");
+        Assert.True(notice.activeSelf);
+        Scene.Command("player_character.Upgrade_Rod");
+        Assert.False(notice.activeSelf);
+
+        // Mana opens at rank 3 and comes back a point each 100 s.
+        Rank_To(3);
+        Engine.Run(101f);
+        Assert.Equal("1", ui.ins.GetComponentInChildren<ui_bottom_button_skill>().text_skill_mana.text);
+    });
+
     /// <summary>Job 24 gates: short of gold nothing is bought; a turret the rank has not unlocked is not upgraded.</summary>
     [Fact]
     public void No_upgrade_without_gold_or_below_the_turrets_rank()

@@ -79,6 +79,36 @@ public class ShopTests
         });
     }
 
+    /// <summary>Job 105: a tester build's product button only alerts and buys nothing, and its coupon window goes once opened; in
+    /// the default build the same press starts the purchase (the server issues its payload, the store answers unpaid).</summary>
+    [Fact]
+    public void A_tester_build_blocks_the_product_buttons_and_drops_the_coupon_window()
+    {
+        var build = Resources.Load<BuildHelper_Asset>("BuildOptions");
+        foreach (bool tester in new[] { false, true })
+        {
+            build.TesterMod = tester;
+            try
+            {
+                TestGame.Run(() =>
+                {
+                    Scene.Command("ui_win.Open shop");
+                    Scene.Command("touch ui_win_shop_cell");
+                    Engine.Run(2f);
+                    string state = Path.Combine(Environment.GetEnvironmentVariable("GAME_SERVER_PATH"), "server_state.json");
+                    Assert.Equal(!tester, File.Exists(state) && File.ReadAllText(state).Contains(addon.ins.social.id + ":"));
+                    Assert.Empty(player.ins.iap.purchased);
+                    Assert.Equal(tester, ui.ins.alert.myText.text == "alert_unavaliable_in_tester_mode".get_language());
+
+                    Scene.Command("ui_win.Open win_coupon");
+                    Engine.Frame();
+                    Assert.Equal(tester, UnityEngine.Object.FindObjectOfType<ui_win_coupon>() == null);
+                });
+            }
+            finally { build.TesterMod = false; }
+        }
+    }
+
     /// <summary>Job 71: the store hands an unconfirmed purchase over again at start-up; once verified it is confirmed.</summary>
     [Fact]
     public void A_purchase_left_unverified_is_granted_at_the_next_start()

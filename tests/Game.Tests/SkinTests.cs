@@ -23,6 +23,9 @@ public class SkinTests
         var cells = win.cell_parent.GetComponentsInChildren<ui_win_skin_cell>();
         Assert.Equal(Skin("skin_hat_001"), cells[0].Data);
         Assert.Equal(new[] { 1f, 0.25f }, cells.Take(2).Select(c => c.canvasGroup.alpha));
+        // Its rank icons: one a rank up to its rank_max, the owned rank 0 lit.
+        Assert.Equal(Skin("skin_hat_001").rank_max + 1, cells[0].icon_rank.Count(i => i.gameObject.activeSelf));
+        Assert.Equal(new[] { 1f, 0.25f }, cells[0].icon_rank.Take(2).Select(i => i.color.a));
 
         cells[0].OnClick();
         Engine.Run(0.1f);
@@ -41,16 +44,19 @@ public class SkinTests
         Assert.True(card.gameObject.activeSelf);
     });
 
-    /// <summary>Job 63: a skin type not yet usable keeps the open tab and says so.</summary>
+    /// <summary>Job 63: a skin type behind its rank (the scene's skill type, rank 3) keeps the open tab and says so, until the rank is reached.</summary>
     [Fact]
     public void A_locked_skin_type_keeps_the_open_tab() => TestGame.Run(() =>
     {
-        player.ins.skin.Get_Stat(data_skin.Type.rod).rank = 99;
         var win = Page<ui_win_skin>("win_skin");
-        win.Set_Type((int)data_skin.Type.rod);
+        Scene.Command("ui_win_skin.Set_Type 4");
         Engine.Run(0.5f);
         Assert.Equal("alert_skin_notyet".get_language(), ui.ins.alert.myText.text);
         Assert.Equal(data_skin.Type.hat, win.cell_parent.GetComponentInChildren<ui_win_skin_cell>().Data.type);
+
+        while (player.ins.character.rank < 3) player.ins.character.Add_Rank();
+        Scene.Command("ui_win_skin.Set_Type 4");
+        Assert.Equal(data_skin.Type.skill, win.cell_parent.GetComponentInChildren<ui_win_skin_cell>().Data.type);
     });
 
     /// <summary>Job 64: a confirmed upgrade pays its gems and raises the skin's rank and its type's stat.</summary>
@@ -171,6 +177,7 @@ public class SkinTests
         vip.Click();
         Assert.Contains(Skin("skin_hat_002"), player.ins.skin.list);
         Assert.False(vip.panel.activeSelf);
+        Assert.False(vip.text_daily_done.gameObject.activeInHierarchy);
     });
 
     /// <summary>Job 68: the active event's shop sells its skin for event currency and a potion for 500 of it; the bundle offer goes once all are owned.</summary>
@@ -188,6 +195,7 @@ public class SkinTests
         ui.ins.warning.Agree();
         Assert.Contains(Skin("skin_body_001"), player.ins.skin.list);
         Assert.False(shop.obj_iap.activeSelf);
+        Assert.False(shop.text_iap_info.gameObject.activeInHierarchy);
 
         double potions = player.ins.currency.potion.num;
         shop.Click_potion();
