@@ -166,8 +166,8 @@ public static class Scene
         special.button_store_skins = Slots<ui_win_shop_special_skin>(special, "store_skin", player_www.STORE_MAX).ToList();
         Part<ui_win_shop_special_vip_skin>("shop_special_vip_skin", u.window.shop)
             .skins = new List<ui_win_shop_special_vip_skin.vip_skin> { new ui_win_shop_special_vip_skin.vip_skin { need_days = 3, skin = data.ins.skin.Get_item("skin_hat_002") } };
-        // The diamond store's count, refill time and slots sit on its panel, and the VIP skin card's parts on its card (the day count on
-        // its need mark), so a hidden panel shows no text.
+        // Jobs 66, 67: the diamond store's count, refill time and slots sit on its panel, and the VIP skin card's parts on its card (the
+        // day count on its need mark), so a hidden panel shows no text.
         foreach (var part in special.button_store_skins.Select(c => c.transform).Append(special.text_diamond.transform).Append(special.text_store_refill.transform)) part.SetParent(special.obj_store.transform, false);
         var vip_card = made.OfType<ui_win_shop_special_vip_skin>().First();
         foreach (var part in new Component[] { vip_card.text_daily_done, vip_card.button, vip_card.img_skin, vip_card.obj_own.transform, vip_card.obj_need.transform }) part.transform.SetParent(vip_card.panel.transform, false);
@@ -180,7 +180,7 @@ public static class Scene
             Fill(page, page.transform, new List<Component> { page }, 0);
             page.events = events_000;
             page.cell_prefab = Prefab<ui_win_events_skin_cell>("events_skin_cell");
-            // The bundle's texts sit on its offer, hidden once every event skin is owned.
+            // Job 68: the bundle's texts sit on its offer, hidden once every event skin is owned.
             foreach (var text in new[] { page.text_iap, page.text_iap_price_unSale, page.text_iap_price, page.text_iap_info }) text.transform.SetParent(page.obj_iap.transform, false);
         }
         // Job 69: event 002's prefab holds its page, which gives skin_rod_001, and (job 60) its help button opening the event's tutorial.
@@ -473,14 +473,13 @@ public static class Scene
 
     /// <summary>
     /// A finger on that part: the pointer held for a frame, then let go; pointer down, up and click reach each
-    /// handler on its object (a button's click runs only while it is interactable).
+    /// enabled handler on its object (a button's click runs only while it is interactable).
     /// </summary>
     static void Press(Component part, string line)
     {
         if (part == null || !part.gameObject.activeInHierarchy) { Console.WriteLine("no such command: " + line); return; }
         var finger = new PointerEventData(null) { pointerId = 0 };
         Input.HoldMouse(Input.mousePosition);
-        // As Unity's event system, only enabled behaviours get the events.
         IEnumerable<T> Handlers<T>() => part.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled);
         foreach (var h in Handlers<IPointerDownHandler>()) h.OnPointerDown(finger);
         Engine.Frame();
