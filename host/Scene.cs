@@ -225,8 +225,9 @@ public static class Scene
         var credit = Part<GarlicCreditController>("credit_roll", made.OfType<ui_win_credit>().First());
         credit.creditImages = Slots<UnityEngine.UI.RawImage>(credit, "credit_image", 2);
         foreach (var image in credit.creditImages) { image.gameObject.AddComponent<GarlicUIImageFader>(); image.gameObject.SetActive(false); }
-        // Job 105: the follow links are Buttons wired to their handlers, blocked in a tester build.
-        var links = made.OfType<ui_win_credit>().First(); Wire(links.button_twitter.gameObject, links.OnClick_Twitter); Wire(links.button_facebook.gameObject, links.OnClick_Facebook);
+        // Job 105: the follow links are wired to their handlers, blocked in a tester build.
+        var links = made.OfType<ui_win_credit>().First(); links.button_twitter.OnClick.AddListener(links.OnClick_Twitter); links.button_facebook.OnClick.AddListener(links.OnClick_Facebook);
+        foreach (var link in new[] { links.button_twitter, links.button_facebook }) link.gameObject.AddComponent<BlockOnClickInTesterMode>();
         // Job 105: a tester build has no use for coupons or sharing: those windows remove themselves when first opened.
         foreach (var w in new ui_win_base[] { made.OfType<ui_win_coupon>().First(), made.OfType<ui_win_share>().First() }) w.gameObject.AddComponent<DestroyOnTesterMode>();
         // Job 106: the debug tools, each once: the notice and dimension test buttons (with the dimension label) and the click logger
@@ -256,10 +257,8 @@ public static class Scene
         exchange.currency_from = new CurNumPair(data.ins.currecny.gem, 10); exchange.currency_target = new CurNumPair(data.ins.currecny.potion, 1);
         // Jobs 70, 74, 79: the shop window's cells, one a product (each its own button), its remove-ads entry, and its buff button
         // (two hours for 50 diamonds).
-        foreach (var product in data.ins.iap.elements) { var cell = Part<ui_win_shop_cell>(product.name, u.window.shop); cell.product = product; cell.gameObject.AddComponent<ui_button>(); }
-        // Job 105: a product cell's click is its Button's, wired to the purchase as the scene's listener and blocked in a tester
-        // build; the cell's ui_button is switched off, only passing the product's purchasability on to that Button.
-        foreach (var cell in made.OfType<ui_win_shop_cell>()) { Wire(cell.gameObject, cell.OnClick); cell.GetComponent<ui_button>().enabled = false; }
+        // Job 105: a tester build blocks each product's button.
+        foreach (var product in data.ins.iap.elements) { var cell = Part<ui_win_shop_cell>(product.name, u.window.shop); cell.product = product; cell.gameObject.AddComponent<ui_button>(); cell.gameObject.AddComponent<BlockOnClickInTesterMode>(); }
         Part<ui_win_shop_removeAds>("shop_removeAds", u.window.shop);
         var buff = Part<ui_win_shop_special_buff>("shop_special_buff", u.window.shop); buff.price = new CurNumPair(data.ins.currecny.diamond, 50); buff.time_buff = 7200;
         // Jobs 21, 29, 37, 41-50: each place's own object stands in the world under map, named after its place, off until
@@ -407,13 +406,6 @@ public static class Scene
     static T[] Slots<T>(Component owner, string name, int n) where T : Component =>
         Enumerable.Range(0, n).Select(i => Part<T>(name + i, owner)).ToArray();
 
-    /// <summary>A Button wired to its handler, as the scene's persistent listener, that a tester build blocks (job 105).</summary>
-    static void Wire(GameObject go, UnityEngine.Events.UnityAction handler)
-    {
-        go.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
-        go.AddComponent<BlockOnClickInTesterMode>();
-    }
-
     /// <summary>A prefab (outside the scene) holding one filled component, for a pool to clone.</summary>
     public static GameObject Prefab<T>(string name) where T : Component
     {
@@ -498,19 +490,18 @@ public static class Scene
 
     /// <summary>
     /// A finger on that part: the pointer held for a frame, then let go; pointer down, up and click reach each
-    /// enabled handler on its object (a button's click runs only while it is interactable).
+    /// handler on its object (a button's click runs only while it is interactable).
     /// </summary>
     static void Press(Component part, string line)
     {
         if (part == null || !part.gameObject.activeInHierarchy) { Console.WriteLine("no such command: " + line); return; }
         var finger = new PointerEventData(null) { pointerId = 0 };
         Input.HoldMouse(Input.mousePosition);
-        IEnumerable<T> Handlers<T>() => part.GetComponents<T>().Where(h => !(h is Behaviour b) || b.enabled);
-        foreach (var h in Handlers<IPointerDownHandler>()) h.OnPointerDown(finger);
+        foreach (var h in part.GetComponents<IPointerDownHandler>()) h.OnPointerDown(finger);
         Engine.Frame();
         Input.HoldMouse(null);
-        foreach (var h in Handlers<IPointerUpHandler>()) h.OnPointerUp(finger);
-        foreach (var h in Handlers<IPointerClickHandler>()) h.OnPointerClick(finger);
+        foreach (var h in part.GetComponents<IPointerUpHandler>()) h.OnPointerUp(finger);
+        foreach (var h in part.GetComponents<IPointerClickHandler>()) h.OnPointerClick(finger);
         Engine.Frame();
     }
 

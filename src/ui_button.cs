@@ -1,32 +1,16 @@
-using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Button wrapper: a click raises OnClick while interactable. A Button on the same GameObject, if
-/// any, follows interactable for its look.
+/// Button wrapper: a click raises OnClick while interactable. It is the object's Button, so what
+/// looks for the Button (ui_global_tab, BlockOnClickInTesterMode) finds it.
 /// </summary>
-public class ui_button : MonoBehaviour, IPointerClickHandler
+public class ui_button : Button
 {
     public UnityEvent OnClick = new UnityEvent();
 
-    bool _interactable = true;
-    public bool interactable
-    {
-        get { return _interactable; }
-        set
-        {
-            _interactable = value;
-            var button = GetComponent<Button>();
-            if (button != null)
-            {
-                button.interactable = value;
-            }
-        }
-    }
-
-    public void OnPointerClick(PointerEventData eventData)
+    public override void OnPointerClick(PointerEventData eventData)
     {
         if (!interactable) return;
         OnClick.Invoke();

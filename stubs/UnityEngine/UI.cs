@@ -41,7 +41,7 @@ namespace UnityEngine.UI
     public class Button : Selectable, EventSystems.IPointerClickHandler
     {
         public Events.UnityEvent onClick = new Events.UnityEvent();
-        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
+        public virtual void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
     }
 
     public class Toggle : Selectable
