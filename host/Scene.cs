@@ -266,6 +266,7 @@ public static class Scene
         var world = new (Type, string)[] { (typeof(prefab_place_special_000), "place_special_000"), (typeof(prefab_place_special_001), "place_special_001"),
             (typeof(prefab_place_special_002), "place_special_002"), (typeof(prefab_place_special_003), "place_special_003"), (typeof(prefab_place_special_alchemy), "place_special_alchemy"),
             (typeof(prefab_place_special_portal), "place_special_portal"), (typeof(prefab_place_farm_000), "place_farm_000"), (typeof(prefab_place_monument), "place_monument_dps"),
+            (typeof(prefab_place_monument), "place_monument_critrate"), (typeof(prefab_place_monument), "place_monument_critdmg"), (typeof(prefab_place_monument), "place_monument_exp"), (typeof(prefab_place_monument), "place_monument_gold"),
             (typeof(prefab_place_legend), "place_legend_000"), (typeof(prefab_place_harbor_003), "place_harbor_003"), (typeof(prefab_place_npc), "place_harbor_000"),
             (typeof(prefab_place_conditionchecker), "place_field_000"), (typeof(place_field_045_anim_manager), "place_field_045") };
         foreach (var (t, name) in world) ((Component)Make(t, name, singles[typeof(map)].transform, new List<Component>())).gameObject.SetActive(false);
@@ -277,10 +278,8 @@ public static class Scene
         var alchemy = made.OfType<prefab_place_special_alchemy>().First();
         alchemy.reward_mastery = 10; alchemy.reward_gem = 5;
         foreach (var part in Enum.GetNames(typeof(data_farm.Type))) Child(part, made.OfType<prefab_place_farm_000>().First().transform);
-        made.OfType<prefab_place_monument>().First().place = data.ins.place.dic["place_monument_dps"];
-        // Job 29: the other monuments stand beside it, each given its own place.
-        foreach (var name in new[] { "place_monument_critrate", "place_monument_critdmg", "place_monument_exp", "place_monument_gold" })
-        { var monument = (prefab_place_monument)Make(typeof(prefab_place_monument), name, singles[typeof(map)].transform, new List<Component>()); monument.place = data.ins.place.dic[name]; monument.gameObject.SetActive(false); }
+        // Job 29: each monument is given the place it is named after.
+        foreach (var monument in made.OfType<prefab_place_monument>()) monument.place = data.ins.place.dic[monument.name];
         made.OfType<prefab_place_legend>().First().place = data.ins.place.dic["place_legend_000"];
         made.OfType<prefab_place_npc>().First().npc = data.ins.npc.Get_Default;
         // Job 49: field 000 shows its base part, and its parallel part instead in the parallel dimension.
