@@ -23,7 +23,8 @@ public class prefab_place_npc : MonoBehaviour {
     public Text text_dialogue;
 
     private IEnumerator cor;
-    private void Awake() {
+    // Switching the object off (the ship leaving its place) stops the loop; it starts again on each switch-on.
+    private void OnEnable() {
         cor = IE_dialogue();
         StartCoroutine(cor);
     }

@@ -23,14 +23,14 @@ public class ServerTests
         var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         var dir = TestGame.Folder();
-        Environment.SetEnvironmentVariable("GAME_SERVER_TIME", "2030-12-10T09:00:00Z");
+        Environment.SetEnvironmentVariable("GAME_SERVER_TIME", "2030-06-10T09:00:00Z");
         try
         {
             TestGame.Start(dir);
             ui.ins.gdpr.OnClick_Accept();
             Engine.Run(1f);
             Assert.True(addon.ins.www.isConnected);
-            Assert.True(Math.Abs((addon.ins.www.time - new DateTime(2030, 12, 10, 9, 0, 0)).TotalMinutes) < 5);
+            Assert.True(Math.Abs((addon.ins.www.time - new DateTime(2030, 6, 10, 9, 0, 0)).TotalMinutes) < 5);
             Assert.Equal(addon_www.UpdateState.none, addon.ins.www.updateState);
             Assert.Empty(addon.ins.www.events);
         }

@@ -204,7 +204,7 @@ public class SkinTests
         Assert.Equal(potions + 1, (double)player.ins.currency.potion.num);
     }, time: in_event_000);
 
-    // GAME_SERVER_TIME inside each event's window (events_000 January to May, events_002 July to November).
+    // GAME_SERVER_TIME inside each event's window (events_000 January to May, events_002 July to December).
     const string in_event_000 = "2030-03-01T09:00:00Z", in_event_002 = "2030-08-01T09:00:00Z";
 
     /// <summary>Event 002's page in the events window, as it shows while event 002 runs.</summary>

@@ -162,7 +162,7 @@ public class TravelTests
         });
     }
 
-    /// <summary>Job 49: the harbor's NPC says one of its rank's lines in a bubble; field 000's parts follow the dimension.</summary>
+    /// <summary>Job 49: the harbor's NPC says one of its rank's lines in a bubble, again after a round trip; field 000's parts follow the dimension.</summary>
     [Fact]
     public void An_npc_chatters_and_place_parts_follow_the_dimension()
     {
@@ -171,6 +171,11 @@ public class TravelTests
             var npc = At<prefab_place_npc>("place_harbor_000");
             Engine.Run(4f);
             Assert.Contains(npc.text_dialogue.text, new[] { "Good catch out there, angler!", "Bosses wait at the place of your rank." });
+            Assert.Equal(Vector3.one, npc.parent_dialogue.localScale);
+            // After a round trip the bubble starts hidden again and keeps cycling.
+            Sail("place_field_000"); Sail("place_harbor_000");
+            Assert.Equal(Vector3.zero, npc.parent_dialogue.localScale);
+            Engine.Run(4f);
             Assert.Equal(Vector3.one, npc.parent_dialogue.localScale);
 
             var parts = At<prefab_place_conditionchecker>("place_field_000").transform;
