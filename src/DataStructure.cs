@@ -202,9 +202,8 @@ public class player_place_element {
     }
 
     public void Upgrade() {
-        // Upgrades stop only once lv is above the unlocked max, so one step past lv_max_now can
-        // still be bought.
-        if (place.upgrade_manager.lv_max_now < lv) return;
+        // Upgrades stop once lv reaches the unlocked max.
+        if (place.upgrade_manager.lv_max_now <= lv) return;
 
         var cost = Upgrade_need;
         if (player.ins.currency.Can_Use(cost)) {
@@ -480,7 +479,7 @@ public class player_craft_element {
     public void Godmod_Full() {
         if (!godmod.ins.isGodmod) return;
 
-        this.items = element.needs[lv];
+        this.items = new ItemNumPair_List(element.needs[lv].Get_Json());
     }
 }
 

@@ -20,8 +20,8 @@ public class PortalManaCalculator
             temp = 0;
         }
         else {
-            // Distance is measured from the ship's live position, not from the from place.
-            temp = Vector2.Distance(player.ins.ship.position, to.position) * data.ins.setting.portal_need_mana_rate;
+            // Distance is measured from the from place; at sea (no from place) from the ship's live position.
+            temp = Vector2.Distance(from != null ? from.position : player.ins.ship.position, to.position) * data.ins.setting.portal_need_mana_rate;
         }
         // Each mastery_portal level cuts the cost by 2%. Level 10 gives 80%, and level 50 or
         // higher clamps the cost to 0.

@@ -59,7 +59,8 @@ public class data_npc_element : ScriptableObject {
     {
         string[] strs = parse_rank_and_index(key, data_npc_elem_name);
         if (strs == null) return false;
-        return true;
+        int rank;
+        return Int32.TryParse(strs[0], out rank);
 	}
 
 	/// <summary>

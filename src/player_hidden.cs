@@ -102,10 +102,10 @@ public class player_hidden : MonoBehaviour {
                 //새로 추가
                 for (int j = 0; j < dif; j++)
                 {
-                    // The index is floor(rand * (count - 1)), so the last candidate can never be
-                    // picked unless only one is left. rand is rolled again after each pick, which
-                    // means the first pick uses the value saved earlier.
-                    var el = can_use_elements[Mathf.FloorToInt(rand * (can_use_elements.Count-1))];
+                    // The index is floor(rand * count), kept below count for rand = 1. rand is
+                    // rolled again after each pick, which means the first pick uses the value
+                    // saved earlier.
+                    var el = can_use_elements[Mathf.Min(Mathf.FloorToInt(rand * can_use_elements.Count), can_use_elements.Count-1)];
                     rand = Random.value;
                     elements.Add(el);
                     can_use_elements.Remove(el);

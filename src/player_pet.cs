@@ -143,10 +143,10 @@ public class player_pet : MonoBehaviour {
         // Levels up repeatedly; at the current cap, leftover exp is dropped.
         while (exp_temp > exp_need )
         { 
-            Add_Lv();
             if ( lv < player.ins.status.overLv_max_now() )
             {
                 exp_temp -= exp_need;
+                Add_Lv();
             }
             else
             {

@@ -56,7 +56,7 @@ public class player_place : MonoBehaviour
                             && p.type == data_place.Type.legend).ToList();
 
                     //정수가 붙을 정수지
-                    _place_legend = a[place_legend_next];
+                    _place_legend = a.Count > 0 ? a[place_legend_next % a.Count] : null;
 
                     //정수지 리롤
                     place_legend_next = Random.Range(0, a.Count);
@@ -100,6 +100,9 @@ public class player_place : MonoBehaviour
         // state may change while the prompt is open.
         var action = new System.Action(delegate
         {
+                if (player.ins.place.place_legend_upgrade)
+                    return;
+
                 if (!player.ins.currency.essence.Can_Use(LEGEND_ESSENCE_NUM))
                 {
                     ui.ins.alert.alert("alert_need_essence");

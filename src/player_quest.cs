@@ -295,6 +295,7 @@ public class player_quest : MonoBehaviour
         doing.Clear();
         // Marking every quest done also clears all progress.
         done = new List<data_quest_element>(data.ins.quest.quest_list);
+        Set_Doing_Place();
 
     }
 

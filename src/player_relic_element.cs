@@ -67,13 +67,13 @@ public class player_relic_element
 
     public void Add_withItem(Vector3 effect_pos, bool isWorldPos)
     {
+        if (isLvMax) return;
         if (!player.ins.inven.Can_Consume(element.needItem))
         {
             ui.ins.alert.alert("alert_no_currency", true);
             return;
         }
-        // The item is used up before the level is added; this path isn't blocked at max level,
-        // though Add then does nothing.
+        // The item is used up before the level is added; at max level nothing is used.
         player.ins.inven.Consume(element.needItem);
 
         Add(1, effect_pos, isWorldPos);

@@ -275,7 +275,7 @@ public class player_skill_element {
     /// </summary>
     public float rate {
         get {
-            return ( float ) ( time_now / time_max_charged );
+            return time_max_charged > 0 ? ( float ) ( time_now / time_max_charged ) : 0;
         }
     }
 

@@ -6,6 +6,7 @@ using System;
 public class player_time : MonoBehaviour 
 {
     private float sec;
+    private float realtime_saved;
     #region /
     #region ===== [ Fields ] =====
     public ObscuredDouble passed
@@ -54,15 +55,16 @@ public class player_time : MonoBehaviour
     private void Save() 
     {
         // Clock moved back below the last save: saved is not lowered, it only grows by seconds
-        // since startup.
+        // since the last save of this session (or since startup).
         if (dateTime_now > saved)
         {
             saved = dateTime_now;
         }
         else
         {
-            saved += Time.realtimeSinceStartup;
+            saved += Time.realtimeSinceStartup - realtime_saved;
         }
+        realtime_saved = Time.realtimeSinceStartup;
 
         player.ins.json["time"]["passed"].AsDouble = passed;
         player.ins.json["time"]["saved"].AsDouble = saved;

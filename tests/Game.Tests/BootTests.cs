@@ -95,7 +95,12 @@ public class BootTests
         Refresher.Sec.RemoveListener(tick);
         Assert.InRange(player.ins.time.passed - before, 9.9, 10.1);
         Assert.InRange(ticks, 9, 10);
-    });
+        // With the clock behind the saved time, each save adds only the time since the one before.
+        Engine.Pause(true);
+        Engine.Run(5f);
+        Engine.Pause(true);
+        Assert.InRange(Saved()["time"]["saved"].AsDouble - 1e9, 15.9, 16.1);
+    }, "{\"version\":1,\"time\":{\"saved\":1000000000}}");
 
     /// <summary>Job 6: the clean-up saves the game every 900 s of play.</summary>
     [Fact]

@@ -223,7 +223,7 @@ public class FishingTests
             Assert.Equal(0, player.ins.currency.trace.num);
             Assert.Equal(1, Record("record_fish_legend_success"));
             Assert.True(g.fish.time_legend_bonus > 50);
-        });
+        }, "{\"version\":1,\"place_legend_next\":1}"); // a pick saved when more legend places were open
     }
 
     [Fact]

@@ -49,6 +49,7 @@ public class PlaceTests
             Row().Click_Portal();
             Assert.True(player.ins.ship.isPlace(Place("place_legend_000")));
             Assert.Equal(85, (double)player.ins.currency.mana.num);
+            Assert.Equal(15, PortalManaCalculator.Get_Portal_needMana(Place("place_farm_000"), Place("place_legend_000")));
             Row().Click_ShortCut();
             Assert.Equal("You are already here.", Alert);
         });

@@ -532,6 +532,10 @@ public class ProgressTests
             Assert.Equal(2, (int)player.ins.pet.lv);
             Assert.True(anim.ins.pet.myAnim.GetCurrentAnimatorStateInfo(0).IsName("upgrade"));
             Assert.True(player.ins.pet.dps_mult > dps);
+            // At the level cap more exp than a level needs raises the pet no further.
+            player.ins.pet.lv = player.ins.status.overLv_max_now();
+            player.ins.pet.Add_Exp(1000);
+            Assert.Equal(player.ins.status.overLv_max_now(), (int)player.ins.pet.lv);
         });
     }
 

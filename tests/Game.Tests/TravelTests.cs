@@ -38,6 +38,10 @@ public class TravelTests
             Assert.Equal(90, (double)player.ins.currency.amber.num);
 
             player.ins.place.dic["place_legend_000"].lv = 10;
+            player.ins.currency.amber.Add(1000);
+            player.ins.place.dic["place_legend_000"].Upgrade();
+            Assert.Equal(10, (int)player.ins.place.dic["place_legend_000"].lv);
+            Assert.Equal(1090, (double)player.ins.currency.amber.num);
             player.ins.currency.trace.Add(10);
             player.ins.currency.essence.Add(300);
             legend.OnClick();
