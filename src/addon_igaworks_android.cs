@@ -15,7 +15,8 @@ public class addon_igaworks_android : addon_igaworks_base{
 		// Show_Popup only requests resources; the popup is shown from this handler when they
 		// arrive.
 		IgaworksUnityPluginAOS.OnRequestPopupResource += (bool success) => {
-			IgaworksUnityPluginAOS.LiveOps.showPopUp("test_adrift");
+			if (success)
+				IgaworksUnityPluginAOS.LiveOps.showPopUp("test_adrift");
 		};
 		IgaworksUnityPluginAOS.Common.startSession ();
 		// Push is enabled after the session starts, from the stored user choice.

@@ -43,7 +43,7 @@ public class addon_ralvaren_notice
         JSONNode gifts = notice["gift"];
         int last_gift_number = player.ins.www.last_gift_received;
         // Each gift number is compared with the marker as it was before the loop. Example: marker
-        // 5 with keys 4, 6, 7 mails 6 and 7, and leaves the marker at 7.
+        // 5 with keys 4, 7, 6 mails 7 and 6, and leaves the marker at the highest, 7.
         foreach (string str in gifts.Keys)
         {
             // A non-numeric key throws here and stops the remaining gifts.
@@ -56,7 +56,7 @@ public class addon_ralvaren_notice
                     int num = gifts[str]["reward"][str_key].AsInt;
                     player.ins.mail.Add(new CurNumPair(data.ins.currecny.Get_Dic(str_key), num), title);
                 }
-                player.ins.www.last_gift_received = gift_number;
+                player.ins.www.last_gift_received = Mathf.Max(player.ins.www.last_gift_received, gift_number);
                 Refresher.UI.Invoke();
             }
         }

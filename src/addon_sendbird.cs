@@ -204,7 +204,7 @@ public class addon_sendbird : MonoBehaviour
             if (channel.url == KOREAN)
             {
                 var message_array = message.message.Split('<');
-                if (message_array.Length > 1)
+                if (message_array.Length > 2)
                 {
 					if (room == message_array[0])
                     {
@@ -294,7 +294,7 @@ public class addon_sendbird : MonoBehaviour
         if (Has_Ban(id))
             return;
 
-        if (list_ban.Count > list_ban_max)
+        if (list_ban.Count >= list_ban_max)
         {
             ui.ins.alert.alert("alert_addon_sendbird_ban_max");
             return;

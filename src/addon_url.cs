@@ -15,7 +15,11 @@ public class addon_url : MonoBehaviour {
 
     public void Open(string url_android,string url_ios)
     {
+#if PLATFORM_IOS
+        UIWarningC4.C4NOP(url_ios);
+#else
         UIWarningC4.C4NOP(url_android);
+#endif
     }
 
     public void Open_Ralvaren()

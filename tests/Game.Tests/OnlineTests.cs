@@ -157,6 +157,22 @@ public class OnlineTests
         finally { TestGame.Done(other); TestGame.Done(dir); }
     }
 
+    /// <summary>Job 88: a game master's line of two parts in the room's history shows, and the lines after it still come.</summary>
+    [Fact]
+    public void A_game_master_line_of_two_parts_shows_in_the_room()
+    {
+        TestGame.Run(() =>
+        {
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Environment.GetEnvironmentVariable("GAME_SERVER_PATH")).FullName, "sendbird_state.json"),
+                "{\"korean_android\":[{\"id\":\"gm\",\"name\":\"<GMONLY>\",\"message\":\"room1<Welcome\"},{\"id\":\"p2\",\"name\":\"Bob\",\"message\":\"room1<Bob<hello\"}]}");
+            var win = ui.ins.window.sendbird_global;
+            win.inputfield_room.text = "room1";
+            win.gameObject.SetActive(true);
+            Engine.Run(0.5f);
+            Assert.Equal(new[] { "<blue>room1</blue> Connected", "<green>room1<Welcome</green>", "<blue>Bob:</blue> hello" }, addon.ins.sendbird.list_message.Select(m => m.text));
+        });
+    }
+
     /// <summary>Job 88: the chat window lists a banned player; lifting the ban, once agreed, takes it off the list.</summary>
     [Fact]
     public void The_chat_window_lists_a_ban_and_lifts_it()

@@ -97,6 +97,14 @@ public class ServerTests
             addon.ins.ralvaren.notice.Connect();
             Engine.Run(1f);
             Assert.Equal(1, Mails(title));
+
+            // Gifts listed higher first: both are mailed once, and the marker ends at the highest.
+            string gift = "{\"info\":{\"en\":\"late\"},\"reward\":{\"cur_gem\":5}}", branch = "{\"gift\":{\"3\":" + gift + ",\"2\":" + gift + "}}";
+            var root = SimpleJSON_Ex.JSONNode.Parse("{\"live\":" + branch + ",\"testermod\":" + branch + ",\"godmod\":" + branch + "}");
+            addon.ins.ralvaren.notice.parse_notice(root);
+            addon.ins.ralvaren.notice.parse_notice(root);
+            Assert.Equal(2, Mails("late"));
+            Assert.Equal(3, (int)player.ins.www.last_gift_received);
         });
     }
 }
