@@ -90,6 +90,8 @@ public class GarlicCutsceneAudioPlayer : MonoBehaviour {
         src.loop = loop;
         src.Stop();
         src.clip = clip;
+        // A fade-out leaves the channel at zero volume, so a replay starts it audible again.
+        src.volume = 1f;
         src.Play();
 
         return src;
@@ -98,7 +100,8 @@ public class GarlicCutsceneAudioPlayer : MonoBehaviour {
 
 
     public void initAudioNames(string path) {
-        audioClips = Resources.LoadAll<AudioClip>(audioSourcePath);
+        audioClips = Resources.LoadAll<AudioClip>(path);
+        setupAudioDict();
     }
 
     private AudioSource Get_Channel(string chan) {

@@ -35,6 +35,7 @@ public class GarlicLoopingShake : MonoBehaviour {
 		if (shaker == null) {
 			return;
 		}
+		target.transform.position = shaker.originalPos;
 		Destroy (shaker);
 	}
 }

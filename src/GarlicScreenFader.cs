@@ -55,8 +55,8 @@ public class GarlicScreenFader : MonoBehaviour
                 // delta.
                 currentAlpha = fadeMode == FadeMode.FadeIn ? 0 : 1;
                 faderUIImage.color = new Color(0, 0, 0, currentAlpha);
-                fadeFinished();
                 startFade = false;
+                fadeFinished();
             }
         }
     }
@@ -65,9 +65,11 @@ public class GarlicScreenFader : MonoBehaviour
     {
         if (onFadeFinished != null)
         {
-            onFadeFinished();
-            // Cleared after the call so the callback runs at most once per fade.
+            System.Action finished = onFadeFinished;
+            // Cleared before the call so the callback runs at most once per fade, and a fade it
+            // starts keeps its own callback.
             onFadeFinished = null;
+            finished();
         }
     }
 }

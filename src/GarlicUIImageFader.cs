@@ -63,8 +63,8 @@ public class GarlicUIImageFader : MonoBehaviour
                 // Snap to the exact end alpha, since the interpolated value lags one frame.
                 currentAlpha = fadeMode == FadeMode.FadeOut ? 0 : 1;
                 uiImage.color = new Color(baseColor.r, baseColor.g, baseColor.b, currentAlpha);
-                fadeFinished();
                 startFade = false;
+                fadeFinished();
             }
         }
     }
@@ -73,8 +73,9 @@ public class GarlicUIImageFader : MonoBehaviour
     {
         if (onFadeFinished != null)
         {
-            onFadeFinished();
+            System.Action finished = onFadeFinished;
             onFadeFinished = null;
+            finished();
         }
     }
 }

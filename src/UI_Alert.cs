@@ -32,6 +32,7 @@ public class ui_alert : MonoBehaviour {
 		// On Initiate the banner is hidden at once and the tip loop restarts, so only one loop
 		// ever runs.
 		if (cor_alert != null) StopCoroutine(cor_alert);
+		isPlaying = false;
 
 		Reset_Scale();
 		
@@ -106,7 +107,7 @@ public class ui_alert : MonoBehaviour {
 
 	private IEnumerator IE_Alert(string text, float time) {
 		// isPlaying stays true through the close animation and is cleared only when the close
-		// finishes.
+		// finishes or an Initiate refresh hides the banner.
 		isPlaying = true;
 
 		Reset_Scale();

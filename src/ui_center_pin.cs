@@ -95,8 +95,9 @@ public class ui_center_pin : MonoBehaviour {
     }
     public void Input_finished()
     {
-        // Throws on non-numeric text; out-of-range numbers are clamped later by the lv getter.
-        lv = int.Parse(input_lv.text);
+        // Non-numeric or empty text is ignored; out-of-range numbers are clamped by the lv getter.
+        int typed;
+        if (int.TryParse(input_lv.text, out typed)) lv = typed;
     }
     public void Pointer_Down()
     {

@@ -52,7 +52,7 @@ public class ui_popup_journal : MonoBehaviour {
 
     /// <summary>
     /// Also runs on every UI refresh while enabled, rebuilding pages from the current language but
-    /// keeping the current page.
+    /// keeping the current page, or the last one if the new text has fewer.
     /// </summary>
     void Refresh_UI() {
 
@@ -75,6 +75,7 @@ public class ui_popup_journal : MonoBehaviour {
         paged_content_strings = quest_info.Split(new string[] { "{np}" }, System.StringSplitOptions.None);
         // A text without "{np}" gives one page, so both arrows are disabled.
         total_page = paged_content_strings.Length;
+        current_page = Mathf.Min(current_page, total_page - 1);
     }
 
     void refresh_page() {

@@ -24,8 +24,8 @@ public class ui_popup_tutorial : MonoBehaviour {
     public Animator anim_text;
 
     /// <summary>
-    /// Opens every tutorial tied to the reached rank in turn, or moves to the next popup when there
-    /// are none.
+    /// Queues every tutorial tied to the reached rank as a popup of its own, shown in turn, in place
+    /// of this entry; with none it moves to the next popup.
     /// </summary>
     public void Open_Rank_Reached(int reached_rank) {
 
@@ -35,8 +35,11 @@ public class ui_popup_tutorial : MonoBehaviour {
             return;
         }
 
+        ui.ins.popup.Next();
+        // Popups show newest first, so the tutorials are queued last to first.
+        list.Reverse();
         foreach (var element in list) {
-            Open(element.name);
+            ui.ins.popup.Add_tutorial(element.name);
         }
 
     }

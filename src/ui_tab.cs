@@ -84,10 +84,10 @@ public class ui_tab : MonoBehaviour
         {
             if (allowSwitchOff)
             {
-                // The open page's button is disabled so it cannot be picked again.
+                // Every button stays usable, so the open page's button can close it again.
                 valid = i == no && page_prev != no;
                 tab_pages[i].SetActive(valid);
-                tab_buttons[i].interactable = !valid;
+                tab_buttons[i].interactable = true;
             }
             else
             {

@@ -28,6 +28,9 @@ public class ui_win : MonoBehaviour {
     /// </summary>
     public bool isOpening {
         get {
+            if (Main.ins.BuildOptions.TesterMod) {
+                windows.RemoveAll(x => x == null);
+            }
             foreach (var win in windows) {
                 if(win.gameObject.activeSelf) {
                     return true;

@@ -171,6 +171,10 @@ public class ui_win_rewards_quest : MonoBehaviour
                 if(pool_group.Get_Element(group[i]) == null) {
                     pool_group.Add_Use(group[i]);
                 }
+                else {
+                    // A row already shown is redrawn, so a tap's new selection shows on it.
+                    pool_group.Get_Element(group[i]).GetComponent<ui_win_rewards_quest_group>().Refresh_Manual();
+                }
             }
             // Adds one separator line per type list, up to one fewer than the number of non-empty
             // lists. With 3 types this gives 2 lines.

@@ -67,9 +67,8 @@ public class ui_win_rewards_quest_group : SimplePool_element<data_quest_group_el
             button_reward.gameObject.SetActive(false);
         }
 
-        // Open state is compared by reference against the window's selected group row, so a
-        // different row with the same data stays closed.
-        bool isOpen = ui_win_rewards_quest.ins.group_selected == this;
+        // The row is open when its group is the window's selected group.
+        bool isOpen = ui_win_rewards_quest.ins.group_selected == this.Data;
 
         img_isOpened.gameObject.SetActive(isOpen);
         img_isClosed.gameObject.SetActive(!isOpen);

@@ -42,9 +42,6 @@ public class ui_win_shop_cell : MonoBehaviour
         {
             Refresh_UI();
         }
-
-        // The price text is cleared after the first draw, so later refreshes skip the price.
-        text_price = null;
     }
 
     void OnDisable()

@@ -115,6 +115,29 @@ public class MailPopupTests
         Assert.False(tutorial.gameObject.activeSelf);
     });
 
+    /// <summary>Job 60: a rank that brings two tutorials shows each in turn, in their order, after the rank popup.</summary>
+    [Fact]
+    public void A_rank_with_two_tutorials_shows_each_in_turn() => TestGame.Run(() =>
+    {
+        var tutorials = new[] { "tutorial_special_002", "tutorial_skinrank" }.Select(n => data.ins.tutorial.dic[n]).ToList();
+        tutorials.ForEach(t => { t.activate_on_rank_reached = true; t.popup_rank = 2; });
+        try
+        {
+            player.ins.character.Add_Rank();
+            Engine.Run(0.1f);
+            ui.ins.popup.Next();
+            foreach (var t in tutorials)
+            {
+                Engine.Run(0.1f);
+                Assert.Equal(t.name.get_language(), ui.ins.popup.tutorial.text_title.text);
+                ui.ins.popup.tutorial.Close();
+            }
+            Engine.Run(0.1f);
+            Assert.False(ui.ins.popup.tutorial.gameObject.activeSelf);
+        }
+        finally { tutorials.ForEach(t => t.activate_on_rank_reached = false); }
+    });
+
     /// <summary>Job 61: a journal quest opens the journal, split into pages at {np}.</summary>
     [Fact]
     public void A_journal_entry_reads_page_by_page() => TestGame.Run(() =>

@@ -183,6 +183,7 @@ public class QuestTests
             var row = win.GetComponentsInChildren<ui_win_rewards_quest_group>().Single();
             Assert.True(row.button_reward.gameObject.activeSelf);
             row.OnClick_ShowQuest();
+            Assert.True(row.img_isOpened.gameObject.activeSelf);
             Assert.Equal(2, win.GetComponentsInChildren<ui_win_rewards_quest_group_cell>().Length);
             row.OnClick_GroupReward();
             Assert.Equal(80, (double)player.ins.currency.diamond.num);
