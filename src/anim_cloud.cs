@@ -28,8 +28,7 @@ public class anim_cloud : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks a random prefab type that differs from the previous one; with a single prefab this
-    /// loop never ends.
+    /// Picks a random prefab type that differs from the previous one, unless there is only one.
     /// </summary>
     KeyValuePair< int , GameObject > Add_Cloud () {
         int type = -1;
@@ -37,7 +36,7 @@ public class anim_cloud : MonoBehaviour {
         {
             type = UnityEngine.Random.Range( 0 , prefabs.Length );
         }
-        while ( type == type_last );
+        while ( type == type_last && prefabs.Length > 1 );
         type_last = type;
 
         if ( !pool.ContainsKey( type ) )

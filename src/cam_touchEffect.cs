@@ -34,7 +34,7 @@ public class cam_touchEffect : MonoBehaviour
             {
                 // Only the first touch is used, and only on the frame it begins, so a held finger
                 // fires once.
-                Play(myCam.ScreenToWorldPoint(Input.GetTouch(0).position));
+                Play(myCam.ScreenToWorldPoint(Input.GetTouch(0).position) + Vector3.forward);
             }
         }
         if (Input.GetMouseButtonDown(0))

@@ -47,11 +47,13 @@ public class game_balloon : MonoBehaviour, IPointerDownHandler
     }
 
     /// <summary>
-    /// Restarts the spawn loop from scratch and empties the auto meter on every Refresher.Initiate.
+    /// Takes down a balloon that is up, restarts the spawn loop from scratch and empties the auto
+    /// meter on every Refresher.Initiate.
     /// </summary>
     void Refresh_init()
     {
         Reset();
+        state_now = State.disabled;
 
         if (cor != null)
         {

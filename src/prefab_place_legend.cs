@@ -54,6 +54,8 @@ public class prefab_place_legend : MonoBehaviour
     {
        
         Refresher.UI.RemoveListener(Refresh_UI);
+        // Disabling the object stops the upgrade coroutine before it upgrades, so taps are taken again.
+        cor = null;
     }
 
     void Update()
@@ -156,7 +158,7 @@ public class prefab_place_legend : MonoBehaviour
         button_upgrade.interactable = false;
         myAnim.SetTrigger("upgrade");
         // The upgrade is applied only after the four-second animation; disabling the object stops
-        // the coroutine and leaves cor set.
+        // the coroutine, and OnDisable clears cor.
         yield return new WaitForSeconds(4);
 
         target.Upgrade();

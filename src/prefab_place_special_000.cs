@@ -119,6 +119,8 @@ public class prefab_place_special_000 : MonoBehaviour {
     }
     private void OnDisable() {
         Refresher.Sec.RemoveListener(Refresh_Sec);
+        // Deactivating stops a spin before it pays or uses the charge, so the wheel may spin again.
+        this.isRunning = false;
     }
 
     void Refresh_Sec() {

@@ -54,8 +54,8 @@ public class prefab_place_special_001 : MonoBehaviour {
 
     IEnumerator IE_Play() {
         this.playing = true;
-        // Alerts and balloons stay paused until the round ends; OnDisable also unpauses alerts if
-        // the object is hidden mid-round.
+        // Alerts and balloons stay paused until the round ends; OnDisable also unpauses both and
+        // ends the round if the object is hidden mid-round.
         ui.ins.alert.pause = true;
         game.ins.balloon.pause = true;
 
@@ -159,6 +159,8 @@ public class prefab_place_special_001 : MonoBehaviour {
         sound.ins.Stop_Channel("special_001");
         Refresher.Sec.RemoveListener(Refresh_Sec);
         ui.ins.alert.pause = false;
+        game.ins.balloon.pause = false;
+        this.playing = false;
     }
     void Refresh_Sec() {
         if (this.playing) return;
@@ -187,7 +189,7 @@ public class prefab_place_special_001 : MonoBehaviour {
 
     public void button_cell(int no) {
         if (!this.playing) return;
-        if (!this.cells[no].isPlaying) return;
+        if (!this.cells[no].isShown) return;
 
         this.play_score += this.mole_types[this.cells[no].type].score;
         // Negative-score moles can lower the total but never below zero.

@@ -35,6 +35,7 @@ public class prefab_place_special_001_cell : MonoBehaviour {
 
         // isPlaying stays true here; it is cleared only by the Anim_isPlaying_false animation
         // callback.
+        this.playCoroutine = null;
         this.myAnim.SetBool("active", false);
         yield break;
     }
@@ -62,11 +63,25 @@ public class prefab_place_special_001_cell : MonoBehaviour {
     }
 
     /// <summary>
+    /// True while the mole is up to be hit: from Play until it is hit, stopped or its 2 s run out.
+    /// </summary>
+    public bool isShown {
+        get { return this.playCoroutine != null; }
+    }
+
+    /// <summary>
     /// Called from the hide animation, freeing the cell for the next spawn.
     /// </summary>
     public void Anim_isPlaying_false() {
         this.isPlaying = false;
         this.stopGameplayCoroutine();
+    }
+
+    /// <summary>
+    /// Hidden mid-round, the cell loses its run and its hide clip, so it is freed here.
+    /// </summary>
+    private void OnDisable() {
+        this.Anim_isPlaying_false();
     }
 
     void stopGameplayCoroutine() {

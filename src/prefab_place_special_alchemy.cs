@@ -183,6 +183,13 @@ public class prefab_place_special_alchemy : MonoBehaviour
     {
         Refresher.UI.RemoveListener(Refresh);
         Refresher.Sec.RemoveListener(Refresh);
+
+        // Hiding the object stops a run before it spends anything, so its lock and buttons are freed.
+        cor = null;
+        for (int i = 0; i < button_play.Count; ++i)
+        {
+            button_play[i].interactable = true;
+        }
     }
 
     void Refresh()

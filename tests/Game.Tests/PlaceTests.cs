@@ -63,6 +63,10 @@ public class PlaceTests
             player.ins.character.Add_Rank();
             var wheel = At<prefab_place_special_000>("place_special_000");
             int angle = player.ins.place.dic["place_special_000"].rand;
+            // A spin left midway pays nothing and the wheel spins again on return.
+            Scene.Command("prefab_place_special_000.Run");
+            Sail("place_special_001");
+            Sail("place_special_000");
             Scene.Command("prefab_place_special_000.Run");
             Engine.Run(20f);
             Assert.Equal(angle, wheel.circle.localEulerAngles.z % 360, 3);
@@ -84,12 +88,18 @@ public class PlaceTests
         {
             player.ins.character.Add_Rank();
             var moles = At<prefab_place_special_001>("place_special_001");
+            // A round left midway ends: the balloons move again and a round starts on return.
+            moles.button_start();
+            Sail("place_special_000");
+            Assert.False(game.ins.balloon.pause);
+            Sail("place_special_001");
             Scene.Command("prefab_place_special_001.button_start");
             Assert.True(ui.ins.alert.pause);
             Until(() => moles.cells.Any(c => c.isPlaying && c.type == 1));
             int i = moles.cells.ToList().FindIndex(c => c.isPlaying && c.type == 1);
             moles.button_cell(i);
-            // The hide clip's end frees the cell, so a hit mole scores once.
+            moles.button_cell(i);
+            // The hide clip's end frees the cell, and a hit mole scores once however often it is tapped.
             Until(() => !moles.cells[i].isPlaying, 2f);
             Engine.Run(16f);
             Assert.Equal(10, Mastery);
@@ -109,6 +119,10 @@ public class PlaceTests
             player.ins.character.Add_Rank();
             player.ins.character.Add_Rank();
             var alchemy = At<prefab_place_special_alchemy>("place_special_alchemy");
+            // A run left during its wait spends nothing, and alchemy runs again on return.
+            alchemy.Play_all(data.ins.currecny.mastery);
+            Sail("place_special_000");
+            Sail("place_special_alchemy");
             alchemy.Play_all(data.ins.currecny.mastery);
             Engine.Run(6f);
             Assert.Equal(33, Mastery, 6);

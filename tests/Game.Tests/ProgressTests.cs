@@ -24,6 +24,12 @@ public class ProgressTests
             Scene.Command("game.Start_Game true");
             Rank_To(CHARACTER.rank.lv3);
             Engine.Run(game_balloon.COOLTIME + 1);
+            // A cloud load while a balloon is up takes it down until the next one comes up.
+            addon.ins.ralvaren.Cloud_Save_Warn(); ui.ins.warning.Agree(); Engine.Run(1f);
+            addon.ins.ralvaren.Cloud_Load_Warn(addon.ins.social.id); ui.ins.warning.Agree(); Engine.Run(1f);
+            Scene.Command("touch game_balloon");
+            Assert.Equal(0, (int)player.ins.record.Get_Dic("record_balloon").num);
+            Engine.Run(game_balloon.COOLTIME + 1);
 
             Scene.Command("touch game_balloon");
             Assert.True(player.ins.currency.gold.num > 0 || player.ins.currency.mana.num > 0);

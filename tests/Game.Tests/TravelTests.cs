@@ -30,6 +30,11 @@ public class TravelTests
             Rank_3();
             var legend = At<prefab_place_legend>("place_legend_000");
             player.ins.currency.amber.Add(100);
+            // An upgrade left during its animation spends nothing, and the legend takes taps again on return.
+            legend.OnClick();
+            ui.ins.warning.Agree();
+            Sail("place_special_000");
+            Sail("place_legend_000");
 
             legend.OnClick();
             ui.ins.warning.Agree();
