@@ -74,12 +74,14 @@ public class boss_039_emissive_manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each frame moves emissiveMin by target times the elapsed fraction toward the target. When
-    /// lerpTime has elapsed, the exact target and range are set.
+    /// Each frame sets emissiveMin to the elapsed fraction of the way from its starting value to the
+    /// target. When lerpTime has elapsed, the exact target and range are set.
     /// </summary>
     IEnumerator lerpEmissiveValue(GarlicSlowEmissive[] targetEmissives, float targetMinEmissive, float lerpTime)
     {
         float lerpTimeCount = 0;
+        var startEmissives = new float[targetEmissives.Length];
+        for (int i = 0; i < targetEmissives.Length; i++) startEmissives[i] = targetEmissives[i].emissiveMin;
 
         while(true) {
             if(lerpTimeCount >= lerpTime) {
@@ -93,10 +95,7 @@ public class boss_039_emissive_manager : MonoBehaviour
             var lerpRate = lerpTimeCount / lerpTime;
             for (int i = 0; i < targetEmissives.Length; i++) {
                 var currentEmissive = targetEmissives[i];
-                // The sign gives the direction of the move, and its size is always scaled by the
-                // target value.
-                var sign = Mathf.Sign(targetMinEmissive - currentEmissive.emissiveMin);
-                var floatTemp = currentEmissive.emissiveMin + sign * targetMinEmissive * lerpRate;
+                var floatTemp = Mathf.Lerp(startEmissives[i], targetMinEmissive, lerpRate);
                 currentEmissive.emissiveMin = floatTemp;
                 currentEmissive.emissiveMax = floatTemp + emissiveRangeSize;
             }

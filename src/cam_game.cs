@@ -30,9 +30,10 @@ public class cam_game : MonoBehaviour {
             // Exponential ease toward pos_target, covering about deltaTime of the remaining gap
             // each frame, so it slows near the target and never quite lands on it.
             tr.transform.position = Vector3.Lerp(tr.transform.position, pos_target.position, Time.deltaTime * 1);
-            // Euler angles are lerped component-wise, so a turn across the 0/360 wrap goes the
-            // long way round.
-            tr.transform.eulerAngles = Vector3.Lerp(tr.transform.eulerAngles, pos_target.eulerAngles, Time.deltaTime * 1);
+            // Euler angles are lerped component-wise, each the short way round, so a turn across
+            // the 0/360 wrap takes the short rotation.
+            Vector3 eu = tr.transform.eulerAngles, eu_target = pos_target.eulerAngles;
+            tr.transform.eulerAngles = new Vector3(Mathf.LerpAngle(eu.x, eu_target.x, Time.deltaTime * 1), Mathf.LerpAngle(eu.y, eu_target.y, Time.deltaTime * 1), Mathf.LerpAngle(eu.z, eu_target.z, Time.deltaTime * 1));
         }
     }
 

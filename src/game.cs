@@ -549,6 +549,7 @@ public class game : MonoBehaviour
             anim.ins.character.Anim_Play(anim_character.state.fight_fail);
             anim.ins.fish.Anim_Play(anim_fish.state.fight_fail);
         }
+        yield return null;
         // The wait lasts as long as the longer of the two result clips, so neither is cut off.
         time_left = Mathf.Max(anim.ins.character.Anim_Length, anim.ins.fish.Anim_Length);
         while (time_left > 0)

@@ -110,6 +110,8 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        /// Lerps the short way round the 0/360 wrap.
+        public static float LerpAngle(float a, float b, float t) { float d = ((b - a) % 360f + 360f) % 360f; if (d > 180f) d -= 360f; return a + d * Clamp01(t); }
         public static float PingPong(float t, float length)
         {
             float l2 = length * 2f;

@@ -51,7 +51,7 @@ public class QuestTests
             Tap();
             Until(() => game.ins.state_now == game.state.fight);
             while (game.ins.state_now == game.state.fight) { Tap(); Engine.Frame(); }
-            Engine.Run(1f);
+            Engine.Run(1f + Engine.Step); // the result clip (1 s), whose length is read a frame after it starts
             Assert.Equal(1, player.ins.quest.Get_task_num(Quest("quest_main_000")));
             Assert.Equal(1 / 3f, ui.ins.GetComponentsInChildren<ui_quest_cell>().First().img_progress.fillAmount, 3);
         });
