@@ -35,7 +35,6 @@ public class prefab_place_special_001_cell : MonoBehaviour {
 
         // isPlaying stays true here; it is cleared only by the Anim_isPlaying_false animation
         // callback.
-        this.playCoroutine = null;
         this.myAnim.SetBool("active", false);
         yield break;
     }
@@ -63,7 +62,7 @@ public class prefab_place_special_001_cell : MonoBehaviour {
     }
 
     /// <summary>
-    /// True while the mole is up to be hit: from Play until it is hit, stopped or its 2 s run out.
+    /// True while the mole can be hit: from Play until it is hit or stopped.
     /// </summary>
     public bool isShown {
         get { return this.playCoroutine != null; }
